@@ -1,0 +1,20 @@
+/*
+ * Sends branchToMove along the named iTween path at constant speed 0.2, starting in Start and
+ * looping forever.
+ */
+using UnityEngine;
+
+public class PuzzlePecaljkaGrana: MonoBehaviour {
+
+	public GameObject branchToMove;
+	public string pathToMove;
+
+	void Start(){
+		PunchMyRange();
+	}
+
+	void PunchMyRange(){
+		iTween.MoveTo(branchToMove, iTween.Hash("path", iTweenPath.GetPath(pathToMove), "speed" , .2f, "looptype", "loop", "easetype", iTween.EaseType.linear));
+	}
+
+}

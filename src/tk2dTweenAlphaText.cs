@@ -1,0 +1,49 @@
+/*
+ * Runs the same linear alpha fade as the sprite version, but on a sibling 2D Toolkit text mesh.
+ * When startLoop is set, the fade starts once from Start instead of waiting for a TweenAlphaStart
+ * call.
+ */
+using UnityEngine;
+
+public class tk2dTweenAlphaText : MonoBehaviour
+{
+	
+	public Color color = Color.white;
+	private tk2dTextMesh sprite;
+	
+	public float fromValue;
+	public float toValue;
+	public float tweenTime;
+	
+	public bool startLoop;
+		
+	void Start()
+	{
+		sprite = GetComponent<tk2dTextMesh>();
+		sprite.color = color;
+		
+		if(startLoop)
+		{
+			TweenAlphaStart();
+		}
+	}
+	
+	void Update()
+	{
+		sprite = GetComponent<tk2dTextMesh>();
+		sprite.color = color;
+	}
+	
+	public void TweenAlphaStart()
+	{
+		iTween.ValueTo (gameObject, iTween.Hash ("from", fromValue, "to", toValue, "onupdatetarget", gameObject, "onupdate", "UpdateFromValue", "time", tweenTime, "easetype", iTween.EaseType.linear));
+	}
+	
+	public void UpdateFromValue (float newValue)
+	{
+		toValue = newValue;
+		color.a = toValue;
+		sprite.color = color;
+		
+	}
+}
