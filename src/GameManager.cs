@@ -36,6 +36,7 @@ public class GameManager : MonoBehaviour {
  /// achievement reported at the CE ending.
  /// </summary>
  public static int playerDifficulty;
+ public enum difficulty { KID }
 
 	/// <summary>
 	/// Starts as "splash" and is overwritten at the very end of OnLevelWasLoaded, so inside that

@@ -7,7 +7,6 @@
  * PlayerNSelectText labels and the slot buttons in step. Resuming reads the save's location and
  * difficulty, then either fades out and loads that scene or asks for a difficulty first.
  */
-using Messages;
 using System;
 using System.Collections;
 using System.Linq;

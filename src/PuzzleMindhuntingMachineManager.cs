@@ -63,7 +63,7 @@ public class PuzzleMindhuntingMachineManager : MonoBehaviour {
 	{
 		Messenger.AddListener("puzzle close", new Callback(this.OnPuzzleClose));
 		Messenger<GameObject>.AddListener("lamp moved", new Callback<GameObject>(this.OnLampMoved));
-		Messenger.AddListener("skip mansion_mindhunting_puzzle", new Callback(this.OnPuzzleSolved));
+		Messenger.AddListener("skip mansion_mindhunting_puzzle", new Callback(OnPuzzleSolved));
 		Messenger.AddListener("puzzle save", new Callback(this.OnPuzzleSave));
 	}
 		
@@ -75,7 +75,7 @@ public class PuzzleMindhuntingMachineManager : MonoBehaviour {
 	{
 		Messenger.RemoveListener("puzzle close", new Callback(this.OnPuzzleClose));
 		Messenger<GameObject>.RemoveListener("lamp moved", new Callback<GameObject>(this.OnLampMoved));
-		Messenger.RemoveListener("skip mansion_mindhunting_puzzle", new Callback(this.OnPuzzleSolved));
+		Messenger.RemoveListener("skip mansion_mindhunting_puzzle", new Callback(OnPuzzleSolved));
 		Messenger.RemoveListener("puzzle save", new Callback(this.OnPuzzleSave));
 
 		Messenger.Broadcast("show hint");

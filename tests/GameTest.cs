@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test boots the game afresh on the engine stand-in in its own data folder, and fails when
+// any error or exception was logged.
+public abstract class GameTest : IDisposable {
+	protected readonly string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+	protected string Edition { get { return TAMCXML.GetEditionPath(); } }
+
+	protected GameTest() { Restart(); }
+
+	// A fresh launch: no objects, the game's static state as at load, the same data folder.
+	protected void Restart() {
+		Host.Reset();
+		foreach (var type in typeof(GameManager).Assembly.GetTypes()) {
+			foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
+				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+		}
+		Boot.Setup(data);
+	}
+
+	// Boots from the first scene and runs until the main menu has started.
+	protected void BootToMainMenu() {
+		Host.Open(Boot.FirstLevel);
+		while (Application.loadedLevelName != "main_menu" && Time.time < 30) Host.Step();
+		Host.Step(1);
+	}
+
+	public void Dispose() {
+		var errors = Host.Errors.ToArray();
+		Host.Reset();
+		Directory.Delete(data, true);
+		Assert.Empty(errors);
+	}
+}
