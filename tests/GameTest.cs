@@ -33,10 +33,30 @@ public abstract class GameTest : IDisposable {
 		Host.Step(1);
 	}
 
+	// Creates a profile through the main menu's name entry; its save is a copy of the template.
+	protected void NewProfile(string name = "tester") {
+		BootToMainMenu();
+		var menu = GameObject.Find("MMenuManager").GetComponent<MMenuManager>();
+		menu.playerNameInputText.text = name;
+		menu.OnPlayerEnterOK();
+		Host.Step();
+	}
+
+	// Loads a gameplay level whose objects the test builds, beside what every such scene holds.
+	protected void Enter(string level, Action build = null) {
+		Host.Scenes[level] = () => {
+			Boot.MainCamera();
+			Boot.Add<SceneManager>("SceneManager").gameObject.AddComponent<CommentManager>();
+			if (build != null) build();
+		};
+		Application.LoadLevel(level);
+		Host.Step(1.5f);
+	}
+
 	public void Dispose() {
 		var errors = Host.Errors.ToArray();
 		Host.Reset();
 		Directory.Delete(data, true);
-		Assert.Empty(errors);
+		Assert.True(errors.Length == 0, string.Join("\n", errors));
 	}
 }

@@ -64,9 +64,18 @@ namespace UnityEngine {
 				return c;
 			}
 			g.components.Add(c);
+			if (building != null || quiet) Deserialized(c);
 			if (building != null) building.Add(c);
 			else Wake(c);
 			return c;
+		}
+
+		// A scene's or prefab's component comes with Unity's serialized defaults: "" and empty arrays, not null.
+		static void Deserialized(Component c) {
+			if (c.GetType().Assembly == typeof(Host).Assembly) return;
+			foreach (var f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+				if (f.GetValue(c) == null && (f.FieldType == typeof(string) || f.FieldType.IsArray))
+					f.SetValue(c, f.FieldType == typeof(string) ? (object)"" : Array.CreateInstance(f.FieldType.GetElementType(), 0));
 		}
 
 		static void Wake(Component c) {
