@@ -36,6 +36,8 @@ public static class Boot {
 		var cam = Add<Camera>("Main Camera");
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0, 0, -10);
+		cam.orthographicSize = 1;
+		cam.cullingMask = ~(1 << 8);
 		return cam;
 	}
 
