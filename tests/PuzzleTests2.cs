@@ -36,14 +36,32 @@ public class PuzzleTests2 : GameTest {
 	static XElement Puzzle(string name, XDocument doc = null) {
 		return (doc ?? TAMCXML.SaveGameXML()).Descendants("puzzle").Single(p => (string)p.Attribute("name") == name);
 	}
+	// A new profile whose save is loaded, as the game has it once a level was played.
+	void Profile() { NewProfile(); TAMCXML.SaveGameXML(); }
 	static XDocument Saved() { return XDocument.Load(TAMCXML.filepath); }
 	static bool Done(string action) { return TAMCXML.CheckAction(action); }
 	static void Act(params string[] actions) { TAMCXML.SaveGameXML(); foreach (var a in actions) TAMCXML.SetAction(a); }
 	static void Clicks(GameObject g, int n) { for (int i = 0; i < n; i++) Host.Click(g); }
 
+	// The HUD's skip button calls this once charged.
+	static void Skip() { Messenger.Broadcast("check skip"); }
+	// A level a puzzle returns to: what every gameplay scene holds.
+	static void Plain(params string[] levels) {
+		foreach (var l in levels) Host.Scenes[l] = () => { Boot.MainCamera(); Boot.Add<SceneManager>("SceneManager").gameObject.AddComponent<CommentManager>(); };
+	}
+	static string Comment() {
+		var box = GameObject.Find("comment_message_box/comment_text");
+		return box ? box.GetComponent<tk2dTextMesh>().text : null;
+	}
+	static void Left(string level, float seconds) {
+		Plain(level);
+		Host.Step(seconds);
+		Assert.Equal(level, Application.loadedLevelName);
+	}
+
 	[Fact]
 	public void FridgeMagnetsTurnedToStepsFourTwoSixSolveAndSaveOnTheirPanel() {
-		NewProfile();
+		Profile();
 		Act("magnet1_fit", "magnet3_fit");
 		Puzzle("zzone_frizider").Element("magnet1").Value = "3";
 		Hear("tablet display glow", "tablet set log");
@@ -94,5 +112,69 @@ public class PuzzleTests2 : GameTest {
 		Assert.Equal(6, m.magnet4.GetComponent<PuzzleMagnetRotate>().number_magnet_rotation);
 		Host.Step(1);
 		Assert.Equal(0, GameObject.Find("zzone_frizider").transform.localScale.x, 3);
+	}
+
+	PuzzleMindhuntingMachineManager MindMachine() {
+		PuzzleMindhuntingMachineManager m = null;
+		Enter("mansion_mindhunting_puzzle", () => {
+			m = Boot.Add<PuzzleMindhuntingMachineManager>("PuzzleManager");
+			System.Func<string, string, int, int, GameObject> piece = (name, type, at, final) => {
+				var g = Box(name, 0, 0, null, 0.15f);
+				var l = g.AddComponent<PuzzleMindhuntingLamp>();
+				l.lampType = type; l.tempPosition = at; l.finalPosition = final;
+				return g;
+			};
+			int[] swapped = { 2, 1, 3, 4, 5, 6 };
+			m.lampFat1Pos = piece("valve_fat_01", "fat", 1, 2); m.lampFat2Pos = piece("valve_fat_02", "fat", 2, 1);
+			m.lampFat3Pos = piece("valve_fat_03", "fat", 3, 3); m.lampFat4Pos = piece("valve_fat_04", "fat", 4, 4);
+			m.lampScale1Pos = piece("valve_size_01", "size", 1, 2); m.lampScale2Pos = piece("valve_size_02", "size", 2, 1);
+			m.lampScale3Pos = piece("valve_size_03", "size", 3, 3); m.lampScale4Pos = piece("valve_size_04", "size", 4, 4);
+			m.lampScale5Pos = piece("valve_size_05", "size", 5, 5); m.lampScale6Pos = piece("valve_size_06", "size", 6, 6);
+			m.tape1Pos = piece("tape_01", "tape", 0, 2); m.tape2Pos = piece("tape_02_part", "tape", 0, 1);
+			m.tape1Pos.transform.position = new Vector3(-0.3f, 0.6f, 0); m.tape2Pos.transform.position = new Vector3(0.3f, 0.6f, 0);
+			for (int i = 1; i <= 4; i++) {
+				Box("aim" + i, i * 0.2f - 0.8f, 0.85f, null, 0.15f).AddComponent<PuzzleMindhuntingAim>().aimID = i;
+				Sprite<tk2dSprite>("screen_pointer" + i);
+				Boot.Add<Renderer>("button_number_press0" + i);
+			}
+			m.lampSize = Boot.Make("lamp_size"); m.lampFat = Boot.Make("lamp_fat"); m.lampTape = Boot.Make("lamp_tape"); m.lampAim = Boot.Make("lamp_aim");
+			foreach (var g in new[] { m.lampSize, m.lampFat, m.lampTape, m.lampAim }) g.AddComponent<Renderer>();
+		});
+		return m;
+	}
+
+	[Fact]
+	public void MindhuntingMachineSolvesWithItsPiecesSwappedIntoPlaceAndTheFourPointersAimed() {
+		Profile();
+		var m = MindMachine();
+		Host.Click(m.lampFat1Pos);
+		Host.Click(m.lampScale1Pos);
+		Assert.Equal(1, m.lampFat1Pos.GetComponent<PuzzleMindhuntingLamp>().tempPosition);
+		foreach (var pair in new[] { m.lampFat1Pos, m.lampFat2Pos, m.lampScale1Pos, m.lampScale2Pos, m.tape1Pos, m.tape2Pos }) Host.Click(pair);
+		Host.Step(1);
+		Assert.Equal(new Vector3(-0.1f, 0.3f, 0), m.lampFat1Pos.transform.position);
+		Assert.True(m.lampFat.GetComponent<Renderer>().enabled && m.lampSize.GetComponent<Renderer>().enabled && m.lampTape.GetComponent<Renderer>().enabled);
+		for (int i = 1; i <= 4; i++) {
+			Host.Click(GameObject.Find("aim" + i));
+			Assert.Equal(i, m.selectedAim);
+			for (int k = 0; k < 3; k++) { m.SendMessage("MoveSelectedAimRight"); m.SendMessage("MoveSelectedAimUp"); }
+		}
+		Assert.True(Done("solve_mindhunting_machine_puzzle"));
+		Assert.Equal("Success message", Comment());
+		Left("mansion_lab", 1.5f);
+		var saved = Puzzle("mansion_mindhunting_puzzle", Saved());
+		Assert.Equal("true", (string)saved.Attribute("solved"));
+		Assert.Equal("(-0.190, -0.390, 0.000)", (string)saved.Element("scp4").Attribute("vector3"));
+		Assert.Equal("1", (string)saved.Element("tape2").Attribute("tempPosition"));
+	}
+
+	[Fact]
+	public void MindhuntingMachineSkipSolvesItToo() {
+		Profile();
+		Act("enable_mindhunting_machine");
+		MindMachine();
+		Skip();
+		Assert.True(Done("solve_mindhunting_machine_puzzle"));
+		Left("mansion_lab", 1.5f);
 	}
 }
