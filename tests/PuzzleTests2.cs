@@ -41,6 +41,9 @@ public class PuzzleTests2 : GameTest {
 	static XDocument Saved() { return XDocument.Load(TAMCXML.filepath); }
 	static bool Done(string action) { return TAMCXML.CheckAction(action); }
 	static void Act(params string[] actions) { TAMCXML.SaveGameXML(); foreach (var a in actions) TAMCXML.SetAction(a); }
+	static void Until(System.Func<bool> done, float seconds = 10) {
+		for (float end = Time.time + seconds; !done(); Host.Step()) Assert.True(Time.time < end, "timed out");
+	}
 	static void Clicks(GameObject g, int n) { for (int i = 0; i < n; i++) Host.Click(g); }
 
 	// The HUD's skip button calls this once charged.
@@ -52,6 +55,15 @@ public class PuzzleTests2 : GameTest {
 	static string Comment() {
 		var box = GameObject.Find("comment_message_box/comment_text");
 		return box ? box.GetComponent<tk2dTextMesh>().text : null;
+	}
+	// The result item's presenter, as the puzzle scenes that give an item hold it.
+	static void Result(string item) {
+		Boot.Add<ResultItem>("result_item_spot").resultItemName = item;
+		Sprite<tk2dSprite>("result_item_holder"); Sprite<tk2dSprite>("result_item"); Sprite<tk2dTextMesh>("result_item_name");
+	}
+	static void Given(string item) {
+		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("item").Single(i => i.Element("name").Value == item).Element("available").Value);
+		Assert.NotNull(GameObject.Find(item));
 	}
 	static void Left(string level, float seconds) {
 		Plain(level);
@@ -176,5 +188,64 @@ public class PuzzleTests2 : GameTest {
 		Skip();
 		Assert.True(Done("solve_mindhunting_machine_puzzle"));
 		Left("mansion_lab", 1.5f);
+	}
+
+	GameObject hook, branch, knife;
+	void FishingRod() {
+		Enter("gas_station_bridge_pecaljka_puzzle", () => {
+			Boot.Add<PuzzlePecaljka>("PuzzleManager");
+			var rod = Boot.Make("pecaljka");
+			rod.transform.position = new Vector3(0, 1.888f, 0);
+			rod.AddComponent<PuzzlePecaljkaRotate>();
+			hook = Box("hook", 0, -2.025f, rod, 0.1f);
+			hook.GetComponent<Collider>().isTrigger = true;
+			hook.AddComponent<Rigidbody>().isKinematic = true;
+			hook.AddComponent<PuzzlePecaljkaUdica>();
+			Box("pecaljka_move_left", -1.5f, 0.8f).AddComponent<PuzzlePecaljkaMove>();
+			Box("pecaljka_move_right", 1.5f, 0.8f).AddComponent<PuzzlePecaljkaMove>();
+			foreach (var n in new[] { "sprite_utility_knife", "pointer" }) Sprite<BoxCollider>(n).size = new Vector3(0.1f, 0.1f, 0.1f);
+			knife = GameObject.Find("sprite_utility_knife");
+			knife.transform.position = new Vector3(-1.19f, 0.25f, 0);
+			GameObject.Find("pointer").transform.position = new Vector3(0.626f, -0.038f, 0);
+			branch = Box("branch1", 0, -0.9f, null, 0.1f);
+			var g = branch.AddComponent<PuzzlePecaljkaGrana>();
+			g.branchToMove = branch; g.pathToMove = "branch path";
+			var path = Boot.Add<iTweenPath>("branch_path");
+			path.pathName = "branch path"; path.nodes = new[] { new Vector3(0, -0.137f, 0), new Vector3(0, -0.9f, 0) };
+			Result("item_utility_knife");
+		});
+	}
+	static void Swing(string side, int n) {
+		for (int i = 0; i < n; i++) { Host.Click(GameObject.Find("pecaljka_move_" + side)); Host.Step(0.1f); }
+	}
+
+	[Fact]
+	public void FishingRodTakesTheKnifeToThePointerWhileABranchKnocksItOff() {
+		Profile();
+		FishingRod();
+		Swing("right", 8);
+		Assert.Equal(hook.transform, knife.transform.parent);
+		Swing("left", 7);
+		Until(() => Mathf.Abs(branch.transform.position.y + 0.137f) < 0.03f);
+		Swing("left", 1);
+		Assert.Null(knife.transform.parent);
+		Assert.Equal(new Vector3(-1.19f, 0.25f, 0), knife.transform.position);
+		Until(() => branch.transform.position.y < -0.3f);
+		Swing("right", 8);
+		Swing("left", 12);
+		Assert.True(Done("pecaljka_puzzle"));
+		Assert.False(hook.GetComponent<Collider>().enabled);
+		Host.Step(4);
+		Given("item_utility_knife");
+		Left("gas_station_bridge", 2.5f);
+	}
+
+	[Fact]
+	public void FishingRodSkip() {
+		Profile();
+		FishingRod();
+		Skip();
+		Assert.True(Done("pecaljka_puzzle"));
+		Left("gas_station_bridge", 6.5f);
 	}
 }

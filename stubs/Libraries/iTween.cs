@@ -19,6 +19,7 @@ public class iTween {
 		public float time, delay, elapsed;
 		public Action<float> apply;
 		public bool started, backwards;
+		public int frame;
 	}
 
 	static readonly List<Tween> tweens = new List<Tween>();
@@ -51,7 +52,7 @@ public class iTween {
 	static void Add(GameObject target, string kind, Hashtable hash) {
 		var args = hash.Cast<DictionaryEntry>().ToDictionary(e => (string)e.Key, e => e.Value, StringComparer.OrdinalIgnoreCase);
 		tweens.RemoveAll(t => t.target == target && t.kind == kind);
-		tweens.Add(new Tween { target = target, kind = kind, args = args, time = Number(args, "time", 1), delay = Number(args, "delay", 0) });
+		tweens.Add(new Tween { target = target, kind = kind, args = args, time = Number(args, "time", 1), delay = Number(args, "delay", 0), frame = Host.frameCount });
 	}
 
 	static float Number(Dictionary<string, object> args, string key, float otherwise) {
@@ -77,8 +78,14 @@ public class iTween {
 			case "move":
 				from = get();
 				var points = a.TryGetValue("path", out v) ? (v as Vector3[] ?? ((Transform[])v).Select(x => x.position).ToArray()) : null;
-				if (points != null) { points = new[] { from }.Concat(points).ToArray(); t.apply = f => set(Along(points, f)); to = points.Last(); }
-				else { to = With(a, a.TryGetValue("position", out v) ? (Vector3)v : from); t.apply = f => set(from + (to - from) * f); }
+				if (points != null) {
+					points = new[] { from }.Concat(points).ToArray();
+					t.apply = f => set(Along(points, f));
+					Speed(t, points.Skip(1).Select((p, i) => (p - points[i]).magnitude).Sum());
+					break;
+				}
+				to = With(a, a.TryGetValue("position", out v) ? (Vector3)v : from);
+				t.apply = f => set(from + (to - from) * f);
 				Speed(t, (to - from).magnitude);
 				break;
 			case "moveby":
@@ -138,6 +145,7 @@ public class iTween {
 	static void Tick() {
 		foreach (var t in tweens.ToArray()) {
 			if (!t.target) { tweens.Remove(t); continue; }
+			if (t.frame == Host.frameCount) continue; // a tween begins on the frame after it was made, as its component starts
 			t.elapsed += Time.deltaTime;
 			if (t.elapsed < t.delay) continue;
 			if (!t.started) { t.started = true; Begin(t); }
