@@ -248,4 +248,84 @@ public class PuzzleTests2 : GameTest {
 		Assert.True(Done("pecaljka_puzzle"));
 		Left("gas_station_bridge", 6.5f);
 	}
+
+	[Fact]
+	public void NotepadPenWritesTheFrequencyOnTheThirdHover() {
+		Profile();
+		Hear("tablet display glow", "tablet set log");
+		GameObject caller = null, notepad = null, freq = null;
+		Enter("drivein_carinside", () => {
+			Camera.main.gameObject.AddComponent<CameraZoom>();
+			caller = Box("notes", -1, 0.5f);
+			caller.AddComponent<ZZoneCall>().zzoneName = "zzone_notes";
+			var panel = Boot.Make("zzone_notes");
+			panel.transform.position = new Vector3(0, 3, 0);
+			panel.AddComponent<ZZoneShow>();
+			freq = Box("hotspot_freq", 0.5f, -0.3f, panel);
+			freq.tag = "Hotspot";
+			var h = freq.AddComponent<Hotspot>();
+			h.myAction = "use_item_touch_pencil"; h.resultAction = "OnPenDraw";
+			notepad = Box("notepad", 0, 0.2f, panel, 0.4f);
+			notepad.AddComponent<PuzzlePen>().frequency = Boot.Add<tk2dSpriteAnimator>("frequency", panel);
+		});
+		Host.Click(caller);
+		Host.Step(1);
+		Act("use_item_touch_pencil");
+		freq.GetComponent<Hotspot>().OnDoAction();
+		Assert.False(freq.GetComponent<Collider>().enabled);
+		for (int i = 1; i <= 3; i++) {
+			Assert.False(Done("notepad_write"));
+			Host.MoveTo(notepad.transform.position);
+			Host.MoveTo(new Vector3(1.5f, 0.8f, 0));
+		}
+		Assert.True(Done("notepad_write"));
+		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("action").Single(a => a.Element("name").Value == "frequency_find").Element("available").Value);
+		Assert.Equal(4, notepad.GetComponent<PuzzlePen>().frequency.frame);
+		Assert.Equal(new[] { "tablet display glow", "tablet set log 5" }, heard);
+		Host.Step(3);
+		Assert.Equal(0, GameObject.Find("zzone_notes").transform.localScale.x, 3);
+	}
+
+	void Payphone() {
+		Enter("drivein_phonebooth_puzzle", () => {
+			var phone = Boot.Add<PuzzlePhone>("PuzzleManager");
+			phone.phoneNumberLCD = Boot.Add<tk2dTextMesh>("lcd");
+			phone.finalNumber = "461955";
+			phone.magnetAnim = Boot.Make("magnet_anim", null, false);
+			string keys = "123456789*0#";
+			for (int i = 0; i < 12; i++) {
+				var key = Box("key" + keys[i], (i % 3) * 0.2f - 0.2f, 0.6f - (i / 3) * 0.2f, null, 0.15f);
+				key.AddComponent<tk2dSprite>();
+				key.AddComponent<PuzzlePhoneButton>().number = keys[i] + "";
+			}
+			Result("item_magnet03");
+		});
+	}
+	static void Dial(string keys) { foreach (var k in keys) Host.Click(GameObject.Find("key" + k)); }
+
+	[Fact]
+	public void PayphoneDialledWithTheNumberThenHashGivesTheMagnetAndAWrongOneShowsError() {
+		Profile();
+		Payphone();
+		var lcd = GameObject.Find("lcd").GetComponent<tk2dTextMesh>();
+		Dial("461#");
+		Assert.Equal("ERROR", lcd.text);
+		Dial("46*");
+		Assert.Equal("", lcd.text);
+		Dial("4619557#");
+		Assert.Equal("461955", lcd.text);
+		Assert.True(Done("phonebooth_puzzle"));
+		Host.Step(4);
+		Given("item_magnet03");
+		Left("drivein_phonebooth_inside", 3.5f);
+	}
+
+	[Fact]
+	public void PayphoneSkip() {
+		Profile();
+		Payphone();
+		Skip();
+		Assert.True(Done("phonebooth_puzzle"));
+		Left("drivein_phonebooth_inside", 7.5f);
+	}
 }
