@@ -328,4 +328,46 @@ public class PuzzleTests2 : GameTest {
 		Assert.True(Done("phonebooth_puzzle"));
 		Left("drivein_phonebooth_inside", 7.5f);
 	}
+
+	PuzzleReadingRoomComputer Computer() {
+		PuzzleReadingRoomComputer c = null;
+		Enter("university_inside_reading_room_computer_puzzle", () => {
+			c = Boot.Add<PuzzleReadingRoomComputer>("PuzzleManager");
+			c.dialog01 = Boot.Make("dialog01");
+			c.dialog03 = Boot.Make("dialog03", null, false);
+			for (int i = 1; i <= 3; i++) Boot.Add<tk2dTextMesh>("number0" + i);
+			Sprite<tk2dSprite>("wailand_frame");
+		});
+		return c;
+	}
+
+	[Fact]
+	public void LibraryComputerFindsArticleSevenTwoFourOnCheck() {
+		Profile();
+		Act("insert_sn", "insert_id");
+		TAMCXML.SaveGameXML().Root.Element("hud").Element("pos1").Value = "item_handkerchief";
+		var c = Computer();
+		Assert.True(c.dialog03.activeSelf);
+		Assert.NotNull(GameObject.Find("item_handkerchief"));
+		foreach (var press in new[] { "DecreaseC", "DecreaseC", "DecreaseC", "IncreaseP", "IncreaseP", "IncreaseA", "IncreaseA", "IncreaseA", "CheckNumber" }) c.SendMessage(press);
+		Assert.Equal("7 2 3", string.Join(" ", Enumerable.Range(1, 3).Select(i => GameObject.Find("number0" + i).GetComponent<tk2dTextMesh>().text)));
+		Assert.False(Done("find_article_puzzle"));
+		c.SendMessage("IncreaseA");
+		c.SendMessage("CheckNumber");
+		Assert.True(Done("find_article_puzzle"));
+		Assert.True(Done("use_handker"));
+		Assert.Equal("true", Saved().Descendants("item").Single(i => i.Element("name").Value == "item_handkerchief").Element("used").Value);
+		Left("video_wailand", 2.5f);
+		Assert.Null(GameObject.Find("item_handkerchief"));
+	}
+
+	[Fact]
+	public void LibraryComputerSkip() {
+		Profile();
+		Act("insert_sn", "insert_id");
+		Computer();
+		Skip();
+		Assert.True(Done("find_article_puzzle"));
+		Left("video_wailand", 2.5f);
+	}
 }
