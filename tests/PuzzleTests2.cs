@@ -370,4 +370,51 @@ public class PuzzleTests2 : GameTest {
 		Assert.True(Done("find_article_puzzle"));
 		Left("video_wailand", 2.5f);
 	}
+
+	PuzzleRepairTireMachine TireMachine() {
+		Act("put_tire_onrepair", "fill_air", "put_glue", "put_tire_patch");
+		PuzzleRepairTireMachine m = null;
+		Enter("gas_station_repair_machine_puzzle", () => {
+			m = Boot.Add<PuzzleRepairTireMachine>("PuzzleManager");
+			m.places = new[] { new Vector3(0, 0, 0), new Vector3(0.2f, 0, 0), new Vector3(0.4f, 0, 0) };
+			Boot.Add<tk2dSpriteAnimator>("glue_handler");
+			Boot.Make("mashine_nosac").transform.localPosition = new Vector3(0.5f, 0.5f, 0);
+			foreach (var n in new[] { "sprite_handle_down", "sprite_button_down", "sprite_gauge_pointer" }) Boot.Add<Renderer>(n).enabled = false;
+			Box("hotspot_get_repaired_tire", 0, 0.5f).GetComponent<Collider>().enabled = false;
+			Boot.Add<tk2dSpriteAnimator>("tire_broken");
+			Result("item_tire_fixed");
+		});
+		return m;
+	}
+	static void Send(params string[] messages) { foreach (var m in messages) Messenger.Broadcast(m); }
+
+	[Fact]
+	public void TireMachineRepairsWithTheGlueHandlerMovedOnceAndTheCarrierDown() {
+		Profile();
+		var m = TireMachine();
+		Send("move glue handler", "move glue handler", "pull down machine", "turn on machine");
+		Host.Step(1.2f);
+		Assert.False(Done("tire_repair_puzzle"));
+		Assert.False(m.isMachineDown);
+		Assert.False(GameObject.Find("sprite_handle_down").GetComponent<Renderer>().enabled);
+		Send("move glue handler", "move glue handler");
+		Host.Step(2.2f);
+		Assert.Equal(new Vector3(0.2f, 0, 0), GameObject.Find("glue_handler").transform.localPosition);
+		Send("pull down machine", "turn on machine");
+		Assert.True(Done("tire_repair_puzzle"));
+		Assert.True(GameObject.Find("hotspot_get_repaired_tire").GetComponent<Collider>().enabled);
+		Assert.Equal("tire_repair_fixed", GameObject.Find("tire_broken").GetComponent<tk2dSpriteAnimator>().playing);
+		Host.Step(4.5f);
+		Given("item_tire_fixed");
+		Left("gas_station_shed", 4);
+	}
+
+	[Fact]
+	public void TireMachineSkip() {
+		Profile();
+		TireMachine();
+		Skip();
+		Assert.True(Done("tire_repair_puzzle"));
+		Left("gas_station_shed", 8.5f);
+	}
 }

@@ -51,6 +51,8 @@ public class iTween {
 
 	static void Add(GameObject target, string kind, Hashtable hash) {
 		var args = hash.Cast<DictionaryEntry>().ToDictionary(e => (string)e.Key, e => e.Value, StringComparer.OrdinalIgnoreCase);
+		// A tween identical to one still running is dropped; any other replaces the running one.
+		if (tweens.Any(t => t.target == target && t.kind == kind && t.args.Count == args.Count && t.args.All(e => args.ContainsKey(e.Key) && Equals(args[e.Key], e.Value)))) return;
 		tweens.RemoveAll(t => t.target == target && t.kind == kind);
 		tweens.Add(new Tween { target = target, kind = kind, args = args, time = Number(args, "time", 1), delay = Number(args, "delay", 0), frame = Host.frameCount });
 	}
