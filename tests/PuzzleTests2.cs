@@ -417,4 +417,49 @@ public class PuzzleTests2 : GameTest {
 		Assert.True(Done("tire_repair_puzzle"));
 		Left("gas_station_shed", 8.5f);
 	}
+
+	GameObject Slingshot() {
+		GameObject sling = null;
+		Enter("swamp_slingshot_puzzle", () => {
+			Boot.Add<PuzzleSlingshotManager>("PuzzleManager");
+			sling = Box("slingshot", -1.2f, 0);
+			sling.AddComponent<tk2dSpriteAnimator>();
+			sling.AddComponent<PuzzleSlingshot>();
+			var path = Boot.Add<iTweenPath>("path");
+			path.pathName = "slingshot path"; path.nodes = new[] { new Vector3(1.2f, 0, 0) };
+			Boot.Add<tk2dSpriteAnimator>("cabin_lock");
+		});
+		return sling;
+	}
+
+	[Fact]
+	public void SlingshotFiredWhileOverTheLockOpensTheCabinAndAMissReloads() {
+		Profile();
+		var sling = Slingshot();
+		System.Func<float, float, System.Func<bool>> at = (lo, hi) => () => sling.transform.position.x > lo && sling.transform.position.x < hi;
+		Until(at(-0.5f, -0.4f));
+		Host.Click(sling);
+		Host.Step(1.6f);
+		Assert.False(Done("slingshot_puzzle_solved"));
+		Assert.True(sling.GetComponent<Collider>().enabled);
+		Until(at(-1.15f, -1.1f));
+		Host.Click(sling);
+		Host.Step(1.3f);
+		Assert.True(Done("slingshot_puzzle_solved"));
+		Assert.Equal("true", (string)TAMCXML.SaveGameXML().Descendants("swamp_cabin_inside").First().Attribute("access"));
+		Assert.Equal("Success message", Comment());
+		Host.Step(0.3f);
+		Assert.Equal("cabin_brava", GameObject.Find("cabin_lock").GetComponent<tk2dSpriteAnimator>().playing);
+		Left("swamp_cabin", 2);
+	}
+
+	[Fact]
+	public void SlingshotSkip() {
+		Profile();
+		Act("load_slingshot");
+		Slingshot();
+		Skip();
+		Assert.True(Done("slingshot_puzzle_solved"));
+		Left("swamp_cabin", 2.5f);
+	}
 }
