@@ -462,4 +462,62 @@ public class PuzzleTests2 : GameTest {
 		Assert.True(Done("slingshot_puzzle_solved"));
 		Left("swamp_cabin", 2.5f);
 	}
+
+	PuzzleTangramElement[] Tangram() {
+		var pieces = new PuzzleTangramElement[7];
+		Enter("houses_door_puzzle", () => {
+			Boot.Add<PuzzleTangramManager>("PuzzleManager");
+			int[] turns = { 2, 1, 3, 0, 1, 2, 1 };
+			for (int i = 0; i < 7; i++) {
+				string name = "tangram_part" + (i + 1);
+				var sil = Box("sil_" + name, i * 0.4f - 1.2f, -0.4f);
+				sil.transform.position = new Vector3(sil.transform.position.x, -0.4f, 0.5f);
+				var piece = Box(name, i * 0.4f - 1.2f, 0.6f, null, 0.15f);
+				piece.AddComponent<tk2dSprite>();
+				pieces[i] = piece.AddComponent<PuzzleTangramElement>();
+				pieces[i].final_number_tangram = turns[i];
+			}
+			foreach (var n in new[] { "tangram_launch_key_light", "tangram_candle_glow", "wall_candlelight", "tangram_launch_key_dark" }) Sprite<tk2dSprite>(n);
+			Result("item_launch_key");
+		});
+		return pieces;
+	}
+	static void Drag(GameObject g, Vector3 to) {
+		Host.Press(g);
+		Host.Step(0.35f);
+		Host.MoveTo(to);
+		Host.Release();
+	}
+
+	[Fact]
+	public void TangramPiecesTurnedAndDroppedOnTheirSilhouettesOpenTheDoor() {
+		Profile();
+		var pieces = Tangram();
+		var sils = pieces.Select(p => GameObject.Find("sil_" + p.name).transform.position).ToArray();
+		Drag(pieces[0].gameObject, sils[0]);
+		Assert.True(pieces[0].GetComponent<Collider>().enabled);
+		Clicks(pieces[1].gameObject, 1);
+		Drag(pieces[1].gameObject, sils[2]);
+		Assert.True(pieces[1].GetComponent<Collider>().enabled);
+		Clicks(pieces[0].gameObject, 2);
+		Assert.False(pieces[0].GetComponent<Collider>().enabled);
+		Assert.Equal(0.8f, pieces[0].GetComponent<tk2dSprite>().color.a);
+		for (int i = 1; i < 7; i++) {
+			if (i != 1) Clicks(pieces[i].gameObject, pieces[i].final_number_tangram);
+			Drag(pieces[i].gameObject, sils[i]);
+		}
+		Assert.True(Done("solve_houses_door_puzzle"));
+		Host.Step(5.5f);
+		Given("item_launch_key");
+		Left("houses_living_room", 4);
+	}
+
+	[Fact]
+	public void TangramSkip() {
+		Profile();
+		Tangram();
+		Skip();
+		Assert.True(Done("solve_houses_door_puzzle"));
+		Left("houses_living_room", 9.5f);
+	}
 }
