@@ -520,4 +520,48 @@ public class PuzzleTests2 : GameTest {
 		Assert.True(Done("solve_houses_door_puzzle"));
 		Left("houses_living_room", 9.5f);
 	}
+
+	PuzzleThereminManager Theremin() {
+		PuzzleThereminManager m = null;
+		Enter("university_inside_university_arts_room_puzzle", () => {
+			m = Boot.Add<AudioSource>("PuzzleManager").gameObject.AddComponent<PuzzleThereminManager>();
+			m.ledLamp = Boot.Add<tk2dSprite>("led").gameObject;
+			m.leftHand = Boot.Make("left_hand"); m.rightHand = Boot.Make("right_hand");
+			foreach (var n in new[] { "strelica_lefthand_left", "strelica_lefthand_right", "strelica_righthand_up", "strelica_righthand_down" }) Box(n, 0, 0).GetComponent<Collider>().enabled = false;
+			var fork = Box("tuning_fork", 1, 0.5f);
+			fork.AddComponent<AudioSource>();
+			var f = fork.AddComponent<PuzzleThereminFork>();
+			f.forkSound = new AudioClip();
+			f.forkAnim = Boot.Make("tuning_fork_anim");
+			f.forkAnim.AddComponent<Renderer>(); f.forkAnim.AddComponent<tk2dSpriteAnimator>();
+		});
+		return m;
+	}
+	static void Steps(System.Action step, int n) { for (int i = 0; i < n; i++) { step(); Host.Step(0.6f); } }
+
+	[Fact]
+	public void ThereminTunedToOneWhileTheForkSoundsGivesTheBook() {
+		Profile();
+		var m = Theremin();
+		Steps(m.OnLeftHandRight, 6);
+		Assert.True(GameObject.Find("strelica_lefthand_left").GetComponent<Collider>().enabled);
+		Send("fork start");
+		Assert.False(Done("theremin_solved_puzzle"));
+		Steps(m.OnRightHandDown, 7);
+		Assert.Equal(new Vector3(0, -0.7f, 0), m.rightHand.transform.position);
+		Send("fork start");
+		Assert.True(Done("theremin_solved_puzzle"));
+		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("item").Single(i => i.Element("name").Value == "item_book").Element("available").Value);
+		Assert.Equal("Success message", Comment());
+		Left("university_inside_university_arts_room", 3.5f);
+	}
+
+	[Fact]
+	public void ThereminSkip() {
+		Profile();
+		Theremin();
+		Skip();
+		Assert.True(Done("theremin_solved_puzzle"));
+		Left("university_inside_university_arts_room", 3.5f);
+	}
 }
