@@ -564,4 +564,35 @@ public class PuzzleTests2 : GameTest {
 		Assert.True(Done("theremin_solved_puzzle"));
 		Left("university_inside_university_arts_room", 3.5f);
 	}
+
+	static bool Available(string action) {
+		return TAMCXML.SaveGameXML().Descendants("action").Single(a => a.Element("name").Value == action).Element("available").Value == "true";
+	}
+	// What a hotspot runs once its item was used on it.
+	static void Used(string resultAction) { GameObject.Find("ActionManager").GetComponent<Actions>().OnDoResultAction(resultAction); }
+
+	[Fact]
+	public void TruckWindowClosesAfterRoachesCardboardAndTapeAndReturnsToTheGate() {
+		Profile();
+		Enter("houses_gate_truck_puzzle", () => {
+			Boot.Add<PuzzleTruckManager>("PuzzleManager");
+			foreach (var n in new[] { "tapes", "window", "cardboard_anim", "bug_anim", "bug2_anim", "bug3_anim", "bugspray" }) Sprite<tk2dSprite>(n).GetComponent<Renderer>().enabled = false;
+			Boot.Add<ParticleSystem>("spray");
+			Result("item_propeller_part");
+		});
+		Used("OnRemoveRoaches");
+		Assert.True(Available("remove_cardboard"));
+		Assert.False(InventoryManager.current.CheckPair("item_packing_tape", "hotspot_item_propeller_part"));
+		Assert.Equal("Not working", Comment());
+		Host.Step(3);
+		Used("OnRemoveCardboard");
+		Assert.True(Available("tape_window"));
+		Host.Step(2);
+		Used("OnTapeWindow");
+		Host.Step(1.6f);
+		Assert.NotNull(GameObject.Find("zzone_back_blank"));
+		Host.Step(2.5f);
+		Given("item_propeller_part");
+		Left("houses_gate", 3.5f);
+	}
 }
