@@ -595,4 +595,41 @@ public class PuzzleTests2 : GameTest {
 		Given("item_propeller_part");
 		Left("houses_gate", 3.5f);
 	}
+
+	void Tv() {
+		Hear("tablet set log");
+		Enter("houses_living_room_tv_puzzle", () => {
+			Boot.Add<AudioSource>("PuzzleManager").gameObject.AddComponent<PuzzleTvManager>();
+			foreach (var n in new[] { "tv_noise2", "tv_glitch1", "tv_glitch2", "tv_glitch3" }) Boot.Add<tk2dSprite>(n);
+			Boot.Make("switch"); Boot.Make("glitches");
+			Box("tv_knob", 0.5f, 0.3f, null, 0.4f).AddComponent<TvKnob>();
+			Box("switch_main1", -0.5f, 0.3f).AddComponent<TvSwitch>();
+		});
+	}
+
+	[Fact]
+	public void TvKnobBackToZeroWithTheSwitchOnTwoShowsTheHint() {
+		Profile();
+		Tv();
+		Host.Click(GameObject.Find("switch_main1"));
+		for (int i = 0; i < 19; i++) Host.Click(new Vector3(0.4f, 0.3f, 0));
+		Host.Click(new Vector3(0.6f, 0.3f, 0));
+		Assert.Equal(20f, GameObject.Find("tv_knob").GetComponent<TvKnob>().rot);
+		Host.Click(new Vector3(0.4f, 0.3f, 0));
+		Assert.False(Done("tv_puzzle"));
+		Host.Click(new Vector3(0.4f, 0.3f, 0));
+		Assert.True(Done("tv_puzzle"));
+		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("item").Single(i => i.Element("name").Value == "item_kerchief").Element("available").Value);
+		Assert.Equal(new[] { "tablet set log 18" }, heard);
+		Left("video_tv_hint", 1.5f);
+	}
+
+	[Fact]
+	public void TvSkip() {
+		Profile();
+		Tv();
+		Skip();
+		Assert.True(Done("tv_puzzle"));
+		Left("video_tv_hint", 1.5f);
+	}
 }

@@ -411,6 +411,13 @@ namespace UnityEngine {
 
 		// Clicks an object's collider as a player would: press over it for a frame, then release.
 		public static void Click(GameObject g) { Press(g); Release(); }
+		// Clicks at a point of the world as the main camera sees it.
+		public static void Click(Vector3 world) {
+			Input.mousePosition = Camera.main.WorldToScreenPoint(world);
+			Input.held = true;
+			Step();
+			Release();
+		}
 		public static void Press(GameObject g) {
 			Input.mousePosition = ScreenPoint(g);
 			Input.held = true;
