@@ -632,4 +632,54 @@ public class PuzzleTests2 : GameTest {
 		Assert.True(Done("tv_puzzle"));
 		Left("video_tv_hint", 1.5f);
 	}
+
+	static GameObject Bottle(int n, string side) { return GameObject.Find("wine_bottle" + n + "_" + side); }
+	static void Press(int n) { Host.Click(Bottle(n, "a") ?? Bottle(n, "c")); Host.Step(0.15f); }
+
+	[Fact]
+	public void WineRackPressedAtBottlesFourFiveSixOpensThePassage() {
+		Profile();
+		Act("give_gab_corks", "video_gab_captured_seen");
+		GameObject caller = null, hotspot = null;
+		PuzzleWineManager m = null;
+		Enter("mansion_cellar_main", () => {
+			Camera.main.gameObject.AddComponent<CameraZoom>();
+			caller = Box("wine_rack", -1, 0.5f);
+			caller.AddComponent<ZZoneCall>().zzoneName = "zzone_wines";
+			var panel = Boot.Make("zzone_wines");
+			panel.transform.position = new Vector3(0, 3, 0);
+			panel.AddComponent<ZZoneShow>();
+			m = Boot.Add<PuzzleWineManager>("PuzzleManager");
+			hotspot = Box("hotspot_wine_bottle", 0.6f, 0, panel);
+			hotspot.tag = "Hotspot";
+			var h = hotspot.AddComponent<Hotspot>();
+			h.myAction = "use_item_bottle"; h.resultAction = "OnPutWineBottle";
+			for (int i = 1; i <= 9; i++)
+				foreach (var side in new[] { "a", "b", "c" }) {
+					var b = Box("wine_bottle" + i + "_" + side, (i - 1) % 3 * 0.25f - 0.25f, 0.25f - (i - 1) / 3 * 0.25f, panel);
+					bool shown = side == "a" ? i != 4 && i != 5 && i != 6 : side == "c" && (i == 4 || i == 6);
+					b.GetComponent<Renderer>().enabled = b.GetComponent<Collider>().enabled = shown;
+					if (side == "b") Object.Destroy(b.GetComponent<Collider>());
+					else { b.AddComponent<PuzzleWineBottle>(); b.AddComponent<tk2dSprite>(); b.AddComponent<SpriteMan>(); }
+				}
+			Boot.Add<tk2dSpriteAnimator>("secret_door_anim").gameObject.AddComponent<Renderer>().enabled = false;
+		});
+		Host.Click(caller);
+		Host.Step(1);
+		Act("use_item_bottle");
+		hotspot.GetComponent<Hotspot>().OnDoAction();
+		Assert.True(Bottle(5, "a").GetComponent<Renderer>().enabled);
+		Press(1);
+		Press(1);
+		Assert.Equal(new[] { 0, 2, 2, 2, 0, 2, 0, 2, 2, 2 }, m.wineState);
+		Press(4);
+		Press(5);
+		Assert.False(Done("solve_wine_puzzle"));
+		Press(6);
+		Assert.True(Done("solve_wine_puzzle"));
+		Assert.True(Available("activate_passage"));
+		Assert.Equal("mansion_secret_door", GameObject.Find("secret_door_anim").GetComponent<tk2dSpriteAnimator>().playing);
+		Host.Step(1);
+		Assert.Equal(0, GameObject.Find("zzone_wines").transform.localScale.x, 3);
+	}
 }
