@@ -682,4 +682,58 @@ public class PuzzleTests2 : GameTest {
 		Host.Step(1);
 		Assert.Equal(0, GameObject.Find("zzone_wines").transform.localScale.x, 3);
 	}
+
+	[Fact]
+	public void RocketSteeredSlowThroughTheNavPointsEndsTheGameAndAnObstacleResetsTheFlight() {
+		Profile();
+		Messenger<string>.AddListener("update xml states", s => heard.Add("update xml states"));
+		var start = new Vector3(-21.58f, 5.48f, -11.37f);
+		GameObject rocket = null;
+		Enter("drivein_space_puzzle", () => {
+			Boot.Add<SpacePuzzleManager>("PuzzleManager");
+			float[] route = { 0, 4, 4, 4, 4, 8, 0, 8, 0, 12, 4, 12, 4, 16, 0, 16, 0, 20, 0, 24 };
+			for (int i = 0; i < 10; i++) {
+				var nav = Boot.Add<BoxCollider>(i < 9 ? "nav_point_" + (i + 1) : "nav_point_exit");
+				nav.size = new Vector3(1.2f, 1.2f, 1.2f);
+				nav.transform.position = start + new Vector3(route[2 * i], 0, route[2 * i + 1]);
+			}
+			var rock = Boot.Add<BoxCollider>("asteroid");
+			rock.tag = "spaceobstacle";
+			rock.size = new Vector3(0.6f, 0.6f, 0.6f);
+			rock.transform.position = start + new Vector3(6.1f, 0, 5.5f);
+			Boot.Add<ParticleSystem>("rocket_explosion_particle");
+			Boot.Add<Renderer>("space_instruction");
+			Boot.Add<tk2dTextMesh>("count_down_numbers").gameObject.AddComponent<Renderer>();
+			rocket = Boot.Make("rocket");
+			rocket.AddComponent<BoxCollider>().isTrigger = true;
+			rocket.GetComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, 0.2f);
+			rocket.AddComponent<Rigidbody>().isKinematic = true;
+			rocket.AddComponent<TrailRenderer>();
+			rocket.AddComponent<RocketMove>();
+		});
+		var boom = GameObject.Find("rocket_explosion_particle").GetComponent<ParticleSystem>();
+		Until(() => boom.isPlaying, 15);
+		Assert.Equal(start, rocket.transform.position);
+		Assert.Equal(1, rocket.GetComponent<RocketMove>().nav);
+		Host.Press(GameObject.Find("space_instruction"));
+		Until(() => Done("solve_space_puzzle"), 60);
+		Assert.True(rocket.GetComponent<RocketMove>().speed < 1);
+		Host.Release();
+		Assert.Equal(10, rocket.GetComponent<RocketMove>().nav);
+		Assert.Equal("Success message", Comment());
+		Assert.Equal("current", TAMCXML.GetLocationState("houses_main"));
+		Assert.True(Available("put_dynamite"));
+		Assert.Equal(new[] { "update xml states" }, heard);
+		Left("video_game_ending", 1.5f);
+	}
+
+	[Fact]
+	public void RocketSkip() {
+		Profile();
+		Messenger<string>.AddListener("update xml states", s => { });
+		Enter("drivein_space_puzzle", () => Boot.Add<SpacePuzzleManager>("PuzzleManager"));
+		Skip();
+		Assert.True(Done("solve_space_puzzle"));
+		Left("video_game_ending", 1.5f);
+	}
 }
