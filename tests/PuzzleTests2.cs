@@ -736,4 +736,55 @@ public class PuzzleTests2 : GameTest {
 		Assert.True(Done("solve_space_puzzle"));
 		Left("video_game_ending", 1.5f);
 	}
+
+	void Globe() {
+		Act("chair_moved");
+		Enter("university_inside_deans_office_globe_puzzle", () => {
+			Boot.Add<PuzzleGlobeManager>("PuzzleManager").cities = new[] { "Paris", "Tokyo" };
+			var lens = Box("globe_lens", -1, 0, null, 0.1f);
+			lens.GetComponent<Collider>().isTrigger = true;
+			lens.AddComponent<Rigidbody>().isKinematic = true;
+			foreach (var c in new[] { "Paris", "Tokyo", "Lima" }) Box("city_" + c, 0, 0, null, 0.1f).AddComponent<PuzzleGlobeCity>().cityName = c;
+		});
+	}
+	static void Touch(string city) {
+		GameObject.Find("globe_lens").transform.position = GameObject.Find("city_" + city).transform.position = new Vector3(city.Length * 0.3f - 1, 0.5f, 0);
+		Host.Step();
+	}
+
+	[Fact]
+	public void GlobeSolvedWhenEveryListedCityIsFound() {
+		Profile();
+		Globe();
+		Touch("Lima");
+		Touch("Paris");
+		Assert.False(Done("globe_puzzle_solved"));
+		Touch("Tokyo");
+		Assert.True(Done("globe_puzzle_solved"));
+		Assert.Equal("Success message", Comment());
+		Left("university_inside_deans_office", 2.5f);
+	}
+
+	[Fact]
+	public void GlobeSkip() {
+		Profile();
+		Globe();
+		Skip();
+		Assert.True(Done("globe_puzzle_solved"));
+		Left("university_inside_deans_office", 2.5f);
+	}
+
+	[Fact]
+	public void GoBoardSkipsOnceBothButtonSetsAreSet() {
+		Profile();
+		Enter("swamp_go_puzzle", () => Boot.Add<PuzzleGoManager>("PuzzleManager"));
+		Skip();
+		Host.Step(1.5f);
+		Assert.False(Done("go_puzzle_solved"));
+		Act("set_white_buttons");
+		Used("OnSetBlackButtons");
+		Skip();
+		Assert.True(Done("go_puzzle_solved"));
+		Left("swamp_cabin_inside", 1.5f);
+	}
 }
