@@ -787,4 +787,75 @@ public class PuzzleTests2 : GameTest {
 		Assert.True(Done("go_puzzle_solved"));
 		Left("swamp_cabin_inside", 1.5f);
 	}
+
+	[Fact]
+	public void ArcadeBirdScoresTenThroughTheTotemsAndAHitShowsTheScore() {
+		Profile();
+		BirdManager bird = null;
+		FFDialogManager dialog = null;
+		Enter("hatch_arcade_puzzle", () => {
+			Physics.gravity = new Vector3(-3, 0, 0);
+			var pm = Boot.Add<PuzzleArcadeManager>("PuzzleManager");
+			pm.joystickNeutral = Boot.Add<Renderer>("joystick_neutral").gameObject;
+			pm.joystickMoved = Boot.Add<Renderer>("joystick_moved").gameObject;
+			var templates = Boot.Make("templates", null, false);
+			var totem = Box("totem", 0, 0, templates, 0.1f);
+			totem.GetComponent<BoxCollider>().size = new Vector3(0.1f, 3, 0.1f);
+			totem.GetComponent<BoxCollider>().isTrigger = true;
+			totem.AddComponent<TotemManager>();
+			var down = Box("totem_down", 0, 0.6f, totem, 0.2f);
+			down.GetComponent<Collider>().isTrigger = true;
+			var swing = down.AddComponent<TotemBehaviour>();
+			swing.tweenObject = down; swing.isDown = true;
+			var kreator = Boot.Add<Kreator>("kreator");
+			kreator.transform.position = new Vector3(1.5f, 0, 0);
+			kreator.totems = new[] { totem };
+			var stone = Box("stone_collider1", 1.1f, 0, null, 0.1f);
+			stone.GetComponent<Collider>().isTrigger = true;
+			var game = Boot.Add<FFGameManager>("FFGameManager");
+			Boot.Add<tk2dTextMesh>("pointsText");
+			game.tutorialDialog = Boot.Add<Renderer>("tutorial").gameObject;
+			var parrot = Box("parrot", -0.58f, 0, null, 0.1f);
+			parrot.AddComponent<Rigidbody>();
+			bird = parrot.AddComponent<BirdManager>();
+			bird.speed = 1; bird.parrot = parrot; bird.featherDie = Boot.Make("feather", templates);
+			game.parrot = parrot; game.kreator = kreator.gameObject;
+			Boot.Add<FFDialogManagerPause>("gui_pause").transform.position = new Vector3(3, 0, 0);
+			dialog = Boot.Add<FFDialogManager>("ffl_dialog");
+			dialog.transform.position = new Vector3(3, 0, 0);
+			dialog.scoreText = Boot.Add<tk2dTextMesh>("score", dialog.gameObject).gameObject;
+			dialog.trophy = Boot.Add<tk2dSprite>("trophy", dialog.gameObject);
+			dialog.trophy.gameObject.AddComponent<Renderer>().enabled = false;
+			dialog.trophyParticle = Boot.Add<ParticleSystem>("trophy_particle", dialog.gameObject);
+		});
+		for (int i = 0; i < 5; i++) Host.Click(new Vector3(0, 0.8f, 0));
+		Assert.True(GameObject.Find("joystick_moved").GetComponent<Renderer>().enabled);
+		Assert.False(GameObject.Find("tutorial").GetComponent<Renderer>().enabled);
+		Until(() => bird.state == BirdManager.ParrotState.Hit, 5);
+		Host.Step(1.1f);
+		Assert.Equal(Vector3.zero, dialog.transform.position);
+		Assert.Equal(FFGameManager.current.points + "", dialog.scoreText.GetComponent<tk2dTextMesh>().text);
+		Assert.False(dialog.trophy.GetComponent<Renderer>().enabled);
+		Until(() => Object.FindObjectsOfType(typeof(TotemManager)).Length > 0);
+		Send("hide ffl dialog");
+		Assert.Equal(0, FFGameManager.current.points);
+		var body = bird.GetComponent<Rigidbody>();
+		for (float end = Time.time + 80; !Done("solve_arcade_puzzle"); ) {
+			Assert.True(Time.time < end && bird.state != BirdManager.ParrotState.Hit);
+			if (bird.transform.position.x < -0.6f && body.velocity.x < 0) Host.Click(new Vector3(0, 0.8f, 0));
+			else Host.Step();
+		}
+		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("item").Single(i => i.Element("name").Value == "item_rc_toy").Element("available").Value);
+		Assert.Equal("Success message", Comment());
+		Left("hatch_living_room", 1.5f);
+	}
+
+	[Fact]
+	public void ArcadeSkip() {
+		Profile();
+		Enter("hatch_arcade_puzzle", () => Boot.Add<PuzzleArcadeManager>("PuzzleManager"));
+		Skip();
+		Assert.True(Done("solve_arcade_puzzle"));
+		Left("hatch_living_room", 1.5f);
+	}
 }
