@@ -201,7 +201,7 @@ public class PuzzleScribbleManager : MonoBehaviour {
 		
 		XElement puzzleState = new XElement("puzzle");
 		puzzleState.SetAttributeValue("name", "universisty_inside_scrabble_puzzle");
-		puzzleState.SetAttributeValue("solved", "false");
+		puzzleState.SetAttributeValue("solved", TAMCXML.CheckAction("scrabble_puzzle") ? "true" : "false");
 		puzzleState.SetAttributeValue("result_item", "");
 		
 		foreach(GameObject tileObj in tiles){

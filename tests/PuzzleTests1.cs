@@ -234,44 +234,42 @@ public class PuzzleTests1 : GameTest {
 		Assert.Equal("video_ce_ending", Application.loadedLevelName);
 	}
 
-	// ---- J15 letter tiles: 11 letters on a grid one unit apart; "letter_k" is one slide from its target
+	// ---- J15 letter tiles: 11 letters on a grid one unit apart (at z 1, behind the HUD's colliders that the tiles' rays would
+	// meet); "letter_k" is one slide from its target
 	[Fact]
 	public void LetterTileSlidIntoPlaceSolvesTheScrabbleAndItsPositionIsRestoredAndSaved() {
 		Save();
-		Node("universisty_inside_scrabble_puzzle").Add(new XElement("letter_k", new XAttribute("vector3", "(-0.5, -0.5, 0.0)"),
-			new XAttribute("curx", 1), new XAttribute("cury", 1), new XAttribute("finx", 1), new XAttribute("finy", 0)));
-		MoveTile k = null;
+		var node = Node("universisty_inside_scrabble_puzzle");
+		for (int y = 0, n = 0; y < 3; y++) for (int x = 0; x < 4; x++) if (x != 1 || y != 0)
+			node.Add(new XElement("letter_" + n++, new XAttribute("vector3", "(" + (x - 1.5f) + ", " + (0.5f - y) + ", 1.0)"),
+				new XAttribute("curx", x), new XAttribute("cury", y), new XAttribute("finx", x), new XAttribute("finy", x == 1 && y == 1 ? 0 : y)));
 		Next("university_inside_main_hall");
 		Enter("university_inside_scrabble_puzzle", () => {
-			Boot.Add<PuzzleScribbleManager>("PuzzleScrabbleManager");
+			for (int y = 0, n = 0; y < 3; y++) for (int x = 0; x < 4; x++) if (x != 1 || y != 0) {
+				var t = Box("tile" + n, 5, 5, 1, null, typeof(MoveTile));
+				t.tag = "letter";
+				t.GetComponent<MoveTile>().finalX = x; t.GetComponent<MoveTile>().finalY = n == 4 ? 0 : y;
+				Boot.Add<tk2dSprite>("letter_" + n++, t);
+			}
+			for (int i = -1; i <= 4; i++) { Box("border", i - 1.5f, 1.5f, 1); Box("border", i - 1.5f, -2.5f, 1); }
+			for (int y = 0; y < 3; y++) { Box("border", -2.5f, 0.5f - y, 1); Box("border", 2.5f, 0.5f - y, 1); }
 			Boot.Add<tk2dSpriteAnimator>("slot_anim");
 			Result("item_book");
-			int n = 0;
-			for (int y = 0; y < 3; y++) for (int x = 0; x < 4; x++) {
-				if (x == 1 && y == 0) continue;
-				var t = Box(x == 1 && y == 1 ? "tile_k" : "tile" + n, x == 1 && y == 1 ? 5 : x - 1.5f, 0.5f - y, 0, null, typeof(MoveTile));
-				t.tag = "letter";
-				Boot.Add<tk2dSprite>(x == 1 && y == 1 ? "letter_k" : "letter_" + n++, t);
-				var m = t.GetComponent<MoveTile>();
-				m.currentX = m.finalX = x; m.currentY = m.finalY = y;
-				if (x == 1 && y == 1) { k = m; m.finalY = 0; }
-			}
-			for (int i = -1; i <= 4; i++) { Box("border", i - 1.5f, 1.5f); Box("border", i - 1.5f, -2.5f); }
-			for (int y = 0; y < 3; y++) { Box("border", -2.5f, 0.5f - y); Box("border", 2.5f, 0.5f - y); }
+			Boot.Add<PuzzleScribbleManager>("PuzzleScrabbleManager");
 		});
-		Assert.Equal(new Vector3(-0.5f, -0.5f, 0), k.transform.position);
-		Assert.Equal(1, k.currentY);
-		Host.Click(GameObject.Find("tile4"));
-		Assert.Equal(new Vector3(0.5f, -0.5f, 0), GameObject.Find("tile4").transform.position);
+		var k = GameObject.Find("tile4").GetComponent<MoveTile>();
+		Assert.Equal(new Vector3(-0.5f, -0.5f, 1), k.transform.position);
+		Host.Click(GameObject.Find("tile5"));
+		Assert.Equal(new Vector3(0.5f, -0.5f, 1), GameObject.Find("tile5").transform.position);
 		Assert.False(Done("scrabble_puzzle"));
 		Host.Click(k.gameObject);
 		Host.Step(0.5f);
 		Assert.Equal(0.5f, k.transform.position.y, 3);
 		Assert.True(Done("scrabble_puzzle"));
 		Leaves("university_inside_main_hall", 6.5f);
-		var node = Disk().Descendants("puzzle").Single(p => p.Attribute("name").Value == "universisty_inside_scrabble_puzzle");
+		node = Disk().Descendants("puzzle").Single(p => p.Attribute("name").Value == "universisty_inside_scrabble_puzzle");
 		Assert.Equal("true", node.Attribute("solved").Value);
-		Assert.Equal("0", node.Element("letter_k").Attribute("cury").Value);
+		Assert.Equal("0", node.Element("letter_4").Attribute("cury").Value);
 	}
 
 	// The reward shown and given by "activate result item".
