@@ -48,6 +48,17 @@ public class PuzzleTests1 : GameTest {
 		}
 	}
 
+	// The tablet the HUD holds, for "tablet set log" and "tablet display glow", where the HUD brings none.
+	static void Tablet() {
+		if (UnityEngine.Object.FindObjectsOfType(typeof(TabletManager)).Length > 0) return;
+		var tm = Boot.Add<TabletManager>("TabletManager");
+		tm.tablet = tm.gameObject;
+		tm.tempLog = Sprite("temp_log", tm.gameObject);
+		tm.tempLogText = Boot.Add<tk2dTextMesh>("temp_log_text", tm.gameObject).gameObject;
+		tm.tabletDisplayGlow = Sprite("tablet_display_glow", tm.gameObject);
+		foreach (var n in new[] { "log", "crew", "objectives", "log_button_back", "crew_button_back", "objectives_button_back" }) Boot.Make(n, tm.gameObject);
+	}
+
 	// Waits for the HUD's skip button to charge, then presses it.
 	void Skip() {
 		var skip = GameObject.Find("skip_button");
@@ -158,9 +169,9 @@ public class PuzzleTests1 : GameTest {
 	}
 
 	// ---- J13 gate keys, in the zoom panel zzone_gate_lock
-	GameObject Panel(string zone, Action<GameObject> build) {
+	GameObject Panel(string zone, Action<GameObject> build, string level = "houses_gate") {
 		GameObject call = null;
-		Enter("houses_gate", () => {
+		Enter(level, () => {
 			Camera.main.gameObject.AddComponent<CameraZoom>();
 			var panel = Boot.Make(zone);
 			panel.AddComponent<ZZoneShow>();
@@ -318,5 +329,170 @@ public class PuzzleTests1 : GameTest {
 		Skip();
 		Assert.True(Done("solve_arcade_puzzle"));
 		Leaves("hatch_living_room", 1.5f);
+	}
+
+	[Fact]
+	public void LetterTilesSkip() {
+		Save();
+		Next("university_inside_main_hall");
+		Enter("university_inside_scrabble_puzzle", () => {
+			Boot.Add<tk2dSpriteAnimator>("slot_anim");
+			Result("item_book");
+			Boot.Add<PuzzleScribbleManager>("PuzzleScrabbleManager");
+		});
+		Skip();
+		Assert.True(Done("scrabble_puzzle"));
+		Leaves("university_inside_main_hall", 6.5f);
+	}
+
+	// ---- J17 fridge arrow pads, panel zzone_fridge_puzzle
+	[Fact]
+	public void FridgeArrowPadsAllAtFaceZeroSolveTheirOwnNodeAndFacesAreRestoredAndSaved() {
+		Save();
+		var node = Node("zzone_fridge_puzzle");
+		for (int i = 1; i <= 9; i++) node.Element("arrow" + i).Value = i == 1 ? "7" : i == 5 ? "6" : "0";
+		Panel("zzone_fridge_puzzle", p => {
+			Boot.Add<PuzzleArrowManager>("PuzzleArrowManager", p);
+			for (int i = 1; i <= 9; i++) Box("puzzle_sprite_0" + i, -0.6f + 0.3f * ((i - 1) % 3), 0.3f + 0.2f * ((i - 1) / 3), 0, p, typeof(tk2dSprite), typeof(PuzzleArrowElementRotate));
+		}, "drivein_airstream");
+		var pad5 = GameObject.Find("puzzle_sprite_05");
+		Assert.Equal(6, pad5.GetComponent<PuzzleArrowElementRotate>().arrow_face);
+		Assert.Equal("drive_in_inside_fridge_puzzle_pad_65", pad5.GetComponent<tk2dSprite>().spriteName);
+		Host.Click(pad5);
+		Assert.Equal("drive_in_inside_fridge_puzzle_pad_75", pad5.GetComponent<tk2dSprite>().spriteName);
+		Assert.False(Done("fridge_picture_puzzle"));
+		Host.Click(pad5);
+		Host.Click(GameObject.Find("puzzle_sprite_01"));
+		Assert.True(Done("fridge_picture_puzzle") && Done("puzzle_arrow"));
+		Host.Step(1);
+		Assert.Equal(Vector3.zero, GameObject.Find("zzone_fridge_puzzle").transform.localScale);
+		node = Disk().Descendants("puzzle").Single(p => p.Attribute("name").Value == "zzone_fridge_puzzle");
+		Assert.Equal("true", node.Attribute("solved").Value);
+		Assert.Equal("0", node.Element("arrow5").Value);
+		Assert.Null(Disk().Descendants("puzzle").Single(p => p.Attribute("name").Value == "zzone_frizider").Attribute("solved"));
+	}
+
+	// ---- J18 cables: each head dragged into its slot
+	static readonly string[] Heads = { "cable1_head", "cable2_head", "cable3_head", "cable4_head", "cableB1_head", "cableB2_head", "cableB3_head", "cableB4_head" };
+	static readonly float[][] Homes = { new[] { -1.1f, -1.01f }, new[] { -0.53f, -1.01f }, new[] { 0.05f, -1.01f }, new[] { 0.66f, -1.01f },
+		new[] { 0.8f, 0.7f }, new[] { 0.8f, 0.4f }, new[] { 0.45f, 0.4f }, new[] { 0.45f, 0.7f } };
+	void Cables() {
+		Next("drivein_main");
+		Enter("drivein_puzzle_cables", () => {
+			var pm = Boot.Add<PuzzleCablesManager>("PuzzleManager");
+			for (int i = 1; i <= 4; i++) {
+				var lamp = Sprite("lamp" + i);
+				var spark = Box("spark" + i, -1.5f + 0.3f * i, 0.5f, 0, null, typeof(PuzzleCablesSpark));
+				var cap = Box("cap" + i, 0.2f + 0.3f * i, 0.85f, 0, null, typeof(PuzzleCablesSpark));
+				spark.GetComponent<Collider>().isTrigger = cap.GetComponent<Collider>().isTrigger = true;
+				typeof(PuzzleCablesManager).GetField("lamp" + i).SetValue(pm, lamp);
+				typeof(PuzzleCablesManager).GetField("spark" + i).SetValue(pm, spark);
+				typeof(PuzzleCablesManager).GetField("cap" + i).SetValue(pm, cap);
+			}
+			for (int i = 0; i < 8; i++) Box(Heads[i], Homes[i][0], Homes[i][1], 0, null, typeof(PuzzleCablesDrag), typeof(Rigidbody)).GetComponent<Rigidbody>().isKinematic = true;
+		});
+	}
+	static void Drag(string head, string slot) {
+		Host.Press(GameObject.Find(head));
+		Host.MoveTo(GameObject.Find(slot).transform.position);
+		Host.Step();
+		Host.Release();
+		Host.Step(1);
+	}
+
+	[Fact]
+	public void CablesInTheirSlotsSolveTheBoardAndTheHeadsAreRestoredAndSaved() {
+		Save();
+		var node = Node("drivein_puzzle_cables");
+		for (int i = 1; i <= 4; i++) node.Element("cap" + i).Value = "cableB" + i + "_head";
+		Cables();
+		Assert.Equal("cap3", GameObject.Find("cableB3_head").transform.parent.name);
+		Drag("cable1_head", "spark2");
+		Assert.Equal("spark2", GameObject.Find("cable1_head").transform.parent.name);
+		Drag("cable3_head", "cap4");
+		Assert.Null(GameObject.Find("cable3_head").transform.parent);
+		Assert.Equal(new Vector3(0.05f, -1.01f, 0), GameObject.Find("cable3_head").transform.position);
+		Drag("cable1_head", "spark1"); Drag("cable2_head", "spark4"); Drag("cable3_head", "spark2");
+		Assert.False(Done("cables_puzzle"));
+		Drag("cable4_head", "spark3");
+		Assert.True(Done("cables_puzzle"));
+		Assert.Equal("Success message", GameObject.Find("comment_text").GetComponent<tk2dTextMesh>().text);
+		Leaves("drivein_main", 1.5f);
+		node = Disk().Descendants("puzzle").Single(p => p.Attribute("name").Value == "drivein_puzzle_cables");
+		Assert.Equal("true", node.Attribute("solved").Value);
+		Assert.Equal("cable3_head", node.Element("spark2").Value);
+	}
+
+	[Fact]
+	public void CablesSkip() {
+		Save();
+		Cables();
+		Skip();
+		Assert.True(Done("cables_puzzle"));
+		Leaves("drivein_main");
+	}
+
+	// ---- J19 cash register: 10, 7, 50, then the handle
+	void Register() {
+		Save("put_cashregister_button");
+		Enter("gas_station_inside_cashregister", () => {
+			Boot.Add<PuzzleCashregister>("PuzzleManager");
+			var buttons = new[] { "hotspot_button_10", "button ten pressed", "hotspot_button_7", "button seven pressed", "hotspot_button_50", "button fifty pressed", "hotspot_handle", "check price" };
+			for (int i = 0; i < 8; i += 2) {
+				var b = Box(buttons[i], -0.9f + 0.4f * i, 0.5f, 0, null, typeof(HotspotClick));
+				b.GetComponent<HotspotClick>().actionMessage = buttons[i + 1];
+				b.GetComponent<Collider>().enabled = i == 0 || i == 6;
+			}
+			foreach (var n in new[] { "sprite_number1", "sprite_number7", "sprite_number5", "sprite_cashbox_open" }) Boot.Add<Renderer>(n).enabled = false;
+			Boot.Add<tk2dSpriteAnimator>("cashregister_handle");
+			Box("zz_call", 0, -0.5f).GetComponent<Collider>().enabled = false;
+		});
+	}
+
+	[Fact]
+	public void CashRegisterTenSevenFiftyAndTheHandleOpenTheCashboxAndAnEarlyPullOnlyAnimates() {
+		Register();
+		Host.Click(GameObject.Find("hotspot_handle"));
+		Assert.Equal("cashmashine_handle", GameObject.Find("cashregister_handle").GetComponent<tk2dSpriteAnimator>().playing);
+		Assert.False(Done("cash_register_puzzle"));
+		Host.Step(1.2f);
+		foreach (var b in new[] { "hotspot_button_10", "hotspot_button_7", "hotspot_button_50", "hotspot_handle" }) Host.Click(GameObject.Find(b));
+		Assert.True(Done("cash_register_puzzle") && Done("hotspot_pump_handle") && Done("hotspot_pump"));
+		Assert.True(GameObject.Find("zz_call").GetComponent<Collider>().enabled);
+		Assert.True(GameObject.Find("sprite_cashbox_open").GetComponent<Renderer>().enabled);
+		Host.Step(1.2f);
+		Assert.False(GameObject.Find("hotspot_handle").GetComponent<Collider>().enabled);
+	}
+
+	[Fact]
+	public void CashRegisterSkips() {
+		Register();
+		Skip();
+		Assert.True(Done("cash_register_puzzle"));
+	}
+
+	// ---- J20 chess piece, panel zzone_table
+	[Fact]
+	public void ChessPieceOnA4SolvesTheTableAndOnAXFlashesRed() {
+		Save("lens_picked");
+		Panel("zzone_table", p => {
+			Box("piece", -0.5f, 0.5f, 0, p, typeof(PuzzleChessDrag));
+			foreach (var h in new[] { "hotspot_A0", "hotspot_A4", "hotspot_AX" })
+				Box(h, h == "hotspot_A0" ? -0.5f : h == "hotspot_A4" ? 0.5f : 0, 0.5f, 0.2f, p).GetComponent<Collider>().center = new Vector3(0, 0, 0.3f);
+			foreach (var r in new[] { "a4", "question_red", "question_yellow" }) Boot.Add<Renderer>(r, p).enabled = r == "question_yellow";
+			Tablet();
+		}, "university_inside_library");
+		var piece = GameObject.Find("piece");
+		Host.Press(piece); Host.MoveTo(GameObject.Find("hotspot_AX").transform.position - new Vector3(0, 0, 0.5f)); Host.Release();
+		Assert.Equal("hotspot_AX", piece.transform.parent.name);
+		Assert.True(GameObject.Find("question_red").GetComponent<Renderer>().enabled);
+		Assert.False(Done("chess_puzzle_solved"));
+		Host.Step(1);
+		Host.Press(piece); Host.MoveTo(GameObject.Find("hotspot_A4").transform.position - new Vector3(0, 0, 0.5f)); Host.Release();
+		Assert.Equal("hotspot_A4", piece.transform.parent.name);
+		Assert.True(GameObject.Find("a4").GetComponent<Renderer>().enabled);
+		Assert.True(Done("chess_puzzle_solved") && Done("library_desk_done"));
+		Host.Step(3);
+		Assert.Equal(Vector3.zero, GameObject.Find("zzone_table").transform.localScale);
 	}
 }

@@ -354,7 +354,7 @@ namespace UnityEngine {
 				}
 			foreach (var key in touching.Where(k => !now.Contains(k)).ToArray()) {
 				Collider[] pair;
-				if (!lastPairs.TryGetValue(key, out pair) || !pair[0] || !pair[1]) continue;
+				if (!lastPairs.TryGetValue(key, out pair) || !pair[0] || !pair[1] || !pair[0].enabled || !pair[1].enabled) continue; // no exit for a disabled collider, as in Unity
 				SendMessage(pair[0].gameObject, "OnTriggerExit", pair[1], false, true);
 				SendMessage(pair[1].gameObject, "OnTriggerExit", pair[0], false, true);
 			}
