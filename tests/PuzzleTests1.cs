@@ -495,4 +495,192 @@ public class PuzzleTests1 : GameTest {
 		Host.Step(3);
 		Assert.Equal(Vector3.zero, GameObject.Find("zzone_table").transform.localScale);
 	}
+
+	// ---- J21 dean's door: digits 6-2-8, then symbols 6-2-7 and the knob
+	[Fact]
+	public void DeansDoorDigitsThenSymbolsAndTheKnobOpenItWithValuesRestoredAndSaved() {
+		Save("put_doffice_part1", "put_doffice_part2", "put_doffice_part3");
+		Node("university_inside_deans_office_door_puzzle").Element("symbol1").Value = "5";
+		PuzzleDeansDoorManager door = null;
+		Next("university_inside_left_wing");
+		Enter("university_inside_deans_office_door_puzzle", () => {
+			door = Boot.Add<PuzzleDeansDoorManager>("PuzzleManager");
+			door.pointer01 = Boot.Make("pointer01"); door.pointer02 = Boot.Make("pointer02"); door.pointer03 = Boot.Make("pointer03");
+			door.number01Label = Boot.Add<tk2dTextMesh>("number01").gameObject;
+			door.number02Label = Boot.Add<tk2dTextMesh>("number02").gameObject;
+			door.number03Label = Boot.Add<tk2dTextMesh>("number03").gameObject;
+			Boot.Make("puzzle_blocker"); Sprite("door_knob"); Sprite("door_knob_down");
+		});
+		Assert.Equal(0.444f, GameObject.Find("puzzle_blocker").transform.position.y, 3);
+		Assert.Equal(5, door.symbol01);
+		for (int i = 0; i < 6; i++) door.Pointer1up();
+		for (int i = 0; i < 2; i++) door.Pointer2up();
+		for (int i = 0; i < 2; i++) door.Pointer3down();
+		Assert.Equal("8", door.number03Label.GetComponent<tk2dTextMesh>().text);
+		Assert.Equal(0.684f, GameObject.Find("puzzle_blocker").transform.position.y, 3);
+		Host.Step(4.5f);
+		Assert.Equal(0.82f, GameObject.Find("puzzle_blocker").transform.position.y, 3);
+		var actions = GameObject.Find("ActionManager");
+		Call(actions.GetComponent<Actions>(), "OnKnobPull");
+		Host.Step(1.5f);
+		Assert.False(Done("deans_puzzle"));
+		Assert.Equal(1, GameObject.Find("door_knob_down").GetComponent<SpriteMan>().color.a, 2);
+		door.Symbol1press();
+		for (int i = 0; i < 2; i++) door.Symbol2press();
+		for (int i = 0; i < 7; i++) door.Symbol3press();
+		Call(actions.GetComponent<Actions>(), "OnKnobPull");
+		Assert.True(Done("deans_puzzle"));
+		Assert.Equal("Success message", GameObject.Find("comment_text").GetComponent<tk2dTextMesh>().text);
+		Leaves("university_inside_left_wing", 2.5f);
+		var node = Disk().Descendants("puzzle").Single(p => p.Attribute("name").Value == "university_inside_deans_office_door_puzzle");
+		Assert.Equal("true", node.Attribute("solved").Value);
+		Assert.Equal("628627", string.Concat(new[] { "doffice1", "doffice2", "doffice3", "symbol1", "symbol2", "symbol3" }.Select(e => node.Element(e).Value)));
+	}
+
+	[Fact]
+	public void DeansDoorSkips() {
+		Save("put_doffice_part1", "put_doffice_part2", "put_doffice_part3");
+		Next("university_inside_left_wing");
+		Enter("university_inside_deans_office_door_puzzle", () => {
+			var door = Boot.Add<PuzzleDeansDoorManager>("PuzzleManager");
+			door.number01Label = Boot.Add<tk2dTextMesh>("number01").gameObject;
+			door.number02Label = Boot.Add<tk2dTextMesh>("number02").gameObject;
+			door.number03Label = Boot.Add<tk2dTextMesh>("number03").gameObject;
+			Boot.Make("puzzle_blocker");
+		});
+		Skip();
+		Assert.True(Done("deans_puzzle"));
+		Leaves("university_inside_left_wing", 2.5f);
+	}
+
+	// ---- J22 dean's safe: left to 16, right to 34, left to 65
+	[Fact]
+	public void DeansSafeDialOpensTheSafeAndAFirstTurnTheWrongWayOnlyTurnsIt() {
+		Save();
+		PuzzleDeansSafeKnob safe = null;
+		Enter("university_inside_deans_office", () => {
+			safe = Boot.Add<PuzzleDeansSafeKnob>("PuzzleDeansSafeKnob");
+			safe.knob = Boot.Make("knob"); safe.waveSafe = 1;
+			Box("knob_safe").tag = "hintableobject"; Box("handle", 0.5f, 0.5f); Box("chair", 1, 0.5f);
+			Box("knob_left", -0.5f, 0.5f, 0, null, typeof(HotspotClick)).GetComponent<HotspotClick>().actionMessage = "knob left";
+			Box("knob_right", 0.5f, 0.7f, 0, null, typeof(HotspotClick)).GetComponent<HotspotClick>().actionMessage = "knob right";
+		});
+		var left = GameObject.Find("knob_left"); var right = GameObject.Find("knob_right");
+		Host.Click(right);
+		Assert.Equal(1, safe.waveSafe);
+		foreach (var c in new string('L', 36) + "R" + new string('L', 30)) Host.Click(c == 'L' ? left : right);
+		Assert.False(Done("safe_opened"));
+		Host.Click(left);
+		Assert.True(Done("safe_opened") && Done("hotspot_safe"));
+		Assert.Equal("hintableobject", GameObject.Find("handle").tag);
+		Assert.Equal("Untagged", GameObject.Find("knob_safe").tag);
+	}
+
+	// ---- J23 fish pairs
+	void Fish() {
+		Save("activate_fish_puzzle");
+		Next("swamp_cabin_inside");
+		Enter("swamp_cabin_fish_puzzle", () => {
+			Boot.Add<PuzzleFishManager>("PuzzleManager");
+			for (int i = 1; i <= 11; i++) {
+				var part = Box("fish_part" + i.ToString("00"), -1.5f + 0.3f * i, i % 2 == 0 ? 0.5f : 0.8f, 0, null, typeof(PuzzleFishPart));
+				part.GetComponent<PuzzleFishPart>().smer = 1;
+				part.AddComponent<Renderer>(); part.AddComponent<tk2dSprite>(); part.AddComponent<SpriteMan>();
+			}
+			for (int i = 1; i <= 5; i++) { Sprite("ring0" + i + "a"); Sprite("ring0" + i + "b"); }
+			var blocker = Box("fish_blocker", 0, 0.65f, -1);
+			blocker.GetComponent<Collider>().size = new Vector3(4, 0.6f, 0.1f);
+			blocker.GetComponent<Collider>().enabled = false;
+			Boot.Add<Animation>("slider");
+			Result("item_laser_ring");
+		});
+	}
+
+	[Fact]
+	public void FishPairsSolveThePuzzleAndAWrongPairTurnsBack() {
+		Fish();
+		Host.Click(GameObject.Find("fish_part01")); Host.Click(GameObject.Find("fish_part02"));
+		Assert.True(GameObject.Find("fish_blocker").GetComponent<Collider>().enabled);
+		Host.Step(4.5f);
+		Assert.Equal(0, GameObject.Find("fish_part02").transform.eulerAngles.z, 1);
+		Assert.False(GameObject.Find("fish_blocker").GetComponent<Collider>().enabled);
+		foreach (var pair in new[] { "01", "03", "02", "09", "04", "06", "05", "07", "08", "11" }) {
+			Host.Click(GameObject.Find("fish_part" + pair));
+			if (GameObject.Find("fish_blocker").GetComponent<Collider>().enabled) Host.Step(2.5f);
+		}
+		Assert.True(Done("solve_fish_puzzle"));
+		Assert.NotNull(GameObject.Find("fish_part10"));
+		Leaves("swamp_cabin_inside", 8.5f);
+		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("item").Single(i => i.Element("name").Value == "item_laser_ring").Element("available").Value);
+	}
+
+	[Fact]
+	public void FishPairsSkip() {
+		Fish();
+		Skip();
+		Assert.True(Done("solve_fish_puzzle"));
+		Leaves("swamp_cabin_inside", 8.5f);
+	}
+
+	// ---- J24/J25 fridge digits and pins, in the fridge's zoom panel
+	PuzzleFridgeManager Fridge(params string[] actions) {
+		Save(actions);
+		Panel("zzone_fridge", p => {
+			for (int i = 1; i <= 8; i++) {
+				var n = Box("number0" + i, -0.7f + 0.2f * i, 0.8f, 0, p, typeof(tk2dTextMesh), typeof(Renderer), typeof(PuzzleFridgeNumbers));
+				n.GetComponent<Renderer>().enabled = false;
+			}
+			Boot.Add<Animation>("door", p);
+			for (int i = 1; i <= 3; i++) { Box("plocica0" + i, -0.5f, 0.2f + 0.15f * i, 0, p, typeof(PuzzleLockPin)); Boot.Make("cylinder0" + i, p); }
+			Sprite("button", p).AddComponent<PuzzlePinLockButton>().gameObject.AddComponent<BoxCollider>().size = new Vector3(0.1f, 0.1f, 0.1f);
+			GameObject.Find("button").transform.localPosition = new Vector3(1, 0.5f, 0);
+			foreach (var r in new[] { "button_press", "fridge_door_close", "fridge_door_open", "lock", "unlock" }) Boot.Add<Renderer>(r, p).enabled = r == "fridge_door_close" || r == "lock";
+			Boot.Add<PuzzleFridgeManager>("PuzzleFridgeManager", p);
+		}, "hatch_control_room");
+		return GameObject.Find("PuzzleFridgeManager").GetComponent<PuzzleFridgeManager>();
+	}
+
+	[Fact]
+	public void FridgeDigits12875549OpenTheLock() {
+		Fridge("activate_uv_lamps");
+		Assert.True(GameObject.Find("number06").GetComponent<Renderer>().enabled);
+		var code = "12875549";
+		for (int i = 0; i < 8; i++) for (int k = 0; k < code[i] - '0'; k++) {
+			Assert.False(Done("fridge_lock_numbers"));
+			Host.Click(GameObject.Find("number0" + (i + 1)));
+		}
+		Assert.Equal("9", GameObject.Find("number08").GetComponent<tk2dTextMesh>().text);
+		Assert.True(Done("fridge_lock_numbers"));
+		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("item").Single(i => i.Element("name").Value == "item_chloroform").Element("available").Value);
+		Host.Step(1.2f);
+		Assert.Equal("hatch_fridge_lock_door", GameObject.Find("door").GetComponent<Animation>().playing);
+	}
+
+	[Fact]
+	public void FridgePinsTwoOneZeroOpenTheFridgeOnceTheLampsAreOnAndWrongPinsReset() {
+		Fridge("activate_uv_lamps");
+		Host.Click(GameObject.Find("button"));
+		Host.Step(2.5f);
+		Assert.False(Done("open_fridge"));
+		Assert.False(GameObject.Find("button_press").GetComponent<Renderer>().enabled);
+		Assert.Equal(0.15f, GameObject.Find("cylinder01").transform.position.y, 3);
+		foreach (var n in new[] { 1, 1, 2, 3 }) { Host.Click(GameObject.Find("plocica0" + n)); Host.Step(0.6f); }
+		Assert.Equal(0.46f, GameObject.Find("plocica01").transform.position.x, 3);
+		Host.Click(GameObject.Find("button"));
+		Host.Step(1.2f);
+		Assert.True(Done("open_fridge"));
+		Assert.True(GameObject.Find("fridge_door_open").GetComponent<Renderer>().enabled);
+		Host.Step(2);
+		Assert.Equal(Vector3.zero, GameObject.Find("zzone_fridge").transform.localScale);
+	}
+
+	[Fact]
+	public void FridgePinsDoNothingWithoutTheLamps() {
+		var fridge = Fridge();
+		foreach (var n in new[] { 1, 1, 2, 3 }) Host.Click(GameObject.Find("plocica0" + n));
+		Host.Click(GameObject.Find("button"));
+		Host.Step(2.5f);
+		Assert.False(Done("open_fridge"));
+		Assert.False(GameObject.Find("button_press").GetComponent<Renderer>().enabled);
+	}
 }

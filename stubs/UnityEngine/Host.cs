@@ -392,6 +392,7 @@ namespace UnityEngine {
 			Resume(false);
 			if (OnFrame != null) OnFrame();
 			Each("LateUpdate");
+			DestroyDue(); // objects destroyed in the frame are gone before the end of the frame, as in Unity
 			Resume(true);
 			DestroyDue();
 			if (pendingLevel != null) { var level = pendingLevel; pendingLevel = null; LoadNow(level); }
