@@ -683,4 +683,170 @@ public class PuzzleTests1 : GameTest {
 		Assert.False(Done("open_fridge"));
 		Assert.False(GameObject.Find("button_press").GetComponent<Renderer>().enabled);
 	}
+
+	// ---- J26 gesture: one stroke through dots 0-1-2-4-6-7-8 (a Z on a 3x3 grid)
+	static void Stroke(params int[] dots) {
+		Host.Press(GameObject.Find("dot" + dots[0]));
+		foreach (var d in dots.Skip(1)) Host.MoveTo(GameObject.Find("dot" + d).transform.position);
+		Host.Release();
+	}
+
+	[Fact]
+	public void GestureZStrokeOpensTheUniversityDoorAndAnotherStrokeResets() {
+		Save("chapter3_started");
+		Panel("zzone_gesture", p => {
+			var gm = Boot.Add<PuzzleGestureManager>("GestureManager", p);
+			gm.gestureDotsIndex = new int[7];
+			Boot.Add<TrailRenderer>("trail", p);
+			Box("zz_background", 0, 0.5f, 0.5f, p).GetComponent<Collider>().size = new Vector3(1.5f, 1, 0.1f);
+			for (int i = 0; i < 9; i++) Box("dot" + i, -0.4f + 0.4f * (i % 3), 0.8f - 0.3f * (i / 3), 0, p, typeof(tk2dSprite), typeof(PuzzleGestureDotTest)).GetComponent<PuzzleGestureDotTest>().dotId = i;
+			Boot.Add<Renderer>("button_enter_press", p).enabled = false;
+			Box("circle_screen1", 1.5f, 0.8f).tag = "hintableobject";
+			Box("hotspot_touch_letter", 5, 5);
+			Sprite("open_door");
+		}, "university_main");
+		Stroke(0, 1, 2, 5, 8);
+		Assert.False(Done("solve_gesture"));
+		Assert.Equal(120 / 255f, GameObject.Find("dot5").GetComponent<tk2dSprite>().color.a, 3);
+		Stroke(0, 1, 2, 4, 6, 7, 8);
+		Assert.True(Done("solve_gesture"));
+		Assert.True(GameObject.Find("button_enter_press").GetComponent<Renderer>().enabled);
+		Assert.Equal("Untagged", GameObject.Find("circle_screen1").tag);
+		Assert.True(TAMCXML.GetObjectiveFinish(10));
+		Host.Step(3);
+		Assert.Equal(Vector3.zero, GameObject.Find("zzone_gesture").transform.localScale);
+	}
+
+	// ---- J28 hatch valves: from the scramble 4,3,1,2, valves 1, 2, 3, 4, 4, 4
+	void Hatch() {
+		Save("activate_hatch_door_puzzle");
+		Next("hatch_main");
+		Enter("hatch_door_puzzle", () => {
+			Boot.Add<PuzzleHatchDoorManager>("PuzzleManager");
+			for (int i = 1; i <= 4; i++) { Box("valve_small_0" + i, -0.9f + 0.4f * i, 0.5f, 0, null, typeof(PuzzleHatchValve)); Boot.Make("clipper_0" + i); }
+			Boot.Make("valve_big");
+		});
+	}
+
+	[Fact]
+	public void HatchValvesFromTheScrambleOpenTheDoor() {
+		Hatch();
+		var hatch = GameObject.Find("PuzzleManager").GetComponent<PuzzleHatchDoorManager>();
+		Assert.Equal("4312", "" + hatch.stormGlass1 + hatch.stormGlass2 + hatch.stormGlass3 + hatch.stormGlass4);
+		foreach (var v in new[] { 1, 2, 3, 4, 4 }) Host.Click(GameObject.Find("valve_small_0" + v));
+		Assert.False(Done("solve_hatch_door_puzzle"));
+		Host.Click(GameObject.Find("valve_small_04"));
+		Assert.True(Done("solve_hatch_door_puzzle"));
+		Assert.Equal("Success message", GameObject.Find("comment_text").GetComponent<tk2dTextMesh>().text);
+		Leaves("hatch_main", 1.5f);
+	}
+
+	[Fact]
+	public void HatchValvesSkip() {
+		Hatch();
+		Skip();
+		Assert.True(Done("solve_hatch_door_puzzle"));
+		Leaves("hatch_main", 1.5f);
+	}
+
+	// ---- J29 hotplate: skillet, smola, ash, paper, scoop
+	// An inventory item dropped on a hotspot: the drop's pair check (the stand-in's HUD puts each slot's collider level with its item).
+	static void Use(string item, string hotspot) {
+		Assert.True(GameObject.Find("InventoryManager").GetComponent<InventoryManager>().CheckPair(item, hotspot));
+		Host.Step(1.2f);
+	}
+
+	[Fact]
+	public void HotplateSkilletSmolaAshPaperScoopGiveTheResult() {
+		Save();
+		var hud = TAMCXML.SaveGameXML().Root.Element("hud");
+		hud.Element("pos1").Value = "item_smola"; hud.Element("pos2").Value = "item_cup_with_ashes"; hud.Element("pos3").Value = "item_cup_with_paper";
+		Next("gas_station_inside");
+		Enter("gas_station_inside_hotplate_puzzle", () => {
+			Boot.Add<PuzzleHotplate>("PuzzleManager");
+			foreach (var s in new[] { "sprite_iron_skilet", "sprite_smola", "sprite_ashes", "sprite_paper", "scoop" }) Sprite(s).GetComponent<Renderer>().enabled = false;
+			Boot.Add<Animation>("mixing_scoop");
+			var uses = new[] { "item_smola", "OnPutSmola", "item_cup_with_ashes", "OnPutAsh", "item_cup_with_paper", "OnPutPaper" };
+			for (int i = 0; i < 6; i += 2) {
+				var h = Box("hotspot_" + uses[i], -0.6f + 0.3f * i, 0.6f, 0, null, typeof(Renderer), typeof(Hotspot)).GetComponent<Hotspot>();
+				h.myAction = "use_" + uses[i]; h.resultAction = uses[i + 1];
+			}
+			Result("item_glass_bowl");
+		});
+		var actions = GameObject.Find("ActionManager").GetComponent<Actions>();
+		Call(actions, "OnPutIronSkillet");
+		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("action").Single(a => a.Element("name").Value == "put_smola").Element("available").Value);
+		Use("item_smola", "hotspot_item_smola");
+		Assert.True(Done("use_item_smola"));
+		Use("item_cup_with_ashes", "hotspot_item_cup_with_ashes");
+		Use("item_cup_with_paper", "hotspot_item_cup_with_paper");
+		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("action").Single(a => a.Element("name").Value == "use_scoop").Element("available").Value);
+		Call(actions, "OnUseScoop");
+		Assert.Equal("mixing_scoop", GameObject.Find("mixing_scoop").GetComponent<Animation>().playing);
+		Host.Step(3);
+		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("item").Single(i => i.Element("name").Value == "item_glass_bowl").Element("available").Value);
+		Leaves("gas_station_inside", 3.5f);
+	}
+
+	// ---- J30 jukebox: records and coin placed, songs 1..5, play
+	void Jukebox() {
+		Save("put_record_1", "put_record_2", "put_record_3", "insert_jukebox_coin");
+		Next("houses_basement");
+		Enter("houses_basement_jukebox_puzzle", () => {
+			Boot.Add<PuzzleJukeboxManager>("PuzzleManager");
+			foreach (var b in new[] { "song_button1", "song_button2", "song_button3", "song_button4", "song_button5", "song_button6", "song_button_play", "song_button_stop" })
+				Box(b, b.Length == 12 ? -1.55f + 0.3f * (b[11] - '0') : b.EndsWith("play") ? 0.6f : 0.9f, b.Length == 12 ? 0.5f : 0.8f, 0, null, typeof(Renderer), typeof(PuzzleJukeboxButton)).GetComponent<Renderer>().enabled = false;
+			for (int i = 1; i <= 8; i++) Boot.Add<Renderer>("song_names" + i).enabled = false;
+			Box("button_blocker", 0, 0.6f, -1).GetComponent<Collider>().size = new Vector3(3.4f, 0.7f, 0.1f);
+			Sprite("door_open"); Sprite("door_close"); Sprite("song_numbers12345");
+		});
+	}
+	static void Songs(params string[] buttons) { foreach (var b in buttons) Host.Click(GameObject.Find("song_button" + b)); }
+
+	[Fact]
+	public void JukeboxSongsOneToFiveThenPlayLeavesAndAnotherOrderFails() {
+		Jukebox();
+		Assert.Equal(-0.7f, GameObject.Find("button_blocker").transform.position.y, 3);
+		Songs("2", "1", "3", "4", "5", "_play");
+		Assert.False(GameObject.Find("song_names2").GetComponent<Renderer>().enabled);
+		Host.Step(1.5f);
+		Songs("1", "2", "3", "4", "5");
+		Assert.Equal(new Vector3(0, 0, -0.1f), GameObject.Find("song_names3").transform.localPosition);
+		Songs("_play");
+		Host.Step(1.2f);
+		Assert.True(Done("jukebox_puzzle"));
+		Assert.Equal("houses_basement", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void JukeboxSkips() {
+		Jukebox();
+		Skip();
+		Assert.True(Done("jukebox_puzzle"));
+		Leaves("houses_basement", 1.5f);
+	}
+
+	// ---- J31 radio knob, panel zzone_radio: clicks until 27165
+	[Fact]
+	public void RadioKnobAt27165FindsTheFrequencyAndNeedsTheNotepad() {
+		Save();
+		Panel("zzone_radio", p => {
+			var knob = Box("radio_knob", 0, 0.5f, 0, p, typeof(PuzzleKnob)).GetComponent<PuzzleKnob>();
+			knob.lcd = Boot.Add<tk2dTextMesh>("lcd", p); knob.freq = 27365;
+			Boot.Make("microphone");
+		}, "drivein_airstream");
+		var lcd = GameObject.Find("lcd").GetComponent<tk2dTextMesh>();
+		Host.Click(GameObject.Find("radio_knob"));
+		Assert.Equal("27365", lcd.text);
+		Assert.Equal("Radio knob", GameObject.Find("comment_text").GetComponent<tk2dTextMesh>().text);
+		TAMCXML.SetAction("notepad_reveal");
+		TAMCXML.SetAction("computer_fix_puzzle");
+		for (int i = 0; i < 13; i++) Host.Click(GameObject.Find("radio_knob"));
+		Assert.Equal("27165", lcd.text);
+		Assert.True(Done("frequency_find"));
+		Assert.False(GameObject.Find("radio_knob").GetComponent<Collider>().enabled);
+		Assert.Equal("hintableobject", GameObject.Find("microphone").tag);
+		Host.Step(3);
+		Assert.Equal(Vector3.zero, GameObject.Find("zzone_radio").transform.localScale);
+	}
 }
