@@ -9,7 +9,7 @@ public class InteractiveTutorial : MonoBehaviour {
 	public void TutorialYes(){
 		TAMCXML.SetAction("showtutorial");
 		Messenger<int>.Broadcast("show tutorial", 1);
-		GameObject.Find("HUD_root").GetComponent<HUDManager>().TutorialDialogHide();
+		GameObject.Find("HUD_root").GetComponentInChildren<HUDManager>().TutorialDialogHide();
 		GameObject.Find("tutorial_blocker").GetComponent<Collider>().enabled = false;
 	}
 
@@ -18,7 +18,7 @@ public class InteractiveTutorial : MonoBehaviour {
 		{
 			TAMCXML.SetAction("tutorial" + i);
 		}
-		GameObject.Find("HUD_root").GetComponent<HUDManager>().TutorialDialogHide();
+		GameObject.Find("HUD_root").GetComponentInChildren<HUDManager>().TutorialDialogHide();
 		GameObject.Find("tutorial_blocker").GetComponent<Collider>().enabled = false;
 	}
 }

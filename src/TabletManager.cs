@@ -237,6 +237,10 @@ public class TabletManager : MonoBehaviour
 
 						tempMyCollection = TabletLog4;
 				}
+				if(tabletCollection[currentLogID] == "TabletLog5") {
+
+						tempMyCollection = TabletLog5;
+				}
 				if(tabletCollection[currentLogID] == "TabletLog6") {
 
 						tempMyCollection = TabletLog6;
