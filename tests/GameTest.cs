@@ -13,15 +13,19 @@ public abstract class GameTest : IDisposable {
 	protected readonly string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 	protected string Edition { get { return TAMCXML.GetEditionPath(); } }
 
+	static readonly System.Collections.Generic.Dictionary<FieldInfo, object> atLaunch = new System.Collections.Generic.Dictionary<FieldInfo, object>();
+
 	protected GameTest() { Restart(); }
 
 	// A fresh launch: no objects, the game's static state as at load, the same data folder.
 	protected void Restart() {
 		Host.Reset();
 		foreach (var type in typeof(GameManager).Assembly.GetTypes()) {
-			foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
-				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+			// A type initializer does not run again, so each field gets back the value it had at the first launch.
+			foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly)) {
+				if (!atLaunch.ContainsKey(f)) atLaunch[f] = f.GetValue(null);
+				f.SetValue(null, atLaunch[f]);
+			}
 		}
 		Boot.Setup(data);
 	}

@@ -50,7 +50,6 @@ public class iTween {
 
 	static void Add(GameObject target, string kind, Hashtable hash) {
 		var args = hash.Cast<DictionaryEntry>().ToDictionary(e => (string)e.Key, e => e.Value, StringComparer.OrdinalIgnoreCase);
-		tweens.RemoveAll(t => t.target == target && t.kind == kind);
 		tweens.Add(new Tween { target = target, kind = kind, args = args, time = Number(args, "time", 1), delay = Number(args, "delay", 0) });
 	}
 
@@ -140,7 +139,9 @@ public class iTween {
 			if (!t.target) { tweens.Remove(t); continue; }
 			t.elapsed += Time.deltaTime;
 			if (t.elapsed < t.delay) continue;
-			if (!t.started) { t.started = true; Begin(t); }
+			if (!tweens.Contains(t)) continue;
+			// As it starts (after its delay), a tween replaces a running one of the same type on the same object.
+			if (!t.started) { tweens.RemoveAll(o => o != t && o.started && o.target == t.target && o.kind == t.kind); t.started = true; Begin(t); }
 			float f = t.time <= 0 ? 1 : Math.Min(1, (t.elapsed - t.delay) / t.time);
 			t.apply(Ease(t, t.backwards ? 1 - f : f));
 			if (f < 1) continue;
