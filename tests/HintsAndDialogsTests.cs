@@ -209,4 +209,203 @@ public class HintsAndDialogsTests : GameTest {
 		Assert.Null(Find("zzone_back_tablet"));
 		Assert.True(TAMCXML.GetObjectiveFinish(1));
 	}
+
+	static GameObject Loose(string item, float x, float y) {
+		var g = UnityEngine.Object.Instantiate(Resources.Load("Items/" + item)) as GameObject;
+		g.name = item;
+		g.transform.position = new Vector3(x, y, 0);
+		return g;
+	}
+
+	// The map as the scene holds it: a location (teleport) per area with its cloud, lock and tooltip.
+	static void Map() {
+		var map = Boot.Add<MapManager>("Map");
+		map.transform.position = new Vector3(0, -3, -4.8f);
+		var areas = new[] { "DriveIn:drivein_main", "GasStation:gas_station_main", "University:university_main", "Houses:houses_main", "PathWay:pathway_main", "Swamp:swamp_main", "Mansion:mansion_cellar_main", "Hatch:hatch_main" }.Select(a => a.Split(':')).ToDictionary(a => a[0], a => a[1]);
+		foreach (var f in typeof(MapManager).GetFields().Where(f => f.FieldType == typeof(GameObject))) {
+			bool teleport = f.Name.StartsWith("teleport");
+			var g = Sprite(teleport ? "teleport_" + areas[f.Name.Substring(8)] : f.Name, 0.1f * f.MetadataToken % 1.5f, 0.5f, map.gameObject, "Untagged", false);
+			if (teleport) g.AddComponent<MapLocationManager>().mapLocation = areas[f.Name.Substring(8)];
+			f.SetValue(map, g);
+		}
+		Boot.Add<ParticleSystem>("map_discover_particle", map.gameObject);
+	}
+
+	[Fact]
+	public void AHintMarksALooseItemWithTheBatAndRechargesOverItsCooldown() {
+		Play("drivein_woods", () => Loose("item_shank", 0.5f, 0.3f), save => Entry("items", "item_shank").Element("available").Value = "true");
+		var hint = Find("hint_button");
+		Host.Click(hint);
+		Assert.Equal(new Vector3(0.5f, 0.3f, 0), Find("hint_circle_item(Clone)").transform.position);
+		Assert.NotNull(Find("BatPath(Clone)"));
+		Assert.Equal(-3, Find("thebat_hint_anim(Clone)").transform.position.z);
+		Assert.False(hint.GetComponent<Collider>().enabled);
+		Host.Step(9);
+		Assert.True(Find("hint_clip_charge").transform.position.y < -0.79f);
+		Assert.Null(Find("thebat_hint_anim(Clone)"));
+		Messenger.Broadcast("destroy hint anim");
+		Messenger.Broadcast("check hints");
+		Host.Step();
+		Assert.Null(Find("hint_circle_item(Clone)"));
+		Host.Step(36);
+		Assert.True(hint.GetComponent<Collider>().enabled);
+		Assert.Equal(-0.79f, Find("hint_clip_charge").transform.position.y, 1);
+
+		foreach (var ho in Save.Element("ho_scenes").Elements()) ho.SetAttributeValue("solved", "true");
+		Entry("items", "item_shank").Element("available").Value = "false";
+		Host.Click(hint);
+		Assert.Null(Find("hint_circle_item(Clone)"));
+		Assert.Equal("Nothing to do", Find("comment_text").GetComponent<tk2dTextMesh>().text);
+		Assert.True(hint.GetComponent<Collider>().enabled);
+	}
+
+	[Fact]
+	public void AHintWithNothingHereShowsTheExitOnTheRouteOrTheMapAcrossAreas() {
+		Play("drivein_woods", () => Exit("drivein_main", 0.8f, ZoneNavigate.HintNavigate.N));
+		Host.Click(Find("hint_button"));
+		Assert.Equal(new[] { "drivein_main" }, HintManager.hintPath);
+		var arrow = Find("path_nav_N");
+		Assert.Equal("path_nav", arrow.tag);
+		Assert.Equal(0.8f, arrow.transform.position.x, 2);
+		Assert.Equal(0, HintManager.current.hintTimer);
+
+		Save.Element("map").Element("gas_station_main").SetAttributeValue("access", "true");
+		Enter("gas_station_pumps", () => { Map(); Sprite("hotspot_pump_handle", -0.5f, 0.2f); });
+		Host.Click(Find("hint_button"));
+		Assert.Empty(HintManager.hintPath);
+		Host.Click(Find("hint_button"));
+		var particle = Find("map_discover_particle");
+		Assert.True(particle.GetComponent<ParticleSystem>().isPlaying);
+		Assert.Equal(Find("teleport_drivein_main").transform.position.x, particle.transform.position.x);
+		Host.Step(0.6f);
+		Assert.Equal(0, Find("Map").transform.position.y);
+		Assert.NotNull(Find("zzone_back_map"));
+		Assert.True(HintManager.current.hintTimer > 0);
+	}
+
+	[Fact]
+	public void SkippingThePuzzleRecordsTheSkipAndSolvesIt() {
+		Action build = () => Boot.Add<PuzzleSlingshotManager>("PuzzleSlingshotManager");
+		Play("swamp_slingshot_puzzle", build, save => Record(save, "load_slingshot"));
+		var skip = Find("skip_button");
+		Assert.Null(Find("hint_button"));
+		Assert.False(skip.GetComponent<Collider>().enabled);
+		Host.Step(148);
+		Assert.True(skip.GetComponent<Collider>().enabled);
+		Host.Click(skip);
+		Assert.Equal("1", Save.Element("puzzle_timers").Element("ach_swamp_slingshot_puzzle").Attribute("skip").Value);
+		Assert.True(Recorded("slingshot_puzzle_solved"));
+		Assert.Equal("true", Save.Element("map").Descendants("swamp_cabin_inside").Single().Attribute("access").Value);
+		Assert.Equal("Success message", Find("comment_text").GetComponent<tk2dTextMesh>().text);
+		Enter("swamp_slingshot_puzzle", build);
+		Assert.False(Find("skip_button").GetComponent<Collider>().enabled);
+		Assert.True(HintManager.current.skipTimer > 0);
+	}
+
+	[Fact]
+	public void FootstepsMarkTheOpenExitsToAccessibleScenes() {
+		Play("drivein_woods", () => {
+			Exit("drivein_main", 0.8f, ZoneNavigate.HintNavigate.N);
+			Exit("drivein_space_puzzle", -0.8f, ZoneNavigate.HintNavigate.W);
+			Exit("drivein_woods_tent", 0, ZoneNavigate.HintNavigate.S).myAction = "pathway_discovered";
+		});
+		HUDManager.current.OnFindFootsteps();
+		var steps = UnityEngine.Object.FindObjectsOfType(typeof(GameObject)).Where(g => g.name == "footsteps").Cast<GameObject>().ToArray();
+		Assert.Single(steps);
+		Assert.Equal(0.8f, steps[0].transform.position.x, 2);
+		Assert.False(Find("footstep_button").GetComponent<Collider>().enabled);
+		Host.Step(2.1f);
+		Assert.True(Find("footstep_button").GetComponent<Collider>().enabled);
+		Assert.Null(Find("footsteps"));
+	}
+
+	[Fact]
+	public void TutorialsShowOnceAndTheTabletPickupAnimatesIntoTheHud() {
+		Play("drivein_main", () => {
+			Tutorials();
+			Sprite("tutorial_blocker", 0, 0);
+			Sprite("screen_blocker", 0, 0).GetComponent<Collider>().enabled = false;
+			Sprite("tablet_fall", -1, 0.5f, null, "Untagged", false);
+			var glow = Sprite("tablet_glow", -1, 0.5f);
+			glow.AddComponent<AudioSource>().Play();
+			glow.AddComponent<TabletPickup>();
+			Sprite("dialog_blocker", 0, 0, null, "Untagged", false).AddComponent<BoxCollider>().enabled = false;
+		}, save => { Record(save, "dialog01_seen"); Entry("actions", "firsttime").Element("unlocked").Value = "false"; });
+		var dialog = HUDManager.current.tutorialDialog;
+		HUDManager.current.TutorialDialogOpen();
+		dialog.GetComponent<InteractiveTutorial>().TutorialYes();
+		Assert.True(Recorded("showtutorial"));
+		Assert.False(dialog.activeSelf);
+		Assert.False(Find("tutorial_blocker").GetComponent<Collider>().enabled);
+		Host.Step(0.7f);
+		Assert.Equal(1, Count("tutorial"));
+		Assert.True(Recorded("tutorial1"));
+		Host.Click(Find("tutorial"));
+		Assert.Null(Find("tutorial"));
+		Messenger<int>.Broadcast("show tutorial", 1);
+		Host.Step(0.7f);
+		Assert.Null(Find("tutorial"));
+
+		Host.Click(Find("tablet_glow"));
+		Assert.False(Find("tablet_glow").GetComponent<Collider>().enabled);
+		Assert.False(Find("tablet_glow").GetComponent<AudioSource>().isPlaying);
+		Assert.Null(Find("tablet_fall"));
+		Assert.True(Find("tablet_sprite").GetComponent<Renderer>().enabled);
+		Assert.True(Find("tablet_button").GetComponent<Collider>().enabled);
+		Assert.NotNull(Find("tutorialTablet"));
+		Host.Step(2.5f);
+		Assert.Equal(0, Find("tablet").transform.position.y);
+		Assert.Equal(1, Count("zzone_back_tablet"));
+
+		dialog.GetComponent<InteractiveTutorial>().TutorialNo();
+		Assert.True(Enumerable.Range(1, 13).All(i => Recorded("tutorial" + i)));
+	}
+
+	[Fact]
+	public void APopcornIsRecordedAndCountedOnceInTheEditionsThatHaveIt() {
+		Action build = () => {
+			Sprite("popcorn3", 0, 0, null, "popcorn").AddComponent<Popcorn>();
+			Sprite("popcorn7", 0.5f, 0, null, "popcorn").AddComponent<Popcorn>();
+		};
+		Play("drivein_woods", build, save => save.Element("popcorns").Element("popcorn7").Value = "true");
+		Assert.Null(Find("popcorn7"));
+		Host.Click(Find("popcorn3"));
+		Assert.Equal("true", Save.Element("popcorns").Element("popcorn3").Value);
+		Assert.Equal("Untagged", Find("popcorn3").tag);
+		Host.Step(0.7f);
+		Assert.Null(Find("popcorn3"));
+		Assert.Equal("Popcorns found: 2/50", Find("popcorn_text").GetComponent<tk2dTextMesh>().text);
+		Assert.Equal(-1.5f, Find("popcorn_box").transform.position.x);
+		Host.Step(3.5f);
+		Assert.Equal(-2.2f, Find("popcorn_box").transform.position.x);
+
+		TAMCXML.gameEdition = "Standard Edition";
+		Enter("drivein_woods", build);
+		Assert.Null(Find("popcorn3"));
+	}
+
+	[Fact]
+	public void AResultItemIsShownWithItsCaptionThenLandsInTheInventory() {
+		Play("gas_station_inside_hotplate_puzzle", () => {
+			var result = Boot.Add<ResultItem>("ResultItem");
+			result.resultItemName = "item_tongs";
+			result.transform.position = new Vector3(0.3f, 0.2f, 0);
+			Sprite("result_item_holder", 0, 2, null, "Untagged", false);
+			Sprite("result_item", 0, 2, null, "Untagged", false);
+			Sprite("result_item_name", 0, 2, null, "Untagged", false).AddComponent<tk2dTextMesh>();
+		});
+		Messenger.Broadcast("activate result item");
+		Assert.Equal(new Vector3(0, 0, -4.6f), Find("result_item_holder").transform.position);
+		Assert.Equal("Tongs", Find("result_item_name").GetComponent<tk2dTextMesh>().text);
+		Assert.True(Find("result_item").GetComponent<Renderer>().enabled);
+		Host.Step(2.05f);
+		var item = Find("item_tongs");
+		Assert.Equal(8, item.layer);
+		Assert.Equal(1, item.GetComponent<tk2dBaseSprite>().SortingOrder);
+		Assert.Equal("true", Entry("items", "item_tongs").Element("available").Value);
+		Host.Step(2.2f);
+		Assert.Equal("item_tongs", InventoryManager.current.slotContent[1]);
+		Assert.Equal(0, Find("result_item").GetComponent<SpriteMan>().color.a);
+		Assert.Equal(0, item.GetComponent<tk2dBaseSprite>().SortingOrder);
+	}
 }

@@ -137,6 +137,7 @@ public class iTween {
 	static void Tick() {
 		foreach (var t in tweens.ToArray()) {
 			if (!t.target) { tweens.Remove(t); continue; }
+			if (!t.target.activeInHierarchy) continue;
 			t.elapsed += Time.deltaTime;
 			if (t.elapsed < t.delay) continue;
 			if (!tweens.Contains(t)) continue;
