@@ -109,6 +109,7 @@ public class HintsAndDialogsTests : GameTest {
 		Assert.False(Find("map_button").GetComponent<Collider>().enabled);
 		Host.Click(dialog.gameObject);
 		Assert.Equal("Dialog line 9", Find("comment_text").GetComponent<tk2dTextMesh>().text);
+		Assert.Equal("Dialogs/dialog9", Find("SFX").GetComponent<AudioSource>().clip.name);
 		Assert.False(Find("click_continue").GetComponent<Renderer>().enabled);
 		Host.Step(4);
 		Assert.True(Recorded("dialog04_seen"));
@@ -257,6 +258,22 @@ public class HintsAndDialogsTests : GameTest {
 		Assert.Null(Find("hint_circle_item(Clone)"));
 		Assert.Equal("Nothing to do", Find("comment_text").GetComponent<tk2dTextMesh>().text);
 		Assert.True(hint.GetComponent<Collider>().enabled);
+	}
+
+	[Fact]
+	public void AHintForAnInventoryItemRaisesTheHudThenCirclesTheItemAndItsHotspot() {
+		Play("drivein_woods", () => Sprite("hotspot_item_shank", -0.4f, 0.4f, null, "Hotspot").AddComponent<Hotspot>().myAction = "use_item_shank", save => {
+			save.Element("hud").Element("pos1").Value = "item_shank";
+			Entry("actions", "use_item_shank").Element("available").Value = "true";
+		});
+		Host.Click(Find("hint_button"));
+		Assert.Null(Find("hint_circle_item(Clone)"));
+		Host.Step(0.2f);
+		Assert.True(Find("HUD").GetComponent<HUD>().isHudUp);
+		Assert.Equal(Find("item_shank").transform.position, Find("hint_circle_item(Clone)").transform.position);
+		Assert.Equal(new Vector3(-0.4f, 0.4f, 0), Find("hint_circle_hotspot(Clone)").transform.position);
+		Assert.NotNull(Find("thebat_hint_anim(Clone)"));
+		Assert.True(HintManager.current.hintTimer > 0);
 	}
 
 	[Fact]
