@@ -45,6 +45,7 @@ public class HOManager : MonoBehaviour {
 	void PopulateHud(){
 		// Strokes are cleared first so that repeated pops do not stack a second stroke on labels.
 		ClearStrokes();
+		availableItems = 0;
 		caption = GameObject.FindGameObjectsWithTag("holabel");
 		// Captions are filled in the order of the scene's item elements, so caption j shows the
 		// jth item; there must be at least as many holabel objects as item elements.

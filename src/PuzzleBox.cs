@@ -24,7 +24,7 @@ public class PuzzleBox : MonoBehaviour {
 	void OnMouseDown()
 	{
 		OnOpenBox();
-        Messenger<GameObject>.Broadcast("box opened", gameObject);
+        Messenger<GameObject>.Broadcast("box opened", gameObject, MessengerMode.DONT_REQUIRE_LISTENER);
 
         // Tutorial 8 appears only once because the flag is set first, so later clicks skip it.
         if (!GameObject.Find("TutorialManager").GetComponent<TutorialManager>().tutorialBox)

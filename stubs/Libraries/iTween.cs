@@ -1,6 +1,7 @@
 // Stand-in for the iTween tweening library (written from its callers): moves, scales, rotates and
 // values over simulated time with the named easing, then sends oncomplete by name to its target
-// (no receiver needed). Keys are case-insensitive; ints and doubles count as floats.
+// (no receiver needed). Keys are case-insensitive; ints and doubles count as floats. A tween moves
+// from the frame after it is made, as iTween's own component starts only then.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,6 +20,7 @@ public class iTween {
 		public float time, delay, elapsed;
 		public Action<float> apply;
 		public bool started, backwards;
+		public int frame;
 	}
 
 	static readonly List<Tween> tweens = new List<Tween>();
@@ -51,7 +53,7 @@ public class iTween {
 	static void Add(GameObject target, string kind, Hashtable hash) {
 		var args = hash.Cast<DictionaryEntry>().ToDictionary(e => (string)e.Key, e => e.Value, StringComparer.OrdinalIgnoreCase);
 		tweens.RemoveAll(t => t.target == target && t.kind == kind);
-		tweens.Add(new Tween { target = target, kind = kind, args = args, time = Number(args, "time", 1), delay = Number(args, "delay", 0) });
+		tweens.Add(new Tween { target = target, kind = kind, args = args, time = Number(args, "time", 1), delay = Number(args, "delay", 0), frame = Host.frameCount });
 	}
 
 	static float Number(Dictionary<string, object> args, string key, float otherwise) {
@@ -138,6 +140,7 @@ public class iTween {
 	static void Tick() {
 		foreach (var t in tweens.ToArray()) {
 			if (!t.target) { tweens.Remove(t); continue; }
+			if (t.frame == Host.frameCount) continue;
 			t.elapsed += Time.deltaTime;
 			if (t.elapsed < t.delay) continue;
 			if (!t.started) { t.started = true; Begin(t); }
