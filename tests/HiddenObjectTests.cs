@@ -92,6 +92,7 @@ public class HiddenObjectTests : GameTest {
 		Enter("drivein_trashcan_ho", TrashcanHO);
 		Assert.Equal(new[] { "Object 1", "Object 2", "Object 3" }, Labels());
 		Assert.Null(GameObject.Find("hidden_object_1"));
+		Assert.NotNull(GameObject.Find("ho_stroke(Clone)"));
 		Messenger.Broadcast("hud up pop");
 		Host.Click(GameObject.Find("hidden_object_2"));
 		Assert.Equal("hidden_object_2_full", GameObject.Find("hidden_object_2").GetComponent<tk2dSprite>().spriteName);
@@ -100,6 +101,7 @@ public class HiddenObjectTests : GameTest {
 		Host.Click(GameObject.Find("hidden_object_3"));
 		Assert.Equal("true", HoScene("drivein_trashcan_ho").Attribute("solved").Value);
 		Assert.All(HoScene("drivein_trashcan_ho").Elements(), e => Assert.Equal("true", e.Attribute("found").Value));
+		Assert.Null(GameObject.Find("HOHUDInventory"));
 		Host.Step(3);
 		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("item").Single(i => i.Element("name").Value == "item_bottle").Element("available").Value);
 		Host.Step(3.5f);
@@ -275,6 +277,8 @@ public class HiddenObjectTests : GameTest {
 		Assert.True(GameObject.Find("box_final").GetComponent<Renderer>().enabled);
 		Host.Step(5);
 		Assert.NotEqual("", TAMCXML.SaveGameXML().Descendants("ach_drivein_airstream_boxes_sho").Single().Value);
+		Assert.Null(GameObject.Find("SHOHUDInventory"));
+		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("item").Single(i => i.Element("name").Value == "item_fuel_canister").Element("available").Value);
 		Host.Step(1);
 		Assert.Equal("drivein_airstream", Application.loadedLevelName);
 	}
