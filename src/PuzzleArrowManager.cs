@@ -123,9 +123,7 @@ public class PuzzleArrowManager : MonoBehaviour
 
 			XDocument XMLGameSave = TAMCXML.SaveGameXML ();
 				
-			// The solved flag goes on a different puzzle node, zzone_frizider, not on the node
-			// that holds the arrow faces.
-			XElement puzzleLoad = XMLGameSave.Descendants ("puzzles").Elements ("puzzle").Single (x => x.Attribute ("name").Value == "zzone_frizider");		
+			XElement puzzleLoad = XMLGameSave.Descendants ("puzzles").Elements ("puzzle").Single (x => x.Attribute ("name").Value == "zzone_fridge_puzzle");		
 			
 			puzzleLoad.SetAttributeValue ("solved", "true");
 			
