@@ -93,7 +93,7 @@ public class HiddenObjectTests : GameTest {
 		Assert.Equal(new[] { "Object 1", "Object 2", "Object 3" }, Labels());
 		Assert.Null(GameObject.Find("hidden_object_1"));
 		Assert.NotNull(GameObject.Find("ho_stroke(Clone)"));
-		Messenger.Broadcast("hud up pop");
+		Messenger.Broadcast("hud up pop"); // a second one in this visit, as an item pickup sends
 		Host.Click(GameObject.Find("hidden_object_2"));
 		Assert.Equal("hidden_object_2_full", GameObject.Find("hidden_object_2").GetComponent<tk2dSprite>().spriteName);
 		Assert.NotNull(GameObject.Find("found_ho_item_particle"));
@@ -215,8 +215,7 @@ public class HiddenObjectTests : GameTest {
 	static void Boxes() {
 		Boot.Add<SilhouetteManager>("SilhouetteManager");
 		var tutorials = Boot.Add<TutorialManager>("TutorialManager");
-		tutorials.tutorials = new GameObject[14];
-		foreach (int i in new[] { 8, 11, 12, 13 }) tutorials.tutorials[i] = Boot.Make("tutorial_" + i + "_art");
+		tutorials.tutorials = Enumerable.Range(0, 14).Select(i => (GameObject)Resources.Load("Tutorials/tutorial" + i)).ToArray();
 		var manager = Boot.Add<SHOManager>("SHOManager");
 		manager.shoCondition1 = "silhouette_box1";
 		manager.shoCondition2 = "silhouette_box2";
