@@ -102,8 +102,8 @@ public class FENBENEXUniIO : MonoBehaviour {
 		}
 		else
 		{
-			// File.Copy with overwrite set to false throws if the destination file already exists.
-			File.Copy (Application.streamingAssetsPath+"/"+fromPath, TAMCXML.GetEditionPath()+"/"+toPath, false);
+			// File.Copy with overwrite set to true replaces a destination file that already exists.
+			File.Copy (Application.streamingAssetsPath+"/"+fromPath, TAMCXML.GetEditionPath()+"/"+toPath, true);
 			TAMCXML.fileCopied = true;
 			TAMCXML.OnFileCopied();
 		}

@@ -469,9 +469,9 @@ public class MMenuManager : MonoBehaviour
 
 			// delete selected player
 			if (TAMCXML.GetPrefs ("Player1Name") == playerName) {
-				// The file at TAMCXML.filepath is deleted as the active player's save, after the
+				// The active player's save file, named after playerName, is deleted after the
 				// cached document is cleared.
-				playerSaveFile = TAMCXML.filepath;
+				playerSaveFile = TAMCXML.GetEditionPath() + playerName + ".xml";
 
 				// delete save file for Player1
 				if (File.Exists (playerSaveFile)) {
@@ -544,7 +544,7 @@ public class MMenuManager : MonoBehaviour
 				// delete Player2
 
 			} else if (TAMCXML.GetPrefs ("Player2Name") == playerName) {
-				playerSaveFile = TAMCXML.filepath;
+				playerSaveFile = TAMCXML.GetEditionPath() + playerName + ".xml";
 
 				// delete save file for Player2
 				if (File.Exists (playerSaveFile)) {
@@ -587,7 +587,7 @@ public class MMenuManager : MonoBehaviour
 				OnPlayer1Clicked ();
 
 			}else if (TAMCXML.GetPrefs ("Player3Name") == playerName) {
-				playerSaveFile = TAMCXML.filepath;
+				playerSaveFile = TAMCXML.GetEditionPath() + playerName + ".xml";
 
 				// delete save file for Player3
 				if (File.Exists (playerSaveFile)) {
@@ -614,7 +614,7 @@ public class MMenuManager : MonoBehaviour
 				OnPlayer1Clicked ();
 
 			}else if (TAMCXML.GetPrefs ("Player4Name") == playerName) {
-				playerSaveFile = TAMCXML.filepath;
+				playerSaveFile = TAMCXML.GetEditionPath() + playerName + ".xml";
 				
 				TAMCXML.SetPrefs ("Player4Name", "");
 
@@ -828,14 +828,13 @@ public class MMenuManager : MonoBehaviour
 				addPlayerButton.GetComponent<Button> ().interactable = false;
 
 
-			// Each label is compared with playerName, which the slot click handlers themselves
-			// change while the loop runs, so every handler call affects the tests for the later
-			// slots.
+			// The slot whose label equals playerName is clicked, which makes that profile active
+			// and selects its label, as OnChangePlayer does.
 			for (int i = 1; i < 5; i++) {
 				GameObject go = GameObject.Find("Player" + Convert.ToUInt16(i).ToString() + "SelectText");
 				if(go != null)
 				{
-					if(go.GetComponent<Text>().text != playerName) {
+					if(go.GetComponent<Text>().text == playerName) {
 						switch (i) {
 							
 							case 1: 

@@ -373,7 +373,7 @@ public class SceneManager : MonoBehaviour
 	{
 		yield return new WaitForSeconds(4f);
 		if(GameManager.playerDifficulty == 0)
-			GameObject.Find("HUD_root").GetComponent<HUDManager>().TutorialDialogOpen();
+			GameObject.Find("HUD_root").GetComponentInChildren<HUDManager>().TutorialDialogOpen();
 		else
 		{
 			// Records tutorial1 through tutorial13, which is 13 actions. OnLevelWasLoaded then

@@ -15,14 +15,16 @@ public abstract class GameTest : IDisposable {
 
 	protected GameTest() { Restart(); }
 
+	// The game's static fields with their values at load (a type initializer does not run again).
+	static readonly FieldInfo[] statics = typeof(GameManager).Assembly.GetTypes()
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
+	static readonly object[] atLoad = statics.Select(f => f.GetValue(null)).ToArray();
+
 	// A fresh launch: no objects, the game's static state as at load, the same data folder.
 	protected void Restart() {
 		Host.Reset();
-		foreach (var type in typeof(GameManager).Assembly.GetTypes()) {
-			foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
-				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
-		}
+		for (int i = 0; i < statics.Length; i++)
+			statics[i].SetValue(null, statics[i].FieldType.IsValueType || statics[i].FieldType == typeof(string) ? atLoad[i] : null);
 		Boot.Setup(data);
 	}
 
