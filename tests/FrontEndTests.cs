@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
-using NorsatroIAP;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;
