@@ -1,7 +1,6 @@
 // Stand-in for the iTween tweening library (written from its callers): moves, scales, rotates and
 // values over simulated time with the named easing, then sends oncomplete by name to its target
-// (no receiver needed). Keys are case-insensitive; ints and doubles count as floats. A tween moves
-// from the frame after it is made, as iTween's own component starts only then.
+// (no receiver needed). Keys are case-insensitive; ints and doubles count as floats.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,9 +17,9 @@ public class iTween {
 		public string kind;
 		public Dictionary<string, object> args;
 		public float time, delay, elapsed;
+		public int frame;
 		public Action<float> apply;
 		public bool started, backwards;
-		public int frame;
 	}
 
 	static readonly List<Tween> tweens = new List<Tween>();
@@ -140,6 +139,7 @@ public class iTween {
 	static void Tick() {
 		foreach (var t in tweens.ToArray()) {
 			if (!t.target) { tweens.Remove(t); continue; }
+			// As iTween's own component, a tween added during a frame first updates in the next one.
 			if (t.frame == Host.frameCount) continue;
 			t.elapsed += Time.deltaTime;
 			if (t.elapsed < t.delay) continue;
