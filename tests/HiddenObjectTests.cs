@@ -63,7 +63,7 @@ public class HiddenObjectTests : GameTest {
 	[Fact]
 	public void AHoCallOpensItsSceneUnlessSolvedOrBlocked() {
 		Profile();
-		Enter("drivein_woods", () => {
+		Enter("drivein_main", () => {
 			var call = Box("hozone_trashcan", 0, 0.5f);
 			call.tag = "hozone";
 			call.AddComponent<HOCall>().hoZoneName = "drivein_trashcan_ho";
@@ -76,7 +76,7 @@ public class HiddenObjectTests : GameTest {
 		HoScene("drivein_trashcan_ho").SetAttributeValue("solved", "false");
 		Host.Click(hotspot);
 		Host.Step(1.5f);
-		Assert.Equal("drivein_woods", Application.loadedLevelName);
+		Assert.Equal("drivein_main", Application.loadedLevelName);
 		Object.Destroy(arc);
 		Host.Step();
 		Host.Click(hotspot);
