@@ -55,7 +55,7 @@ public class SoundAndVideoTests : GameTest {
 		Assert.Equal(0.5f, music.volume);
 		Messenger<float>.Broadcast("set music volume", 0.2f);
 		Assert.Equal(0.2f, music.volume);
-		Enter("gas_station_main");
+		Enter("gas_station_shed");
 		Assert.Equal("themeTwo", Clip(music));
 		Assert.True(music.isPlaying);
 		Assert.Equal(0.5f, music.volume);
@@ -77,10 +77,10 @@ public class SoundAndVideoTests : GameTest {
 		Assert.False(ambient.isPlaying);
 		Enter("mansion_mindhunting_puzzle");
 		Assert.Equal("ambientDrivein", Clip(ambient));
-		Enter("gas_station_main");
-		Assert.Equal("ambientGasStationOutside", Clip(ambient));
+		Enter("gas_station_inside");
+		Assert.Equal("ambientGasStationInside", Clip(ambient));
 		Assert.True(ambient.isPlaying);
-		LoadVideo("video_release_zoey", "", "gas_station_main");
+		LoadVideo("video_release_zoey", "", "gas_station_inside");
 		Assert.Equal("ambientSilence", Clip(ambient));
 		Assert.Equal(0f, ambient.volume);
 	}
@@ -163,9 +163,10 @@ public class SoundAndVideoTests : GameTest {
 		Time.timeScale = 60; // two seconds a frame: the five seconds pass before the blank clip's end has run its fade
 		LoadVideo("video_intro", "", "main_menu");
 		var skip = GameObject.Find("SkipVideoButton").GetComponent<Collider>();
-		Assert.False(skip.enabled);
-		while (!skip.enabled && Time.time < 30) Host.Step();
-		Assert.True(Time.time < 6 * 2 + 1);
+		float started = Time.time;
+		while (!skip.enabled && Time.time < started + 10) Host.Step();
+		Assert.InRange(Time.time - started, 5, 7);
+		Assert.Equal("video_intro", Application.loadedLevelName);
 		Assert.True(GameObject.Find("SkipButtonGraphic").GetComponent<Renderer>().enabled);
 		Assert.True(GameObject.Find("SkipButtonText").GetComponent<Renderer>().enabled);
 	}
