@@ -19,6 +19,7 @@ public class iTween {
 		public float time, delay, elapsed;
 		public Action<float> apply;
 		public bool started, backwards;
+		public int frame;
 	}
 
 	static readonly List<Tween> tweens = new List<Tween>();
@@ -51,7 +52,7 @@ public class iTween {
 	static void Add(GameObject target, string kind, Hashtable hash) {
 		var args = hash.Cast<DictionaryEntry>().ToDictionary(e => (string)e.Key, e => e.Value, StringComparer.OrdinalIgnoreCase);
 		tweens.RemoveAll(t => t.target == target && t.kind == kind);
-		tweens.Add(new Tween { target = target, kind = kind, args = args, time = Number(args, "time", 1), delay = Number(args, "delay", 0) });
+		tweens.Add(new Tween { target = target, kind = kind, args = args, time = Number(args, "time", 1), delay = Number(args, "delay", 0), frame = Host.frameCount });
 	}
 
 	static float Number(Dictionary<string, object> args, string key, float otherwise) {
@@ -138,6 +139,9 @@ public class iTween {
 	static void Tick() {
 		foreach (var t in tweens.ToArray()) {
 			if (!t.target) { tweens.Remove(t); continue; }
+			// As iTween's own component, a tween begins on the frame after it was made, once the
+			// objects made with it have started.
+			if (t.frame == Host.frameCount) continue;
 			t.elapsed += Time.deltaTime;
 			if (t.elapsed < t.delay) continue;
 			if (!t.started) { t.started = true; Begin(t); }
