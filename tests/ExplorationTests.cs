@@ -127,7 +127,6 @@ public class ExplorationTests : GameTest {
 		TAMCXML.SetAction("put_cashregister_button");
 		TAMCXML.SetAction("silhouette_hatchet");
 		Enter("drivein_woods", () => {
-			Tablet();
 			// by Hotspot.resultAction, void handlers: recorded chain, sprites, tablet log, skip offer
 			Sprite("hotspot_bottle_full").AddComponent<BoxCollider>().enabled = false;
 			Box("hotspot_tank_open", -1.4f, 0.8f);
@@ -242,7 +241,6 @@ public class ExplorationTests : GameTest {
 		TAMCXML.SetAction("assemble_bomb");
 		Register("video_lift_explosion");
 		Enter("drivein_woods", () => {
-			Tablet();
 			Box("hotspot_stairs_switch", -1, 0.5f).AddComponent<StairsButtonSwitch>();
 			Box("button_fixed", -1.4f, 0.8f);
 			Sprite("button_press").GetComponent<Renderer>().enabled = false;
@@ -451,16 +449,6 @@ public class ExplorationTests : GameTest {
 		h.myAction = action;
 		h.resultAction = result;
 		return g;
-	}
-
-	// The tablet as the HUD holds it: its tabs and the page the logs are drawn on.
-	static void Tablet() {
-		var tablet = Boot.Add<TabletManager>("tablet");
-		tablet.transform.position = new Vector3(0, -3, 0);
-		foreach (var name in new[] { "log", "crew", "objectives", "log_button_back", "crew_button_back", "objectives_button_back" }) Boot.Make(name, tablet.gameObject);
-		tablet.tempLog = Boot.Add<tk2dSprite>("temp_log", tablet.gameObject).gameObject;
-		tablet.tempLogText = Boot.Add<tk2dTextMesh>("temp_log_text", tablet.gameObject).gameObject;
-		tablet.tabletDisplayGlow = Boot.Make("tablet_display_glow", tablet.gameObject);
 	}
 
 	// Lifts an item out of its slot, carries it over the target and drops it there.

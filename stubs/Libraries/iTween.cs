@@ -17,9 +17,9 @@ public class iTween {
 		public string kind;
 		public Dictionary<string, object> args;
 		public float time, delay, elapsed;
+		public int frame;
 		public Action<float> apply;
 		public bool started, backwards;
-		public int frame;
 	}
 
 	static readonly List<Tween> tweens = new List<Tween>();
@@ -139,8 +139,7 @@ public class iTween {
 	static void Tick() {
 		foreach (var t in tweens.ToArray()) {
 			if (!t.target) { tweens.Remove(t); continue; }
-			// As iTween's own component, a tween begins on the frame after it was made, once the
-			// objects made with it have started.
+			// As iTween's own component, a tween added during a frame first updates in the next one.
 			if (t.frame == Host.frameCount) continue;
 			t.elapsed += Time.deltaTime;
 			if (t.elapsed < t.delay) continue;
