@@ -13,20 +13,18 @@ public abstract class GameTest : IDisposable {
 	protected readonly string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 	protected string Edition { get { return TAMCXML.GetEditionPath(); } }
 
-	static readonly System.Collections.Generic.Dictionary<FieldInfo, object> atLaunch = new System.Collections.Generic.Dictionary<FieldInfo, object>();
-
 	protected GameTest() { Restart(); }
+
+	// The game's static fields with their values at load (a type initializer does not run again).
+	static readonly FieldInfo[] statics = typeof(GameManager).Assembly.GetTypes()
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)).Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
+	static readonly object[] atLoad = statics.Select(f => f.GetValue(null)).ToArray();
 
 	// A fresh launch: no objects, the game's static state as at load, the same data folder.
 	protected void Restart() {
 		Host.Reset();
-		foreach (var type in typeof(GameManager).Assembly.GetTypes()) {
-			// A type initializer does not run again, so each field gets back the value it had at the first launch.
-			foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly)) {
-				if (!atLaunch.ContainsKey(f)) atLaunch[f] = f.GetValue(null);
-				f.SetValue(null, atLaunch[f]);
-			}
-		}
+		for (int i = 0; i < statics.Length; i++)
+			statics[i].SetValue(null, statics[i].FieldType.IsValueType || statics[i].FieldType == typeof(string) ? atLoad[i] : null);
 		Boot.Setup(data);
 	}
 
