@@ -218,20 +218,6 @@ public class HintsAndDialogsTests : GameTest {
 		return g;
 	}
 
-	// The map as the scene holds it: a location (teleport) per area with its cloud, lock and tooltip.
-	static void Map() {
-		var map = Boot.Add<MapManager>("Map");
-		map.transform.position = new Vector3(0, -3, -4.8f);
-		var areas = new[] { "DriveIn:drivein_main", "GasStation:gas_station_main", "University:university_main", "Houses:houses_main", "PathWay:pathway_main", "Swamp:swamp_main", "Mansion:mansion_cellar_main", "Hatch:hatch_main" }.Select(a => a.Split(':')).ToDictionary(a => a[0], a => a[1]);
-		foreach (var f in typeof(MapManager).GetFields().Where(f => f.FieldType == typeof(GameObject))) {
-			bool teleport = f.Name.StartsWith("teleport");
-			var g = Sprite(teleport ? "teleport_" + areas[f.Name.Substring(8)] : f.Name, 0.1f * f.MetadataToken % 1.5f, 0.5f, map.gameObject, "Untagged", false);
-			if (teleport) g.AddComponent<MapLocationManager>().mapLocation = areas[f.Name.Substring(8)];
-			f.SetValue(map, g);
-		}
-		Boot.Add<ParticleSystem>("map_discover_particle", map.gameObject);
-	}
-
 	[Fact]
 	public void AHintMarksALooseItemWithTheBatAndRechargesOverItsCooldown() {
 		Play("drivein_woods", () => Loose("item_shank", 0.5f, 0.3f), save => Entry("items", "item_shank").Element("available").Value = "true");
@@ -287,13 +273,13 @@ public class HintsAndDialogsTests : GameTest {
 		Assert.Equal(0, HintManager.current.hintTimer);
 
 		Save.Element("map").Element("gas_station_main").SetAttributeValue("access", "true");
-		Enter("gas_station_pumps", () => { Map(); Sprite("hotspot_pump_handle", -0.5f, 0.2f); });
+		Enter("gas_station_pumps", () => Sprite("hotspot_pump_handle", -0.5f, 0.2f));
 		Host.Click(Find("hint_button"));
 		Assert.Empty(HintManager.hintPath);
 		Host.Click(Find("hint_button"));
 		var particle = Find("map_discover_particle");
 		Assert.True(particle.GetComponent<ParticleSystem>().isPlaying);
-		Assert.Equal(Find("teleport_drivein_main").transform.position.x, particle.transform.position.x);
+		Assert.Equal(Find("teleport_drive_in").transform.position.x, particle.transform.position.x);
 		Host.Step(0.6f);
 		Assert.Equal(0, Find("Map").transform.position.y);
 		Assert.NotNull(Find("zzone_back_map"));
