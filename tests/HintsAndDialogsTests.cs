@@ -73,11 +73,11 @@ public class HintsAndDialogsTests : GameTest {
 	}
 
 	[Fact]
-	public void OneTooltipShowsBesideTheHoveredExitSizedToItsText() {
+	public void OneTooltipShowsBesideTheHoveredExitOrInventoryItemSizedToItsText() {
 		Play("drivein_woods", () => {
 			Exit("drivein_main", 1, ZoneNavigate.HintNavigate.E);
 			Exit("drivein_woods_tent", -1, ZoneNavigate.HintNavigate.W);
-		});
+		}, save => save.Element("hud").Element("pos1").Value = "item_shank");
 		Host.MoveTo(new Vector3(1, 0.5f, 0));
 		var tip = Find("tooltip_text");
 		Assert.Equal("Drivein main", tip.GetComponent<tk2dTextMesh>().text);
@@ -88,6 +88,11 @@ public class HintsAndDialogsTests : GameTest {
 		tip = Find("tooltip_text");
 		Assert.Equal("Drivein woods tent", tip.GetComponent<tk2dTextMesh>().text);
 		Assert.Equal(new Vector3(-0.9f, 0.5f, 0), tip.transform.position);
+		var item = Find("item_shank");
+		Host.MoveTo(item.transform.position, Find("GUICamera").GetComponent<Camera>());
+		Assert.Equal(1, Count("tooltip_text"));
+		Assert.Equal("Shank", Find("tooltip_text").GetComponent<tk2dTextMesh>().text);
+		Assert.Equal(new Vector3(item.transform.position.x, -0.65f, item.transform.position.z), Find("tooltip_text").transform.position);
 		Host.MoveTo(Vector3.zero);
 		Assert.Null(Find("tooltip_text"));
 	}
