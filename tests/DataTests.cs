@@ -27,6 +27,11 @@ public class DataTests : GameTest {
 					case "GetItemTooltip": TAMCXML.GetItemTooltip(name); break;
 					case "GetLocationState": if (TAMCXML.GetLocationState(name) == "") throw new Exception("no state"); break;
 					case "SetGetAchSHP": if (TAMCXML.SetGetAchSHP(name, "", "") != "|||") throw new Exception("no timer"); break;
+					case "SetGetShoTimers": if (!save.Descendants("sho_timers").Elements(name).Any()) throw new Exception("no timer"); break;
+					case "SetSceneAvailable": case "SetSceneUnAvailable": case "SaveLocationState": case "SetSkippable":
+						if (!save.Descendants("map").Descendants(name).Any()) throw new Exception("not in the map"); break;
+					case "SetAchievement": case "CheckExtra":
+						if (!save.Descendants(method == "CheckExtra" ? "extras" : "achievements").Elements().Any(e => (string)e.Attribute("id") == name)) throw new Exception("no id"); break;
 				}
 			}
 			catch (Exception e) { failed.Add(method + " " + name + ": " + e.Message); }
