@@ -10,13 +10,14 @@ public class HintsAndDialogsTests : GameTest {
 	static XElement Save { get { return TAMCXML.SaveGameXML().Root; } }
 	static XElement Entry(string list, string name) { return Save.Element(list).Elements().Single(e => e.Element("name").Value == name); }
 	static XElement Log(int id) { return Save.Element("tabletlogs").Elements().Single(e => e.Element("id").Value == id + ""); }
-	// A profile's save, prepared as the story left it, and the level built as the scene holds it.
+	// A new profile's save, loaded and prepared as the story left it, then the level built as the scene holds it.
 	void Play(string level, Action build = null, Action<XElement> prepare = null) {
 		NewProfile();
 		var save = Save;
 		if (prepare != null) prepare(save);
 		Enter(level, build);
 	}
+
 	static GameObject Find(string name) { return GameObject.Find(name); }
 	static int Count(string name) { return UnityEngine.Object.FindObjectsOfType(typeof(GameObject)).Count(g => g.name == name); }
 
