@@ -17,9 +17,9 @@ public class iTween {
 		public string kind;
 		public Dictionary<string, object> args;
 		public float time, delay, elapsed;
+		public int frame;
 		public Action<float> apply;
 		public bool started, backwards;
-		public int born;
 	}
 
 	static readonly List<Tween> tweens = new List<Tween>();
@@ -51,8 +51,7 @@ public class iTween {
 
 	static void Add(GameObject target, string kind, Hashtable hash) {
 		var args = hash.Cast<DictionaryEntry>().ToDictionary(e => (string)e.Key, e => e.Value, StringComparer.OrdinalIgnoreCase);
-		tweens.RemoveAll(t => t.target == target && t.kind == kind);
-		tweens.Add(new Tween { target = target, kind = kind, args = args, time = Number(args, "time", 1), delay = Number(args, "delay", 0), born = Host.frameCount });
+		tweens.Add(new Tween { target = target, kind = kind, args = args, time = Number(args, "time", 1), delay = Number(args, "delay", 0), frame = Host.frameCount });
 	}
 
 	static float Number(Dictionary<string, object> args, string key, float otherwise) {
@@ -139,10 +138,14 @@ public class iTween {
 	static void Tick() {
 		foreach (var t in tweens.ToArray()) {
 			if (!t.target) { tweens.Remove(t); continue; }
-			if (t.born == Host.frameCount) continue; // as iTween's component, a tween starts on the frame after it is added
+			if (!t.target.activeInHierarchy) continue;
+			// As iTween's own component, a tween added during a frame first updates in the next one.
+			if (t.frame == Host.frameCount) continue;
 			t.elapsed += Time.deltaTime;
 			if (t.elapsed < t.delay) continue;
-			if (!t.started) { t.started = true; Begin(t); }
+			if (!tweens.Contains(t)) continue;
+			// As it starts (after its delay), a tween replaces a running one of the same type on the same object.
+			if (!t.started) { tweens.RemoveAll(o => o != t && o.started && o.target == t.target && o.kind == t.kind); t.started = true; Begin(t); }
 			float f = t.time <= 0 ? 1 : Math.Min(1, (t.elapsed - t.delay) / t.time);
 			t.apply(Ease(t, t.backwards ? 1 - f : f));
 			if (f < 1) continue;
