@@ -33,32 +33,6 @@ public class PuzzleTests1 : GameTest {
 	}
 	static void Call(Component c, string method) { c.SendMessage(method); }
 
-	// The world map the HUD holds, for "set location" and "update xml states", where the HUD brings none.
-	static void Map() {
-		if (UnityEngine.Object.FindObjectsOfType(typeof(MapManager)).Length > 0) return;
-		var mm = Boot.Add<MapManager>("map"); var map = mm.gameObject;
-		var names = new[] { "Houses", "houses_main", "GasStation", "gas_station_main", "University", "university_main", "DriveIn", "drivein_main",
-			"Swamp", "swamp_main", "PathWay", "pathway_main", "Mansion", "mansion_cellar_main", "Hatch", "hatch_main" };
-		foreach (var f in typeof(MapManager).GetFields().Where(f => f.FieldType == typeof(GameObject))) {
-			var g = Boot.Make(f.Name, map);
-			g.AddComponent<Renderer>();
-			int i = Array.IndexOf(names, f.Name.Replace("teleport", ""));
-			if (f.Name.StartsWith("teleport")) g.AddComponent<MapLocationManager>().mapLocation = names[i + 1];
-			f.SetValue(mm, g);
-		}
-	}
-
-	// The tablet the HUD holds, for "tablet set log" and "tablet display glow", where the HUD brings none.
-	static void Tablet() {
-		if (UnityEngine.Object.FindObjectsOfType(typeof(TabletManager)).Length > 0) return;
-		var tm = Boot.Add<TabletManager>("TabletManager");
-		tm.tablet = tm.gameObject;
-		tm.tempLog = Sprite("temp_log", tm.gameObject);
-		tm.tempLogText = Boot.Add<tk2dTextMesh>("temp_log_text", tm.gameObject).gameObject;
-		tm.tabletDisplayGlow = Sprite("tablet_display_glow", tm.gameObject);
-		foreach (var n in new[] { "log", "crew", "objectives", "log_button_back", "crew_button_back", "objectives_button_back" }) Boot.Make(n, tm.gameObject);
-	}
-
 	// Waits for the HUD's skip button to charge, then presses it.
 	void Skip() {
 		var skip = GameObject.Find("skip_button");
@@ -66,9 +40,7 @@ public class PuzzleTests1 : GameTest {
 		Host.deltaTime = 0.5f;
 		while (!skip.GetComponent<Collider>().enabled && Time.time < 1000) Host.Step();
 		Host.deltaTime = frame;
-		// The HUD's inventory slot 13 lies over the button in the stand-in's HUD, so its click is raised as the button raises it.
-		typeof(tk2dUIItem).GetMethod("Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(skip.GetComponent<tk2dUIItem>(), null);
-		Host.Step();
+		Host.Click(skip);
 	}
 
 	// The level a puzzle returns to, as its scene holds what its loading looks up.
@@ -92,7 +64,6 @@ public class PuzzleTests1 : GameTest {
 			car.AddComponent<Renderer>(); car.AddComponent<Animation>();
 		});
 		Enter("actionscene_blow_tire_drive", () => {
-			Map();
 			var car = Boot.Add<ActionWheelCar>("car");
 			car.minimumX = -1.5f; car.maximumX = 1.5f;
 			foreach (var s in new[] { "rotate_wheel_left", "rotate_wheel_right" })
@@ -374,7 +345,7 @@ public class PuzzleTests1 : GameTest {
 
 	// ---- J18 cables: each head dragged into its slot
 	static readonly string[] Heads = { "cable1_head", "cable2_head", "cable3_head", "cable4_head", "cableB1_head", "cableB2_head", "cableB3_head", "cableB4_head" };
-	static readonly float[][] Homes = { new[] { -1.1f, -1.01f }, new[] { -0.53f, -1.01f }, new[] { 0.05f, -1.01f }, new[] { 0.66f, -1.01f },
+	static readonly float[][] Homes = { new[] { -1.1f }, new[] { -0.53f }, new[] { 0.05f }, new[] { 0.66f },
 		new[] { 0.8f, 0.7f }, new[] { 0.8f, 0.4f }, new[] { 0.45f, 0.4f }, new[] { 0.45f, 0.7f } };
 	void Cables() {
 		Next("drivein_main");
@@ -389,7 +360,7 @@ public class PuzzleTests1 : GameTest {
 				typeof(PuzzleCablesManager).GetField("spark" + i).SetValue(pm, spark);
 				typeof(PuzzleCablesManager).GetField("cap" + i).SetValue(pm, cap);
 			}
-			for (int i = 0; i < 8; i++) Box(Heads[i], Homes[i][0], Homes[i][1], 0, null, typeof(PuzzleCablesDrag), typeof(Rigidbody)).GetComponent<Rigidbody>().isKinematic = true;
+			for (int i = 0; i < 8; i++) Box(Heads[i], Homes[i][0], i < 4 ? -0.6f : Homes[i][1], 0, null, typeof(PuzzleCablesDrag), typeof(Rigidbody)).GetComponent<Rigidbody>().isKinematic = true;
 		});
 	}
 	static void Drag(string head, string slot) {
@@ -404,14 +375,15 @@ public class PuzzleTests1 : GameTest {
 	public void CablesInTheirSlotsSolveTheBoardAndTheHeadsAreRestoredAndSaved() {
 		Save();
 		var node = Node("drivein_puzzle_cables");
-		for (int i = 1; i <= 4; i++) node.Element("cap" + i).Value = "cableB" + i + "_head";
+		for (int i = 1; i <= 3; i++) node.Element("cap" + i).Value = "cableB" + i + "_head";
 		Cables();
 		Assert.Equal("cap3", GameObject.Find("cableB3_head").transform.parent.name);
 		Drag("cable1_head", "spark2");
 		Assert.Equal("spark2", GameObject.Find("cable1_head").transform.parent.name);
-		Drag("cable3_head", "cap4");
-		Assert.Null(GameObject.Find("cable3_head").transform.parent);
-		Assert.Equal(new Vector3(0.05f, -1.01f, 0), GameObject.Find("cable3_head").transform.position);
+		Drag("cableB4_head", "spark3");
+		Assert.Null(GameObject.Find("cableB4_head").transform.parent);
+		Assert.Equal(new Vector3(0.45f, 0.7f, 0.1f), GameObject.Find("cableB4_head").transform.position);
+		Drag("cableB4_head", "cap4");
 		Drag("cable1_head", "spark1"); Drag("cable2_head", "spark4"); Drag("cable3_head", "spark2");
 		Assert.False(Done("cables_puzzle"));
 		Drag("cable4_head", "spark3");
@@ -480,7 +452,6 @@ public class PuzzleTests1 : GameTest {
 			foreach (var h in new[] { "hotspot_A0", "hotspot_A4", "hotspot_AX" })
 				Box(h, h == "hotspot_A0" ? -0.5f : h == "hotspot_A4" ? 0.5f : 0, 0.5f, 0.2f, p).GetComponent<Collider>().center = new Vector3(0, 0, 0.3f);
 			foreach (var r in new[] { "a4", "question_red", "question_yellow" }) Boot.Add<Renderer>(r, p).enabled = r == "question_yellow";
-			Tablet();
 		}, "university_inside_library");
 		var piece = GameObject.Find("piece");
 		Host.Press(piece); Host.MoveTo(GameObject.Find("hotspot_AX").transform.position - new Vector3(0, 0, 0.5f)); Host.Release();
@@ -750,9 +721,12 @@ public class PuzzleTests1 : GameTest {
 	}
 
 	// ---- J29 hotplate: skillet, smola, ash, paper, scoop
-	// An inventory item dropped on a hotspot: the drop's pair check (the stand-in's HUD puts each slot's collider level with its item).
+	// An inventory item picked from its slot and dropped on a hotspot.
 	static void Use(string item, string hotspot) {
-		Assert.True(GameObject.Find("InventoryManager").GetComponent<InventoryManager>().CheckPair(item, hotspot));
+		var it = GameObject.Find(item);
+		Host.Click(it);
+		Host.MoveTo(GameObject.Find(hotspot).transform.position);
+		Host.Click(it);
 		Host.Step(1.2f);
 	}
 
