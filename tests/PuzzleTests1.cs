@@ -106,22 +106,40 @@ public class PuzzleTests1 : GameTest {
 	}
 
 	// ---- J12 laptop antenna
-	[Fact]
-	public void AntennaAtAzimuthFourElevationFourSolvesTheLaptopAndIsRestored() {
-		Save("fix_antena_cable", "fix_antena");
-		Node("drivein_airstream_laptop_puzzle").Element("azimuth").Value = "2";
-		AzimuthChange az = null; ElevationChange el = null; PuzzleComputer pc = null;
+	PuzzleComputer Laptop() {
+		PuzzleComputer pc = null;
+		Next("drivein_airstream_desk", () => Boot.Make("microphone"));
 		Enter("drivein_airstream_laptop_puzzle", () => {
 			pc = Boot.Add<PuzzleComputer>("PuzzleComputer");
 			pc.warningDialog = Boot.Make("warning_dialog");
 			pc.computerGUI = Box("laptop_dialog");
 			pc.antennaSetDialog = Boot.Make("antenna_set_dialog");
 			Boot.Add<tk2dTextMesh>("antenna_text", pc.antennaSetDialog);
-			az = Boot.Add<AzimuthChange>("graph1_line", pc.computerGUI); az.azimuthLine = az.gameObject;
-			el = Boot.Add<ElevationChange>("graph2_line", pc.computerGUI); el.elevationLine = el.gameObject;
+			var az = Boot.Add<AzimuthChange>("graph1_line", pc.computerGUI); az.azimuthLine = az.gameObject;
+			var el = Boot.Add<ElevationChange>("graph2_line", pc.computerGUI); el.elevationLine = el.gameObject;
 			Box("check_button", 0.5f, 0.5f, 0, pc.computerGUI, typeof(HotspotClick)).GetComponent<HotspotClick>().actionMessage = "computer puzzle change";
 			Boot.Make("microphone");
 		});
+		return pc;
+	}
+
+	[Fact]
+	public void AntennaSkipsAndMakesTheMicrophoneHintable() {
+		Save("fix_antena_cable", "fix_antena", "puzzle_magnets", "frequency_find");
+		Laptop();
+		Skip();
+		Assert.True(Done("computer_fix_puzzle") && Done("drivein_airstream_laptop_puzzle"));
+		Assert.Equal("hintableobject", GameObject.Find("microphone").tag);
+		Leaves("drivein_airstream_desk");
+	}
+
+	[Fact]
+	public void AntennaAtAzimuthFourElevationFourSolvesTheLaptopAndIsRestored() {
+		Save("fix_antena_cable", "fix_antena");
+		Node("drivein_airstream_laptop_puzzle").Element("azimuth").Value = "2";
+		var pc = Laptop();
+		var az = GameObject.Find("graph1_line").GetComponent<AzimuthChange>();
+		var el = GameObject.Find("graph2_line").GetComponent<ElevationChange>();
 		Assert.Equal(2, az.number_moved_azimuth);
 		Assert.Equal(-90, Math.Round(az.transform.eulerAngles.z - 360));
 		Call(az, "OnAzimuthPositive");
@@ -495,7 +513,7 @@ public class PuzzleTests1 : GameTest {
 		Call(actions.GetComponent<Actions>(), "OnKnobPull");
 		Host.Step(1.5f);
 		Assert.False(Done("deans_puzzle"));
-		Assert.Equal(1, GameObject.Find("door_knob_down").GetComponent<SpriteMan>().color.a, 2);
+		Assert.Null(Node("university_inside_deans_office_door_puzzle").Attribute("solved"));
 		door.Symbol1press();
 		for (int i = 0; i < 2; i++) door.Symbol2press();
 		for (int i = 0; i < 7; i++) door.Symbol3press();
