@@ -94,4 +94,96 @@ public class PuzzleTests2b : GameTest {
 		Assert.True(Done("go_puzzle_solved"));
 		Left("swamp_cabin_inside", 1.5f);
 	}
+
+	// ---- the arcade bird game in hatch_arcade_puzzle
+	// The game's world: the bird flaps along +x and the project's gravity pulls it back along -x; totems
+	// come along -x, each a score gate with a killer part that bobs across the bird's line.
+	GameObject Arcade(float kreatorX) {
+		GameObject parrot = null;
+		Physics.gravity = new Vector3(-3, 0, 0);
+		Random.InitState(3);
+		Enter("hatch_arcade_puzzle", () => {
+			var pm = Boot.Add<PuzzleArcadeManager>("PuzzleManager");
+			pm.joystickNeutral = Boot.Add<Renderer>("joystick_neutral").gameObject;
+			pm.joystickMoved = Boot.Add<Renderer>("joystick_moved").gameObject;
+			pm.joystickMoved.GetComponent<Renderer>().enabled = false;
+			var assets = Boot.Make("assets", null, false);
+			var totem = Box("totem_stone", 0, 0, assets, 0.05f);
+			totem.GetComponent<BoxCollider>().size = new Vector3(0.05f, 0.3f, 0.1f);
+			totem.AddComponent<TotemManager>().hitRandomTime = 0.5f;
+			var killer = Box("totem_down", 0, -0.6f, totem, 0.05f);
+			var bob = killer.AddComponent<TotemBehaviour>();
+			bob.tweenObject = killer; bob.isDown = true;
+			foreach (var c in new[] { totem, killer }) c.GetComponent<Collider>().isTrigger = true;
+			var gm = Boot.Add<FFGameManager>("FFGameManager");
+			gm.tutorialDialog = Boot.Add<Renderer>("tutorial_dialog").gameObject;
+			Boot.Add<tk2dTextMesh>("pointsText");
+			var dialog = Boot.Add<FFDialogManager>("ffl_dialog");
+			dialog.transform.position = new Vector3(3, 0, 0);
+			dialog.scoreText = Boot.Add<tk2dTextMesh>("score_text", dialog.gameObject).gameObject;
+			dialog.trophy = Boot.Add<tk2dSprite>("trophy", dialog.gameObject);
+			dialog.trophy.gameObject.AddComponent<Renderer>().enabled = false;
+			dialog.trophyParticle = Boot.Add<ParticleSystem>("trophy_particle", dialog.gameObject);
+			Boot.Add<FFDialogManagerPause>("gui_pause").transform.position = new Vector3(3, 0, 0);
+			var kreator = Boot.Add<Kreator>("kreator");
+			kreator.transform.position = new Vector3(kreatorX, 0, 0);
+			kreator.totems = new[] { totem };
+			parrot = Box("parrot", -0.58f, 0, null, 0.05f);
+			parrot.AddComponent<Rigidbody>();
+			var bird = parrot.AddComponent<BirdManager>();
+			bird.parrot = parrot; bird.speed = 0.5f; bird.featherDie = Boot.Make("feather_die", assets);
+			Box("arcade_screen", 0, 0, null, 3).transform.position = new Vector3(0, 0, 5);
+		});
+		return parrot;
+	}
+	// Plays for the given time: a click whenever the bird falls below the height keeps it flying there.
+	static void Fly(GameObject parrot, float seconds, float height = -0.58f) {
+		for (float end = Time.time + seconds; Time.time < end; ) {
+			if (parrot.transform.position.x < height && parrot.GetComponent<Rigidbody>().velocity.x <= 0) Host.Click(GameObject.Find("arcade_screen"));
+			else Host.Step();
+		}
+	}
+
+	[Fact]
+	public void ArcadeClicksFlapTheBirdThroughTenTotemsAndSolveIt() {
+		Profile();
+		var parrot = Arcade(1.45f);
+		float before = parrot.GetComponent<Rigidbody>().velocity.x;
+		Host.Click(GameObject.Find("arcade_screen"));
+		Assert.False(GameObject.Find("tutorial_dialog").GetComponent<Renderer>().enabled);
+		Assert.True(GameObject.Find("joystick_moved").GetComponent<Renderer>().enabled);
+		Assert.True(parrot.GetComponent<Rigidbody>().velocity.x > before + 0.5f);
+		while (!Done("solve_arcade_puzzle") && Time.time < 80) Fly(parrot, 1f / 30);
+		Assert.Equal("10", GameObject.Find("pointsText").GetComponent<tk2dTextMesh>().text);
+		Assert.True(TAMCXML.SaveGameXML().Descendants("item").Single(e => e.Element("name").Value == "item_rc_toy").Element("available").Value == "true");
+		Assert.Equal("Success message", Comment());
+		Left("hatch_living_room", 1.5f);
+	}
+
+	[Fact]
+	public void ArcadeBirdLeftToFallIsHitAndShowsItsScoreThenTheSkipSolves() {
+		Profile();
+		var parrot = Arcade(1.45f);
+		var bird = parrot.GetComponent<BirdManager>();
+		// Flown higher, the bird meets the totems as their killer parts rise across its line.
+		while (bird.state != BirdManager.ParrotState.Hit && Time.time < 60) Fly(parrot, 1f / 30, -0.38f);
+		Assert.False(parrot.GetComponent<Renderer>().enabled);
+		int points = GameObject.Find("FFGameManager").GetComponent<FFGameManager>().points;
+		Assert.InRange(points, 1, 9);
+		Host.Step(1.1f);
+		var dialog = GameObject.Find("ffl_dialog");
+		Assert.Equal(Vector3.zero, dialog.transform.position);
+		Assert.Equal(points.ToString(), GameObject.Find("score_text").GetComponent<tk2dTextMesh>().text);
+		Assert.False(GameObject.Find("trophy").GetComponent<Renderer>().enabled);
+		// The dialog's replay button.
+		Messenger.Broadcast("hide ffl dialog");
+		Host.Step(1.2f);
+		Assert.Equal(new Vector3(3, 0, 0), dialog.transform.position);
+		Assert.Equal(BirdManager.ParrotState.Idle, bird.state);
+		Assert.Equal(0, GameObject.Find("FFGameManager").GetComponent<FFGameManager>().points);
+		Assert.DoesNotContain(Object.FindObjectsOfType(typeof(TotemManager)), t => ((TotemManager)t).gameObject.activeInHierarchy);
+		Skip();
+		Assert.True(Done("solve_arcade_puzzle"));
+		Left("hatch_living_room", 1.5f);
+	}
 }

@@ -82,9 +82,11 @@ public class iTween {
 				Speed(t, (to - from).magnitude);
 				break;
 			case "moveby":
-				from = tr.position; to = from + tr.rotation * With(a, amount);
-				t.apply = f => tr.position = from + (to - from) * f;
-				Speed(t, (to - from).magnitude);
+				// As iTween does, it moves by the change since the last frame, so a parent's motion carries it along.
+				var step = tr.rotation * With(a, amount);
+				float done = 0;
+				t.apply = f => { tr.position = tr.position + step * (f - done); done = f; };
+				Speed(t, step.magnitude);
 				break;
 			case "scale": case "scalefrom": case "scaleadd":
 				from = tr.localScale;

@@ -95,7 +95,7 @@ namespace UnityEngine {
 		public void AddForce(Vector3 force, ForceMode mode) { velocity = velocity + force; }
 		internal void Move(float dt) {
 			if (isKinematic) return;
-			if (useGravity) velocity = velocity + new Vector3(0, -9.81f, 0) * dt;
+			if (useGravity) velocity = velocity + Physics.gravity * dt;
 			transform.position = transform.position + velocity * dt;
 		}
 	}

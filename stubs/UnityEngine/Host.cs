@@ -430,7 +430,7 @@ namespace UnityEngine {
 		public static void Reset() {
 			foreach (var g in Live().Where(g => g.transform.parent == null)) DestroyNow(g);
 			objects.Clear(); coroutines.Clear(); toStart.Clear(); doomed.Clear(); touching.Clear(); Errors.Clear();
-			time = unscaledTime = 0; frameCount = 0; Time.timeScale = 1; loadedLevelName = "";
+			time = unscaledTime = 0; frameCount = 0; Time.timeScale = 1; loadedLevelName = ""; Physics.gravity = new Vector3(0, -9.81f, 0);
 			pendingLevel = null; quitRequested = HasQuit = false; hover = pressed = null;
 			Input.Clear();
 			MessengerTable.events.Clear();
