@@ -23,7 +23,7 @@ public class InventoryManager : MonoBehaviour {
 	public string filepath;
 	public string playerName;
 	public static InventoryManager current;
-	public const int maxInventorySize = 20;
+	public static int maxInventorySize = 20;
 	
 	private int _slotNumber;
 	
