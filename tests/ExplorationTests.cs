@@ -14,6 +14,7 @@ public class ExplorationTests : GameTest {
 		var slot = GameObject.FindGameObjectsWithTag("Slot").Single(s => s.GetComponent<Slot>().slotNumber == 1);
 		Assert.Equal("item_shank", slot.transform.GetChild(0).name);
 		Assert.Equal("item_shank", InventoryManager.current.slotContent[1]);
+		Assert.True(TAMCXML.GetObjectiveStart(31));
 	}
 
 	[Fact]
@@ -21,9 +22,11 @@ public class ExplorationTests : GameTest {
 		Profile();
 		foreach (var puzzle in new[] { "computer_fix_puzzle", "cables_puzzle", "phonebooth_puzzle" }) TAMCXML.SetAction(puzzle);
 		Ho("drivein_trashcan_ho").SetAttributeValue("solved", "true");
+		TAMCXML.SetAction("use_winding_key");
 		GameObject solved = null, open = null;
 		Enter("university_main", () => {
 			Box("hotspot_touch_letter", 0, 0.8f);
+			Box("circle_screen1", 0.5f, 0.8f);
 			solved = Box("hozone_trashcan", -1, 0, 1, "hozone");
 			solved.AddComponent<HOCall>().hoZoneName = "drivein_trashcan_ho";
 			open = Box("hozone_sink", 1, 0, 1, "hozone");
@@ -33,6 +36,7 @@ public class ExplorationTests : GameTest {
 		Assert.False(solved.GetComponent<Collider>().enabled);
 		Assert.True(open.GetComponent<Collider>().enabled);
 		Assert.True(TAMCXML.CheckAction("chapter3_started"));
+		Assert.Equal("hintableobject", GameObject.Find("circle_screen1").tag);
 		Assert.NotNull(GameObject.Find("fade_in_black"));
 		Assert.False(GameObject.Find("menu_button").GetComponent<Collider>().enabled);
 		Host.Step(6);
@@ -212,12 +216,14 @@ public class ExplorationTests : GameTest {
 			Boot.Add<FlowerPotManager>("flower_pot");
 			WorldItem("item_d_office_part_1", 1.2f, 0.5f).GetComponent<Collider>().enabled = false;
 			Sprite("paper_note").AddComponent<ShowHideObject>().showAction = "soil04_moved";
+			Boot.Add<ParticleSystem>("soil_sparkle").gameObject.AddComponent<Renderer>().gameObject.AddComponent<HOSparkle>().hideAction = "soil04_moved";
 			var hidden = Sprite("pot_dirt").AddComponent<HideRandomObject>();
 			hidden.dependencyAction = "soil04_moved";
 			hidden.actionToHide = true;
 			hidden.timeToShowHide = 1;
 		});
 		Assert.False(GameObject.Find("paper_note").GetComponent<Renderer>().enabled);
+		Assert.True(GameObject.Find("soil_sparkle").GetComponent<Renderer>().enabled);
 		Host.Click(GameObject.Find("chair"));
 		Assert.True(TAMCXML.CheckAction("chair_moved"));
 		Assert.False(GameObject.Find("chair").GetComponent<Collider>().enabled);
@@ -230,6 +236,7 @@ public class ExplorationTests : GameTest {
 		Assert.True(TAMCXML.CheckAction("soil04_moved"));
 		Assert.True(GameObject.Find("item_d_office_part_1").GetComponent<Collider>().enabled);
 		Assert.True(GameObject.Find("paper_note").GetComponent<Renderer>().enabled);
+		Assert.False(GameObject.Find("soil_sparkle").GetComponent<Renderer>().enabled || GameObject.Find("soil_sparkle").GetComponent<ParticleSystem>().isPlaying);
 		Host.Step(1);
 		Assert.False(GameObject.Find("pot_dirt").GetComponent<Renderer>().enabled);
 	}
@@ -237,28 +244,51 @@ public class ExplorationTests : GameTest {
 	[Fact]
 	public void SceneDevicesRecordTheirStepAndSwitchTheirSprites() {
 		Profile();
-		TAMCXML.SetAction("silhouette_punchcard");
-		TAMCXML.SetAction("assemble_bomb");
+		foreach (var done in new[] { "silhouette_punchcard", "assemble_bomb", "activate_passage", "set_chloroform_ventilator", "send_gab_message", "solve_mindhunting_machine_puzzle" })
+			TAMCXML.SetAction(done);
 		Register("video_lift_explosion");
+		Register("video_wornoff_defeated");
 		Enter("drivein_woods", () => {
 			Box("hotspot_stairs_switch", -1, 0.5f).AddComponent<StairsButtonSwitch>();
 			Box("button_fixed", -1.4f, 0.8f);
 			Sprite("button_press").GetComponent<Renderer>().enabled = false;
 			foreach (var name in new[] { "beam_left_final", "beam_right_final", "number_1287", "number_5549" }) Sprite(name).AddComponent<SpriteMan>();
+			Box("number06", 0, 0.5f).AddComponent<VentButtonPress>().digit = 6;
+			Sprite("number06_press");
+			Sprite("mansion_gravy_monitor_fall").AddComponent<tk2dSpriteAnimator>();
 			Box("rc_handle", 1, 0.5f).AddComponent<RCSwitch>();
 			GameObject.Find("rc_handle").AddComponent<SpriteMan>();
 			Sprite("handle_moved").AddComponent<SpriteMan>();
+			Box("log_note", 1.4f, -0.5f).AddComponent<HideLogObject>().itemTabletID = 23;
 		});
+		Assert.True(GameObject.Find("log_note").GetComponent<Renderer>().enabled);
 		Host.Click(GameObject.Find("hotspot_stairs_switch"));
 		Assert.True(TAMCXML.CheckAction("activate_uv_lamps"));
 		Assert.True(GameObject.Find("tablet").GetComponent<TabletManager>().CheckTabletLog(23));
 		Assert.True(GameObject.Find("button_press").GetComponent<Renderer>().enabled);
 		Assert.False(GameObject.Find("button_fixed").GetComponent<Collider>().enabled);
+		Host.Click(GameObject.Find("number06"));
+		Assert.True(TAMCXML.CheckAction("activate_ventilator"));
+		Assert.True(TAMCXML.GetObjectiveFinish(28));
+		Assert.Equal("gravy_fall", GameObject.Find("mansion_gravy_monitor_fall").GetComponent<tk2dSpriteAnimator>().playing);
 		Host.Click(GameObject.Find("rc_handle"));
 		Assert.True(TAMCXML.CheckAction("activate_potassium_bomb"));
 		Assert.Equal("Untagged", GameObject.Find("rc_handle").tag);
 		Host.Step(1.5f);
 		Assert.Equal("video_lift_explosion", Application.loadedLevelName);
+		Enter("drivein_woods", () => {
+			Box("log_note", 1.4f, -0.5f).AddComponent<HideLogObject>().itemTabletID = 23;
+			Box("big_button", 0, 0.5f).AddComponent<SpriteMan>().gameObject.AddComponent<BigButtonPress>();
+			Sprite("big_button_press").AddComponent<SpriteMan>();
+		});
+		Assert.False(GameObject.Find("log_note").GetComponent<Renderer>().enabled);
+		Host.Click(GameObject.Find("big_button"));
+		Host.Step(0.5f);
+		Assert.True(GameObject.Find("big_button_press").GetComponent<Renderer>().enabled);
+		Assert.Equal("Here we go", GameObject.Find("comment_message_box/comment_text").GetComponent<tk2dTextMesh>().text);
+		Assert.Equal("unlocked", TAMCXML.GetLocationState("mansion_cellar_main"));
+		Host.Step(3);
+		Assert.Equal("video_wornoff_defeated", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -306,11 +336,14 @@ public class ExplorationTests : GameTest {
 		Register("video_zoey");
 		GameObject exit = null;
 		Enter("drivein_woods", () => {
-			exit = Box("zone_phonebooth", 1.4f, 0, 1, "znavigate");
+			exit = Box("zone_back", 1.4f, 0, 1, "znavigate");
 			exit.AddComponent<ZoneNavigate>().zoneName = "drivein_phonebooth";
 		});
 		TAMCXML.SetAction("bottle_picked");
-		Host.Click(exit);
+		Host.Press(exit);
+		Assert.NotNull(GameObject.Find("sprite_back_glow"));
+		Assert.Equal("Drivein phonebooth", GameObject.Find("tooltip_text").GetComponent<tk2dTextMesh>().text);
+		Host.Release();
 		Assert.NotNull(GameObject.Find("game_blocker"));
 		Assert.NotNull(GameObject.Find("fade_out_black"));
 		Assert.Equal("true", Action(Saved(), "bottle_picked").Element("unlocked").Value);
