@@ -180,6 +180,9 @@ public class ZZoneShow : MonoBehaviour {
 	}
 	
 	void OnZZoneShow(string zoneName, GameObject zonePos){
+		if (zoneName != gameObject.name) {
+			return;
+		}
 	
 		OnZZoneBackShow ();
 
@@ -210,6 +213,9 @@ public class ZZoneShow : MonoBehaviour {
 	}
 
 	void OnZZoneClose(){
+		if (zzcalla == null) {
+			return;
+		}
 
 		// Clearing the flag lets the hotspot rescan the panel on its next hover, so a panel
 		// emptied while open disables its caller.

@@ -130,6 +130,8 @@ public class ExplorationTests : GameTest {
 		Profile();
 		TAMCXML.SetAction("put_cashregister_button");
 		TAMCXML.SetAction("silhouette_hatchet");
+		TAMCXML.SetAction("tractor_pushed");
+		Register("drivein_puzzle_cables");
 		Enter("drivein_woods", () => {
 			// by Hotspot.resultAction, void handlers: recorded chain, sprites, tablet log, skip offer
 			Sprite("hotspot_bottle_full").AddComponent<BoxCollider>().enabled = false;
@@ -146,6 +148,10 @@ public class ExplorationTests : GameTest {
 			Boot.Make("hatchet_anim").AddComponent<Animation>();
 			Boot.Make("wood_chop_particle").AddComponent<ParticleSystem>();
 			Box("hotspot_rallanex40", -1.4f, 0.4f);
+			// a coroutine handler: map, objectives and menu unlock
+			Sprite("sprite_tirefix_down").AddComponent<SpriteMan>();
+			Sprite("lug_wrench_anim").AddComponent<tk2dSpriteAnimator>();
+			Sprite("dizalica");
 		});
 		var actions = Actions.current;
 		foreach (var handler in new[] { "OnBottlePut", "OnWindingKey", "OnCashregisterButton" }) actions.OnDoResultAction(handler);
@@ -164,6 +170,18 @@ public class ExplorationTests : GameTest {
 		Assert.True(GameObject.Find("hatchet").GetComponent<Renderer>().enabled);
 		Assert.Null(GameObject.Find("hotspot_rallanex40"));
 		Assert.Equal("true", ItemIn(TAMCXML.SaveGameXML(), "item_rallanex40").Element("available").Value);
+		Messenger.Broadcast("disable menu button");
+		actions.OnDoResultAction("OnCarLugWrench");
+		Host.Step(7.5f);
+		Assert.Equal("unlocked", TAMCXML.GetLocationState("university_main"));
+		Assert.True(TAMCXML.GetObjectiveStart(10) && TAMCXML.GetObjectiveFinish(7));
+		Assert.Equal(0f, GameObject.Find("Map").transform.position.y, 3);
+		Assert.True(GameObject.Find("menu_button").GetComponent<Collider>().enabled);
+		// a hand-off to a puzzle scene
+		actions.OnDoResultAction("OnCablesFixed");
+		Host.Step(1.2f);
+		Assert.Equal("drivein_puzzle_cables", Application.loadedLevelName);
+		Assert.Equal("true", Action(TAMCXML.SaveGameXML(), "cables_puzzle").Element("available").Value);
 	}
 
 	[Fact]
@@ -310,6 +328,8 @@ public class ExplorationTests : GameTest {
 			hint.AddComponent<Hotspot>().myAction = "pick_invisible_ink_hint";
 			hint.AddComponent<HotspotClick>().actionMessage = "pick invisible ink hint";
 			hint.transform.SetParent(panel.transform, false);
+			Sprite("zzone_drawer").transform.position = new Vector3(0, -5, 0);
+			GameObject.Find("zzone_drawer").AddComponent<ZZoneShow>();
 		});
 		Host.Click(trigger);
 		Host.Step(1);
@@ -318,6 +338,7 @@ public class ExplorationTests : GameTest {
 		Host.Click(GameObject.Find("zz_close"));
 		Host.Step(1.5f);
 		Assert.Equal(new Vector3(0, 5, 0), panel.transform.position);
+		Assert.Equal(new Vector3(0, -5, 0), GameObject.Find("zzone_drawer").transform.position);
 		Assert.Null(GameObject.Find("zzone_back"));
 		Host.Click(trigger);
 		Host.Step(1);
