@@ -533,6 +533,13 @@ public class Item : MonoBehaviour
                     break;
                 }
             }
+            // With no free slot the item stays in the world and its arc parent goes, so the "arc"
+            // tag does not block every later click.
+            if(!tryBreak) {
+                transform.parent = null;
+                Destroy(GameObject.Find("Arc Parent " + gameObject.name));
+                itemInAir = false;
+            }
         }
     }
 

@@ -78,6 +78,7 @@ public class ExplorationTests : GameTest {
 		Assert.DoesNotContain("item_bottle", InventoryManager.current.slotContent);
 		Assert.Equal(Item.State.World, bottle.GetComponent<Item>().itemState);
 		Assert.Equal(new Vector2(0.5f, 0.5f), (Vector2)bottle.transform.position);
+		Assert.Null(GameObject.FindWithTag("arc"));
 		Assert.Equal(names, Enumerable.Range(1, 20).Select(n => Saved().Root.Element("hud").Element("pos" + n).Value));
 	}
 
