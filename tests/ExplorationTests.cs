@@ -42,7 +42,7 @@ public class ExplorationTests : GameTest {
 		Host.Step(6);
 		Assert.NotNull(GameObject.Find("university_chapter_name"));
 		Assert.True(GameObject.Find("menu_button").GetComponent<Collider>().enabled);
-		Assert.True(TAMCXML.CheckAction("chapter3_started") && Saved().Root.Element("location").Element("position").Value == "university_main");
+		Assert.Equal("true", Action(Saved(), "chapter3_started").Element("unlocked").Value);
 	}
 
 	[Fact]
@@ -435,6 +435,16 @@ public class ExplorationTests : GameTest {
 		Assert.Equal("unlocked", TAMCXML.GetLocationState("drivein_main"));
 		Assert.Equal("current", TAMCXML.GetLocationState("pathway_main"));
 		Assert.Equal(GameObject.Find("teleport_pathway").transform.position, GameObject.Find("pin").transform.position);
+		TAMCXML.SaveLocationState("houses_main", "unlocked");
+		Messenger<string>.Broadcast("update xml states", "houses_main");
+		Register("video_houses_intro");
+		Host.Click(GameObject.Find("map_button"));
+		Host.Step(1);
+		Host.Click(GameObject.Find("teleport_houses"));
+		Host.Step(1.5f);
+		Assert.Equal("video_houses_intro", Application.loadedLevelName);
+		Assert.Equal("unlocked", TAMCXML.GetLocationState("pathway_main"));
+		Assert.Equal("current", TAMCXML.GetLocationState("houses_main"));
 	}
 
 	[Fact]
