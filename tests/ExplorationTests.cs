@@ -14,6 +14,7 @@ public class ExplorationTests : GameTest {
 		var slot = GameObject.FindGameObjectsWithTag("Slot").Single(s => s.GetComponent<Slot>().slotNumber == 1);
 		Assert.Equal("item_shank", slot.transform.GetChild(0).name);
 		Assert.Equal("item_shank", InventoryManager.current.slotContent[1]);
+		Assert.True(TAMCXML.GetObjectiveStart(31));
 	}
 
 	[Fact]
@@ -21,9 +22,11 @@ public class ExplorationTests : GameTest {
 		Profile();
 		foreach (var puzzle in new[] { "computer_fix_puzzle", "cables_puzzle", "phonebooth_puzzle" }) TAMCXML.SetAction(puzzle);
 		Ho("drivein_trashcan_ho").SetAttributeValue("solved", "true");
+		TAMCXML.SetAction("use_winding_key");
 		GameObject solved = null, open = null;
 		Enter("university_main", () => {
 			Box("hotspot_touch_letter", 0, 0.8f);
+			Box("circle_screen1", 0.5f, 0.8f);
 			solved = Box("hozone_trashcan", -1, 0, 1, "hozone");
 			solved.AddComponent<HOCall>().hoZoneName = "drivein_trashcan_ho";
 			open = Box("hozone_sink", 1, 0, 1, "hozone");
@@ -33,12 +36,13 @@ public class ExplorationTests : GameTest {
 		Assert.False(solved.GetComponent<Collider>().enabled);
 		Assert.True(open.GetComponent<Collider>().enabled);
 		Assert.True(TAMCXML.CheckAction("chapter3_started"));
+		Assert.Equal("hintableobject", GameObject.Find("circle_screen1").tag);
 		Assert.NotNull(GameObject.Find("fade_in_black"));
 		Assert.False(GameObject.Find("menu_button").GetComponent<Collider>().enabled);
 		Host.Step(6);
 		Assert.NotNull(GameObject.Find("university_chapter_name"));
 		Assert.True(GameObject.Find("menu_button").GetComponent<Collider>().enabled);
-		Assert.True(TAMCXML.CheckAction("chapter3_started") && Saved().Root.Element("location").Element("position").Value == "university_main");
+		Assert.Equal("true", Action(Saved(), "chapter3_started").Element("unlocked").Value);
 	}
 
 	[Fact]
@@ -74,6 +78,7 @@ public class ExplorationTests : GameTest {
 		Assert.DoesNotContain("item_bottle", InventoryManager.current.slotContent);
 		Assert.Equal(Item.State.World, bottle.GetComponent<Item>().itemState);
 		Assert.Equal(new Vector2(0.5f, 0.5f), (Vector2)bottle.transform.position);
+		Assert.Null(GameObject.FindWithTag("arc"));
 		Assert.Equal(names, Enumerable.Range(1, 20).Select(n => Saved().Root.Element("hud").Element("pos" + n).Value));
 	}
 
@@ -126,6 +131,8 @@ public class ExplorationTests : GameTest {
 		Profile();
 		TAMCXML.SetAction("put_cashregister_button");
 		TAMCXML.SetAction("silhouette_hatchet");
+		TAMCXML.SetAction("tractor_pushed");
+		Register("drivein_puzzle_cables");
 		Enter("drivein_woods", () => {
 			// by Hotspot.resultAction, void handlers: recorded chain, sprites, tablet log, skip offer
 			Sprite("hotspot_bottle_full").AddComponent<BoxCollider>().enabled = false;
@@ -142,6 +149,10 @@ public class ExplorationTests : GameTest {
 			Boot.Make("hatchet_anim").AddComponent<Animation>();
 			Boot.Make("wood_chop_particle").AddComponent<ParticleSystem>();
 			Box("hotspot_rallanex40", -1.4f, 0.4f);
+			// a coroutine handler: map, objectives and menu unlock
+			Sprite("sprite_tirefix_down").AddComponent<SpriteMan>();
+			Sprite("lug_wrench_anim").AddComponent<tk2dSpriteAnimator>();
+			Sprite("dizalica");
 		});
 		var actions = Actions.current;
 		foreach (var handler in new[] { "OnBottlePut", "OnWindingKey", "OnCashregisterButton" }) actions.OnDoResultAction(handler);
@@ -160,6 +171,18 @@ public class ExplorationTests : GameTest {
 		Assert.True(GameObject.Find("hatchet").GetComponent<Renderer>().enabled);
 		Assert.Null(GameObject.Find("hotspot_rallanex40"));
 		Assert.Equal("true", ItemIn(TAMCXML.SaveGameXML(), "item_rallanex40").Element("available").Value);
+		Messenger.Broadcast("disable menu button");
+		actions.OnDoResultAction("OnCarLugWrench");
+		Host.Step(7.5f);
+		Assert.Equal("unlocked", TAMCXML.GetLocationState("university_main"));
+		Assert.True(TAMCXML.GetObjectiveStart(10) && TAMCXML.GetObjectiveFinish(7));
+		Assert.Equal(0f, GameObject.Find("Map").transform.position.y, 3);
+		Assert.True(GameObject.Find("menu_button").GetComponent<Collider>().enabled);
+		// a hand-off to a puzzle scene
+		actions.OnDoResultAction("OnCablesFixed");
+		Host.Step(1.2f);
+		Assert.Equal("drivein_puzzle_cables", Application.loadedLevelName);
+		Assert.Equal("true", Action(TAMCXML.SaveGameXML(), "cables_puzzle").Element("available").Value);
 	}
 
 	[Fact]
@@ -212,12 +235,14 @@ public class ExplorationTests : GameTest {
 			Boot.Add<FlowerPotManager>("flower_pot");
 			WorldItem("item_d_office_part_1", 1.2f, 0.5f).GetComponent<Collider>().enabled = false;
 			Sprite("paper_note").AddComponent<ShowHideObject>().showAction = "soil04_moved";
+			Boot.Add<ParticleSystem>("soil_sparkle").gameObject.AddComponent<Renderer>().gameObject.AddComponent<HOSparkle>().hideAction = "soil04_moved";
 			var hidden = Sprite("pot_dirt").AddComponent<HideRandomObject>();
 			hidden.dependencyAction = "soil04_moved";
 			hidden.actionToHide = true;
 			hidden.timeToShowHide = 1;
 		});
 		Assert.False(GameObject.Find("paper_note").GetComponent<Renderer>().enabled);
+		Assert.True(GameObject.Find("soil_sparkle").GetComponent<Renderer>().enabled);
 		Host.Click(GameObject.Find("chair"));
 		Assert.True(TAMCXML.CheckAction("chair_moved"));
 		Assert.False(GameObject.Find("chair").GetComponent<Collider>().enabled);
@@ -230,6 +255,7 @@ public class ExplorationTests : GameTest {
 		Assert.True(TAMCXML.CheckAction("soil04_moved"));
 		Assert.True(GameObject.Find("item_d_office_part_1").GetComponent<Collider>().enabled);
 		Assert.True(GameObject.Find("paper_note").GetComponent<Renderer>().enabled);
+		Assert.False(GameObject.Find("soil_sparkle").GetComponent<Renderer>().enabled || GameObject.Find("soil_sparkle").GetComponent<ParticleSystem>().isPlaying);
 		Host.Step(1);
 		Assert.False(GameObject.Find("pot_dirt").GetComponent<Renderer>().enabled);
 	}
@@ -237,28 +263,51 @@ public class ExplorationTests : GameTest {
 	[Fact]
 	public void SceneDevicesRecordTheirStepAndSwitchTheirSprites() {
 		Profile();
-		TAMCXML.SetAction("silhouette_punchcard");
-		TAMCXML.SetAction("assemble_bomb");
+		foreach (var done in new[] { "silhouette_punchcard", "assemble_bomb", "activate_passage", "set_chloroform_ventilator", "send_gab_message", "solve_mindhunting_machine_puzzle" })
+			TAMCXML.SetAction(done);
 		Register("video_lift_explosion");
+		Register("video_wornoff_defeated");
 		Enter("drivein_woods", () => {
 			Box("hotspot_stairs_switch", -1, 0.5f).AddComponent<StairsButtonSwitch>();
 			Box("button_fixed", -1.4f, 0.8f);
 			Sprite("button_press").GetComponent<Renderer>().enabled = false;
 			foreach (var name in new[] { "beam_left_final", "beam_right_final", "number_1287", "number_5549" }) Sprite(name).AddComponent<SpriteMan>();
+			Box("number06", 0, 0.5f).AddComponent<VentButtonPress>().digit = 6;
+			Sprite("number06_press");
+			Sprite("mansion_gravy_monitor_fall").AddComponent<tk2dSpriteAnimator>();
 			Box("rc_handle", 1, 0.5f).AddComponent<RCSwitch>();
 			GameObject.Find("rc_handle").AddComponent<SpriteMan>();
 			Sprite("handle_moved").AddComponent<SpriteMan>();
+			Box("log_note", 1.4f, -0.5f).AddComponent<HideLogObject>().itemTabletID = 23;
 		});
+		Assert.True(GameObject.Find("log_note").GetComponent<Renderer>().enabled);
 		Host.Click(GameObject.Find("hotspot_stairs_switch"));
 		Assert.True(TAMCXML.CheckAction("activate_uv_lamps"));
 		Assert.True(GameObject.Find("tablet").GetComponent<TabletManager>().CheckTabletLog(23));
 		Assert.True(GameObject.Find("button_press").GetComponent<Renderer>().enabled);
 		Assert.False(GameObject.Find("button_fixed").GetComponent<Collider>().enabled);
+		Host.Click(GameObject.Find("number06"));
+		Assert.True(TAMCXML.CheckAction("activate_ventilator"));
+		Assert.True(TAMCXML.GetObjectiveFinish(28));
+		Assert.Equal("gravy_fall", GameObject.Find("mansion_gravy_monitor_fall").GetComponent<tk2dSpriteAnimator>().playing);
 		Host.Click(GameObject.Find("rc_handle"));
 		Assert.True(TAMCXML.CheckAction("activate_potassium_bomb"));
 		Assert.Equal("Untagged", GameObject.Find("rc_handle").tag);
 		Host.Step(1.5f);
 		Assert.Equal("video_lift_explosion", Application.loadedLevelName);
+		Enter("drivein_woods", () => {
+			Box("log_note", 1.4f, -0.5f).AddComponent<HideLogObject>().itemTabletID = 23;
+			Box("big_button", 0, 0.5f).AddComponent<SpriteMan>().gameObject.AddComponent<BigButtonPress>();
+			Sprite("big_button_press").AddComponent<SpriteMan>();
+		});
+		Assert.False(GameObject.Find("log_note").GetComponent<Renderer>().enabled);
+		Host.Click(GameObject.Find("big_button"));
+		Host.Step(0.5f);
+		Assert.True(GameObject.Find("big_button_press").GetComponent<Renderer>().enabled);
+		Assert.Equal("Here we go", GameObject.Find("comment_message_box/comment_text").GetComponent<tk2dTextMesh>().text);
+		Assert.Equal("unlocked", TAMCXML.GetLocationState("mansion_cellar_main"));
+		Host.Step(3);
+		Assert.Equal("video_wornoff_defeated", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -280,6 +329,8 @@ public class ExplorationTests : GameTest {
 			hint.AddComponent<Hotspot>().myAction = "pick_invisible_ink_hint";
 			hint.AddComponent<HotspotClick>().actionMessage = "pick invisible ink hint";
 			hint.transform.SetParent(panel.transform, false);
+			Sprite("zzone_drawer").transform.position = new Vector3(0, -5, 0);
+			GameObject.Find("zzone_drawer").AddComponent<ZZoneShow>();
 		});
 		Host.Click(trigger);
 		Host.Step(1);
@@ -288,6 +339,7 @@ public class ExplorationTests : GameTest {
 		Host.Click(GameObject.Find("zz_close"));
 		Host.Step(1.5f);
 		Assert.Equal(new Vector3(0, 5, 0), panel.transform.position);
+		Assert.Equal(new Vector3(0, -5, 0), GameObject.Find("zzone_drawer").transform.position);
 		Assert.Null(GameObject.Find("zzone_back"));
 		Host.Click(trigger);
 		Host.Step(1);
@@ -306,11 +358,14 @@ public class ExplorationTests : GameTest {
 		Register("video_zoey");
 		GameObject exit = null;
 		Enter("drivein_woods", () => {
-			exit = Box("zone_phonebooth", 1.4f, 0, 1, "znavigate");
+			exit = Box("zone_back", 1.4f, 0, 1, "znavigate");
 			exit.AddComponent<ZoneNavigate>().zoneName = "drivein_phonebooth";
 		});
 		TAMCXML.SetAction("bottle_picked");
-		Host.Click(exit);
+		Host.Press(exit);
+		Assert.NotNull(GameObject.Find("sprite_back_glow"));
+		Assert.Equal("Drivein phonebooth", GameObject.Find("tooltip_text").GetComponent<tk2dTextMesh>().text);
+		Host.Release();
 		Assert.NotNull(GameObject.Find("game_blocker"));
 		Assert.NotNull(GameObject.Find("fade_out_black"));
 		Assert.Equal("true", Action(Saved(), "bottle_picked").Element("unlocked").Value);
@@ -380,6 +435,16 @@ public class ExplorationTests : GameTest {
 		Assert.Equal("unlocked", TAMCXML.GetLocationState("drivein_main"));
 		Assert.Equal("current", TAMCXML.GetLocationState("pathway_main"));
 		Assert.Equal(GameObject.Find("teleport_pathway").transform.position, GameObject.Find("pin").transform.position);
+		TAMCXML.SaveLocationState("houses_main", "unlocked");
+		Messenger<string>.Broadcast("update xml states", "houses_main");
+		Register("video_houses_intro");
+		Host.Click(GameObject.Find("map_button"));
+		Host.Step(1);
+		Host.Click(GameObject.Find("teleport_houses"));
+		Host.Step(1.5f);
+		Assert.Equal("video_houses_intro", Application.loadedLevelName);
+		Assert.Equal("unlocked", TAMCXML.GetLocationState("pathway_main"));
+		Assert.Equal("current", TAMCXML.GetLocationState("houses_main"));
 	}
 
 	[Fact]
