@@ -41,6 +41,9 @@ public class PuzzleTests2 : GameTest {
 	static XDocument Saved() { return XDocument.Load(TAMCXML.filepath); }
 	static bool Done(string action) { return TAMCXML.CheckAction(action); }
 	static void Act(params string[] actions) { TAMCXML.SaveGameXML(); foreach (var a in actions) TAMCXML.SetAction(a); }
+	static void Until(System.Func<bool> done, float seconds = 10) {
+		for (float end = Time.time + seconds; !done(); Host.Step()) Assert.True(Time.time < end, "timed out");
+	}
 	static void Clicks(GameObject g, int n) { for (int i = 0; i < n; i++) Host.Click(g); }
 
 	// The HUD's skip button calls this once charged.
@@ -52,6 +55,15 @@ public class PuzzleTests2 : GameTest {
 	static string Comment() {
 		var box = GameObject.Find("comment_message_box/comment_text");
 		return box ? box.GetComponent<tk2dTextMesh>().text : null;
+	}
+	// The result item's presenter, as the puzzle scenes that give an item hold it.
+	static void Result(string item) {
+		Boot.Add<ResultItem>("result_item_spot").resultItemName = item;
+		Sprite<tk2dSprite>("result_item_holder"); Sprite<tk2dSprite>("result_item"); Sprite<tk2dTextMesh>("result_item_name");
+	}
+	static void Given(string item) {
+		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("item").Single(i => i.Element("name").Value == item).Element("available").Value);
+		Assert.NotNull(GameObject.Find(item));
 	}
 	static void Left(string level, float seconds) {
 		Plain(level);
@@ -176,5 +188,278 @@ public class PuzzleTests2 : GameTest {
 		Skip();
 		Assert.True(Done("solve_mindhunting_machine_puzzle"));
 		Left("mansion_lab", 1.5f);
+	}
+
+	GameObject hook, branch, knife;
+	void FishingRod() {
+		Enter("gas_station_bridge_pecaljka_puzzle", () => {
+			Boot.Add<PuzzlePecaljka>("PuzzleManager");
+			var rod = Boot.Make("pecaljka");
+			rod.transform.position = new Vector3(0, 1.888f, 0);
+			rod.AddComponent<PuzzlePecaljkaRotate>();
+			hook = Box("hook", 0, -2.025f, rod, 0.1f);
+			hook.GetComponent<Collider>().isTrigger = true;
+			hook.AddComponent<Rigidbody>().isKinematic = true;
+			hook.AddComponent<PuzzlePecaljkaUdica>();
+			Box("pecaljka_move_left", -1.5f, 0.8f).AddComponent<PuzzlePecaljkaMove>();
+			Box("pecaljka_move_right", 1.5f, 0.8f).AddComponent<PuzzlePecaljkaMove>();
+			foreach (var n in new[] { "sprite_utility_knife", "pointer" }) Sprite<BoxCollider>(n).size = new Vector3(0.1f, 0.1f, 0.1f);
+			knife = GameObject.Find("sprite_utility_knife");
+			knife.transform.position = new Vector3(-1.19f, 0.25f, 0);
+			GameObject.Find("pointer").transform.position = new Vector3(0.626f, -0.038f, 0);
+			branch = Box("branch1", 0, -0.9f, null, 0.1f);
+			var g = branch.AddComponent<PuzzlePecaljkaGrana>();
+			g.branchToMove = branch; g.pathToMove = "branch path";
+			var path = Boot.Add<iTweenPath>("branch_path");
+			path.pathName = "branch path"; path.nodes = new[] { new Vector3(0, -0.137f, 0), new Vector3(0, -0.9f, 0) };
+			Result("item_utility_knife");
+		});
+	}
+	static void Swing(string side, int n) {
+		for (int i = 0; i < n; i++) { Host.Click(GameObject.Find("pecaljka_move_" + side)); Host.Step(0.1f); }
+	}
+
+	[Fact]
+	public void FishingRodTakesTheKnifeToThePointerWhileABranchKnocksItOff() {
+		Profile();
+		FishingRod();
+		Swing("right", 8);
+		Assert.Equal(hook.transform, knife.transform.parent);
+		Swing("left", 7);
+		Until(() => Mathf.Abs(branch.transform.position.y + 0.137f) < 0.03f);
+		Swing("left", 1);
+		Assert.Null(knife.transform.parent);
+		Assert.Equal(new Vector3(-1.19f, 0.25f, 0), knife.transform.position);
+		Until(() => branch.transform.position.y < -0.3f);
+		Swing("right", 8);
+		Swing("left", 12);
+		Assert.True(Done("pecaljka_puzzle"));
+		Assert.False(hook.GetComponent<Collider>().enabled);
+		Host.Step(4);
+		Given("item_utility_knife");
+		Left("gas_station_bridge", 2.5f);
+	}
+
+	[Fact]
+	public void FishingRodSkip() {
+		Profile();
+		FishingRod();
+		Skip();
+		Assert.True(Done("pecaljka_puzzle"));
+		Left("gas_station_bridge", 6.5f);
+	}
+
+	[Fact]
+	public void NotepadPenWritesTheFrequencyOnTheThirdHover() {
+		Profile();
+		Hear("tablet display glow", "tablet set log");
+		GameObject caller = null, notepad = null, freq = null;
+		Enter("drivein_carinside", () => {
+			Camera.main.gameObject.AddComponent<CameraZoom>();
+			caller = Box("notes", -1, 0.5f);
+			caller.AddComponent<ZZoneCall>().zzoneName = "zzone_notes";
+			var panel = Boot.Make("zzone_notes");
+			panel.transform.position = new Vector3(0, 3, 0);
+			panel.AddComponent<ZZoneShow>();
+			freq = Box("hotspot_freq", 0.5f, -0.3f, panel);
+			freq.tag = "Hotspot";
+			var h = freq.AddComponent<Hotspot>();
+			h.myAction = "use_item_touch_pencil"; h.resultAction = "OnPenDraw";
+			notepad = Box("notepad", 0, 0.2f, panel, 0.4f);
+			notepad.AddComponent<PuzzlePen>().frequency = Boot.Add<tk2dSpriteAnimator>("frequency", panel);
+		});
+		Host.Click(caller);
+		Host.Step(1);
+		Act("use_item_touch_pencil");
+		freq.GetComponent<Hotspot>().OnDoAction();
+		Assert.False(freq.GetComponent<Collider>().enabled);
+		for (int i = 1; i <= 3; i++) {
+			Assert.False(Done("notepad_write"));
+			Host.MoveTo(notepad.transform.position);
+			Host.MoveTo(new Vector3(1.5f, 0.8f, 0));
+		}
+		Assert.True(Done("notepad_write"));
+		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("action").Single(a => a.Element("name").Value == "frequency_find").Element("available").Value);
+		Assert.Equal(4, notepad.GetComponent<PuzzlePen>().frequency.frame);
+		Assert.Equal(new[] { "tablet display glow", "tablet set log 5" }, heard);
+		Host.Step(3);
+		Assert.Equal(0, GameObject.Find("zzone_notes").transform.localScale.x, 3);
+	}
+
+	void Payphone() {
+		Enter("drivein_phonebooth_puzzle", () => {
+			var phone = Boot.Add<PuzzlePhone>("PuzzleManager");
+			phone.phoneNumberLCD = Boot.Add<tk2dTextMesh>("lcd");
+			phone.finalNumber = "461955";
+			phone.magnetAnim = Boot.Make("magnet_anim", null, false);
+			string keys = "123456789*0#";
+			for (int i = 0; i < 12; i++) {
+				var key = Box("key" + keys[i], (i % 3) * 0.2f - 0.2f, 0.6f - (i / 3) * 0.2f, null, 0.15f);
+				key.AddComponent<tk2dSprite>();
+				key.AddComponent<PuzzlePhoneButton>().number = keys[i] + "";
+			}
+			Result("item_magnet03");
+		});
+	}
+	static void Dial(string keys) { foreach (var k in keys) Host.Click(GameObject.Find("key" + k)); }
+
+	[Fact]
+	public void PayphoneDialledWithTheNumberThenHashGivesTheMagnetAndAWrongOneShowsError() {
+		Profile();
+		Payphone();
+		var lcd = GameObject.Find("lcd").GetComponent<tk2dTextMesh>();
+		Dial("461#");
+		Assert.Equal("ERROR", lcd.text);
+		Dial("46*");
+		Assert.Equal("", lcd.text);
+		Dial("4619557#");
+		Assert.Equal("461955", lcd.text);
+		Assert.True(Done("phonebooth_puzzle"));
+		Host.Step(4);
+		Given("item_magnet03");
+		Left("drivein_phonebooth_inside", 3.5f);
+	}
+
+	[Fact]
+	public void PayphoneSkip() {
+		Profile();
+		Payphone();
+		Skip();
+		Assert.True(Done("phonebooth_puzzle"));
+		Left("drivein_phonebooth_inside", 7.5f);
+	}
+
+	PuzzleReadingRoomComputer Computer() {
+		PuzzleReadingRoomComputer c = null;
+		Enter("university_inside_reading_room_computer_puzzle", () => {
+			c = Boot.Add<PuzzleReadingRoomComputer>("PuzzleManager");
+			c.dialog01 = Boot.Make("dialog01");
+			c.dialog03 = Boot.Make("dialog03", null, false);
+			for (int i = 1; i <= 3; i++) Boot.Add<tk2dTextMesh>("number0" + i);
+			Sprite<tk2dSprite>("wailand_frame");
+		});
+		return c;
+	}
+
+	[Fact]
+	public void LibraryComputerFindsArticleSevenTwoFourOnCheck() {
+		Profile();
+		Act("insert_sn", "insert_id");
+		TAMCXML.SaveGameXML().Root.Element("hud").Element("pos1").Value = "item_handkerchief";
+		var c = Computer();
+		Assert.True(c.dialog03.activeSelf);
+		Assert.NotNull(GameObject.Find("item_handkerchief"));
+		foreach (var press in new[] { "DecreaseC", "DecreaseC", "DecreaseC", "IncreaseP", "IncreaseP", "IncreaseA", "IncreaseA", "IncreaseA", "CheckNumber" }) c.SendMessage(press);
+		Assert.Equal("7 2 3", string.Join(" ", Enumerable.Range(1, 3).Select(i => GameObject.Find("number0" + i).GetComponent<tk2dTextMesh>().text)));
+		Assert.False(Done("find_article_puzzle"));
+		c.SendMessage("IncreaseA");
+		c.SendMessage("CheckNumber");
+		Assert.True(Done("find_article_puzzle"));
+		Assert.True(Done("use_handker"));
+		Assert.Equal("true", Saved().Descendants("item").Single(i => i.Element("name").Value == "item_handkerchief").Element("used").Value);
+		Left("video_wailand", 2.5f);
+		Assert.Null(GameObject.Find("item_handkerchief"));
+	}
+
+	[Fact]
+	public void LibraryComputerSkip() {
+		Profile();
+		Act("insert_sn", "insert_id");
+		Computer();
+		Skip();
+		Assert.True(Done("find_article_puzzle"));
+		Left("video_wailand", 2.5f);
+	}
+
+	PuzzleRepairTireMachine TireMachine() {
+		Act("put_tire_onrepair", "fill_air", "put_glue", "put_tire_patch");
+		PuzzleRepairTireMachine m = null;
+		Enter("gas_station_repair_machine_puzzle", () => {
+			m = Boot.Add<PuzzleRepairTireMachine>("PuzzleManager");
+			m.places = new[] { new Vector3(0, 0, 0), new Vector3(0.2f, 0, 0), new Vector3(0.4f, 0, 0) };
+			Boot.Add<tk2dSpriteAnimator>("glue_handler");
+			Boot.Make("mashine_nosac").transform.localPosition = new Vector3(0.5f, 0.5f, 0);
+			foreach (var n in new[] { "sprite_handle_down", "sprite_button_down", "sprite_gauge_pointer" }) Boot.Add<Renderer>(n).enabled = false;
+			Box("hotspot_get_repaired_tire", 0, 0.5f).GetComponent<Collider>().enabled = false;
+			Boot.Add<tk2dSpriteAnimator>("tire_broken");
+			Result("item_tire_fixed");
+		});
+		return m;
+	}
+	static void Send(params string[] messages) { foreach (var m in messages) Messenger.Broadcast(m); }
+
+	[Fact]
+	public void TireMachineRepairsWithTheGlueHandlerMovedOnceAndTheCarrierDown() {
+		Profile();
+		var m = TireMachine();
+		Send("move glue handler", "move glue handler", "pull down machine", "turn on machine");
+		Host.Step(1.2f);
+		Assert.False(Done("tire_repair_puzzle"));
+		Assert.False(m.isMachineDown);
+		Assert.False(GameObject.Find("sprite_handle_down").GetComponent<Renderer>().enabled);
+		Send("move glue handler", "move glue handler");
+		Host.Step(2.2f);
+		Assert.Equal(new Vector3(0.2f, 0, 0), GameObject.Find("glue_handler").transform.localPosition);
+		Send("pull down machine", "turn on machine");
+		Assert.True(Done("tire_repair_puzzle"));
+		Assert.True(GameObject.Find("hotspot_get_repaired_tire").GetComponent<Collider>().enabled);
+		Assert.Equal("tire_repair_fixed", GameObject.Find("tire_broken").GetComponent<tk2dSpriteAnimator>().playing);
+		Host.Step(4.5f);
+		Given("item_tire_fixed");
+		Left("gas_station_shed", 4);
+	}
+
+	[Fact]
+	public void TireMachineSkip() {
+		Profile();
+		TireMachine();
+		Skip();
+		Assert.True(Done("tire_repair_puzzle"));
+		Left("gas_station_shed", 8.5f);
+	}
+
+	GameObject Slingshot() {
+		GameObject sling = null;
+		Enter("swamp_slingshot_puzzle", () => {
+			Boot.Add<PuzzleSlingshotManager>("PuzzleManager");
+			sling = Box("slingshot", -1.2f, 0);
+			sling.AddComponent<tk2dSpriteAnimator>();
+			sling.AddComponent<PuzzleSlingshot>();
+			var path = Boot.Add<iTweenPath>("path");
+			path.pathName = "slingshot path"; path.nodes = new[] { new Vector3(1.2f, 0, 0) };
+			Boot.Add<tk2dSpriteAnimator>("cabin_lock");
+		});
+		return sling;
+	}
+
+	[Fact]
+	public void SlingshotFiredWhileOverTheLockOpensTheCabinAndAMissReloads() {
+		Profile();
+		var sling = Slingshot();
+		System.Func<float, float, System.Func<bool>> at = (lo, hi) => () => sling.transform.position.x > lo && sling.transform.position.x < hi;
+		Until(at(-0.5f, -0.4f));
+		Host.Click(sling);
+		Host.Step(1.6f);
+		Assert.False(Done("slingshot_puzzle_solved"));
+		Assert.True(sling.GetComponent<Collider>().enabled);
+		Until(at(-1.15f, -1.1f));
+		Host.Click(sling);
+		Host.Step(1.3f);
+		Assert.True(Done("slingshot_puzzle_solved"));
+		Assert.Equal("true", (string)TAMCXML.SaveGameXML().Descendants("swamp_cabin_inside").First().Attribute("access"));
+		Assert.Equal("Success message", Comment());
+		Host.Step(0.3f);
+		Assert.Equal("cabin_brava", GameObject.Find("cabin_lock").GetComponent<tk2dSpriteAnimator>().playing);
+		Left("swamp_cabin", 2);
+	}
+
+	[Fact]
+	public void SlingshotSkip() {
+		Profile();
+		Act("load_slingshot");
+		Slingshot();
+		Skip();
+		Assert.True(Done("slingshot_puzzle_solved"));
+		Left("swamp_cabin", 2.5f);
 	}
 }

@@ -51,6 +51,8 @@ public class iTween {
 
 	static void Add(GameObject target, string kind, Hashtable hash) {
 		var args = hash.Cast<DictionaryEntry>().ToDictionary(e => (string)e.Key, e => e.Value, StringComparer.OrdinalIgnoreCase);
+		// A tween identical to one still running is dropped.
+		if (tweens.Any(t => t.target == target && t.kind == kind && t.args.Count == args.Count && t.args.All(e => args.ContainsKey(e.Key) && Equals(args[e.Key], e.Value)))) return;
 		tweens.Add(new Tween { target = target, kind = kind, args = args, time = Number(args, "time", 1), delay = Number(args, "delay", 0), frame = Host.frameCount });
 	}
 
@@ -77,14 +79,22 @@ public class iTween {
 			case "move":
 				from = get();
 				var points = a.TryGetValue("path", out v) ? (v as Vector3[] ?? ((Transform[])v).Select(x => x.position).ToArray()) : null;
-				if (points != null) { points = new[] { from }.Concat(points).ToArray(); t.apply = f => set(Along(points, f)); to = points.Last(); }
-				else { to = With(a, a.TryGetValue("position", out v) ? (Vector3)v : from); t.apply = f => set(from + (to - from) * f); }
+				if (points != null) {
+					points = new[] { from }.Concat(points).ToArray();
+					t.apply = f => set(Along(points, f));
+					Speed(t, points.Skip(1).Select((p, i) => (p - points[i]).magnitude).Sum());
+					break;
+				}
+				to = With(a, a.TryGetValue("position", out v) ? (Vector3)v : from);
+				t.apply = f => set(from + (to - from) * f);
 				Speed(t, (to - from).magnitude);
 				break;
 			case "moveby":
-				from = tr.position; to = from + tr.rotation * With(a, amount);
-				t.apply = f => tr.position = from + (to - from) * f;
-				Speed(t, (to - from).magnitude);
+				// As iTween does, it moves by the change since the last frame, so a parent's motion carries it along.
+				var step = tr.rotation * With(a, amount);
+				float done = 0;
+				t.apply = f => { tr.position = tr.position + step * (f - done); done = f; };
+				Speed(t, step.magnitude);
 				break;
 			case "scale": case "scalefrom": case "scaleadd":
 				from = tr.localScale;
