@@ -205,9 +205,9 @@ public class PuzzleScribbleManager : MonoBehaviour {
 		puzzleState.SetAttributeValue("result_item", "");
 		
 		foreach(GameObject tileObj in tiles){
-            // Each element is named after the object's child sprite, which is the name
-            // LoadPuzzleElements matches letters by.
-            XElement tilePos = new XElement (tileObj.GetComponentInChildren<tk2dSprite>().name, 
+            // Each blank tile is saved as blank_tile, the name LoadPuzzleElements reads blank
+            // tiles by.
+            XElement tilePos = new XElement ("blank_tile", 
 				                                  new XAttribute ("vector3", tileObj.transform.position.ToString()), 
 				                                  new XAttribute ("curx", tileObj.GetComponent<MoveTile>().currentX.ToString()),
 				                                  new XAttribute ("cury", tileObj.GetComponent<MoveTile>().currentY.ToString()),

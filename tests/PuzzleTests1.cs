@@ -243,6 +243,7 @@ public class PuzzleTests1 : GameTest {
 		for (int y = 0, n = 0; y < 3; y++) for (int x = 0; x < 4; x++) if (x != 1 || y != 0)
 			node.Add(new XElement("letter_" + n++, new XAttribute("vector3", "(" + (x - 1.5f) + ", " + (0.5f - y) + ", 1.0)"),
 				new XAttribute("curx", x), new XAttribute("cury", y), new XAttribute("finx", x), new XAttribute("finy", x == 1 && y == 1 ? 0 : y)));
+		node.Add(new XElement("blank_tile", new XAttribute("vector3", "(3.5, 0.5, 1.0)"), new XAttribute("curx", 5), new XAttribute("cury", 0), new XAttribute("finx", 5), new XAttribute("finy", 0)));
 		Next("university_inside_main_hall");
 		Enter("university_inside_scrabble_puzzle", () => {
 			for (int y = 0, n = 0; y < 3; y++) for (int x = 0; x < 4; x++) if (x != 1 || y != 0) {
@@ -251,6 +252,9 @@ public class PuzzleTests1 : GameTest {
 				t.GetComponent<MoveTile>().finalX = x; t.GetComponent<MoveTile>().finalY = n == 4 ? 0 : y;
 				Boot.Add<tk2dSprite>("letter_" + n++, t);
 			}
+			var blank = Box("blank", 5, 5, 1, null, typeof(MoveTile));
+			blank.tag = "tile";
+			Boot.Add<tk2dSprite>("blank_sprite", blank);
 			for (int i = -1; i <= 4; i++) { Box("border", i - 1.5f, 1.5f, 1); Box("border", i - 1.5f, -2.5f, 1); }
 			for (int y = 0; y < 3; y++) { Box("border", -2.5f, 0.5f - y, 1); Box("border", 2.5f, 0.5f - y, 1); }
 			Boot.Add<tk2dSpriteAnimator>("slot_anim");
@@ -259,6 +263,7 @@ public class PuzzleTests1 : GameTest {
 		});
 		var k = GameObject.Find("tile4").GetComponent<MoveTile>();
 		Assert.Equal(new Vector3(-0.5f, -0.5f, 1), k.transform.position);
+		Assert.Equal(new Vector3(3.5f, 0.5f, 1), GameObject.Find("blank").transform.position);
 		Host.Click(GameObject.Find("tile5"));
 		Assert.Equal(new Vector3(0.5f, -0.5f, 1), GameObject.Find("tile5").transform.position);
 		Assert.False(Done("scrabble_puzzle"));
@@ -270,6 +275,7 @@ public class PuzzleTests1 : GameTest {
 		node = Disk().Descendants("puzzle").Single(p => p.Attribute("name").Value == "universisty_inside_scrabble_puzzle");
 		Assert.Equal("true", node.Attribute("solved").Value);
 		Assert.Equal("0", node.Element("letter_4").Attribute("cury").Value);
+		Assert.Equal("(3.5, 0.5, 1.0)", node.Element("blank_tile").Attribute("vector3").Value);
 	}
 
 	// The reward shown and given by "activate result item".
