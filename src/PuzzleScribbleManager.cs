@@ -194,6 +194,7 @@ public class PuzzleScribbleManager : MonoBehaviour {
 		
 		//Save values to the save file
 		XDocument xDoc = TAMCXML.SaveGameXML();
+		string solved = (string)xDoc.Descendants("puzzle").Where(x => (string)x.Attribute("name") == "universisty_inside_scrabble_puzzle").Select(x => x.Attribute("solved")).FirstOrDefault() ?? "false";
 		// Old state for this puzzle is removed first, so repeated saves replace the element
 		// instead of adding duplicates.
 		xDoc.Descendants("puzzle").Where(x => (string)x.Attribute("name") == "universisty_inside_scrabble_puzzle").Remove();
@@ -201,7 +202,7 @@ public class PuzzleScribbleManager : MonoBehaviour {
 		
 		XElement puzzleState = new XElement("puzzle");
 		puzzleState.SetAttributeValue("name", "universisty_inside_scrabble_puzzle");
-		puzzleState.SetAttributeValue("solved", TAMCXML.CheckAction("scrabble_puzzle") ? "true" : "false");
+		puzzleState.SetAttributeValue("solved", solved);
 		puzzleState.SetAttributeValue("result_item", "");
 		
 		foreach(GameObject tileObj in tiles){

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
