@@ -8,7 +8,10 @@ using Xunit;
 public class PuzzleTests1 : GameTest {
 	static XElement Node(string puzzle) { return TAMCXML.SaveGameXML().Descendants("puzzle").Single(p => p.Attribute("name").Value == puzzle); }
 	static bool Done(string action) { return TAMCXML.CheckAction(action); }
-	static XDocument Disk() { return XDocument.Load(TAMCXML.filepath); }
+	static XElement Saved(string puzzle) { return XDocument.Load(TAMCXML.filepath).Descendants("puzzle").Single(p => p.Attribute("name").Value == puzzle); }
+	static bool Available(string kind, string name) {
+		return TAMCXML.SaveGameXML().Descendants(kind).Single(i => i.Element("name").Value == name).Element("available").Value == "true";
+	}
 
 	// A new profile's save with these actions recorded.
 	void Save(params string[] actions) {
@@ -151,7 +154,7 @@ public class PuzzleTests1 : GameTest {
 		Assert.Contains("right position", GameObject.Find("antenna_text").GetComponent<tk2dTextMesh>().text);
 		Assert.True(Done("computer_fix_puzzle") && Done("drivein_airstream_laptop_puzzle"));
 		Leaves("drivein_airstream_desk");
-		var node = Disk().Descendants("puzzle").Single(p => p.Attribute("name").Value == "drivein_airstream_laptop_puzzle");
+		var node = Saved("drivein_airstream_laptop_puzzle");
 		Assert.Equal("true", node.Attribute("solved").Value);
 		Assert.Equal("4", node.Element("elevation").Value);
 	}
@@ -188,7 +191,7 @@ public class PuzzleTests1 : GameTest {
 		Host.Step(0.5f);
 		foreach (var k in new[] { 3, 1, 2 }) { Host.Click(GameObject.Find("gate_key_" + k)); Host.Step(0.5f); }
 		Assert.True(Done("open_gate"));
-		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("item").Single(i => i.Element("name").Value == "item_shoe").Element("available").Value);
+		Assert.True(Available("item", "item_shoe"));
 		Host.Step(1);
 		Assert.Equal(Vector3.zero, GameObject.Find("zzone_gate_lock").transform.localScale);
 	}
@@ -233,8 +236,8 @@ public class PuzzleTests1 : GameTest {
 		Assert.Equal("video_ce_ending", Application.loadedLevelName);
 	}
 
-	// ---- J15 letter tiles: 11 letters on a grid one unit apart (at z 1, behind the HUD's colliders that the tiles' rays would
-	// meet); "letter_k" is one slide from its target
+	// ---- J15 letter tiles: 11 letters, restored from the save, on a grid one unit apart (at z 1, clear of the HUD's colliders
+	// that the tiles' rays would otherwise meet); letter_4 is one slide from its target
 	[Fact]
 	public void LetterTileSlidIntoPlaceSolvesTheScrabbleAndItsPositionIsRestoredAndSaved() {
 		Save();
@@ -271,7 +274,7 @@ public class PuzzleTests1 : GameTest {
 		Assert.Equal(0.5f, k.transform.position.y, 3);
 		Assert.True(Done("scrabble_puzzle"));
 		Leaves("university_inside_main_hall", 6.5f);
-		node = Disk().Descendants("puzzle").Single(p => p.Attribute("name").Value == "universisty_inside_scrabble_puzzle");
+		node = Saved("universisty_inside_scrabble_puzzle");
 		Assert.Equal("true", node.Attribute("solved").Value);
 		Assert.Equal("0", node.Element("letter_4").Attribute("cury").Value);
 		Assert.Equal("(3.5, 0.5, 1.0)", node.Element("blank_tile").Attribute("vector3").Value);
@@ -313,7 +316,7 @@ public class PuzzleTests1 : GameTest {
 		Assert.True(Done("solve_arcade_puzzle"));
 		Assert.Equal("Success message", GameObject.Find("comment_text").GetComponent<tk2dTextMesh>().text);
 		Leaves("hatch_living_room", 1.5f);
-		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("item").Single(i => i.Element("name").Value == "item_rc_toy").Element("available").Value);
+		Assert.True(Available("item", "item_rc_toy"));
 	}
 
 	[Fact]
@@ -360,10 +363,10 @@ public class PuzzleTests1 : GameTest {
 		Assert.True(Done("fridge_picture_puzzle") && Done("puzzle_arrow"));
 		Host.Step(1);
 		Assert.Equal(Vector3.zero, GameObject.Find("zzone_fridge_puzzle").transform.localScale);
-		node = Disk().Descendants("puzzle").Single(p => p.Attribute("name").Value == "zzone_fridge_puzzle");
+		node = Saved("zzone_fridge_puzzle");
 		Assert.Equal("true", node.Attribute("solved").Value);
 		Assert.Equal("0", node.Element("arrow5").Value);
-		Assert.Null(Disk().Descendants("puzzle").Single(p => p.Attribute("name").Value == "zzone_frizider").Attribute("solved"));
+		Assert.Null(Saved("zzone_frizider").Attribute("solved"));
 	}
 
 	// ---- J18 cables: each head dragged into its slot
@@ -413,7 +416,7 @@ public class PuzzleTests1 : GameTest {
 		Assert.True(Done("cables_puzzle"));
 		Assert.Equal("Success message", GameObject.Find("comment_text").GetComponent<tk2dTextMesh>().text);
 		Leaves("drivein_main", 1.5f);
-		node = Disk().Descendants("puzzle").Single(p => p.Attribute("name").Value == "drivein_puzzle_cables");
+		node = Saved("drivein_puzzle_cables");
 		Assert.Equal("true", node.Attribute("solved").Value);
 		Assert.Equal("cable3_head", node.Element("spark2").Value);
 	}
@@ -526,7 +529,7 @@ public class PuzzleTests1 : GameTest {
 		Assert.True(Done("deans_puzzle"));
 		Assert.Equal("Success message", GameObject.Find("comment_text").GetComponent<tk2dTextMesh>().text);
 		Leaves("university_inside_left_wing", 2.5f);
-		var node = Disk().Descendants("puzzle").Single(p => p.Attribute("name").Value == "university_inside_deans_office_door_puzzle");
+		var node = Saved("university_inside_deans_office_door_puzzle");
 		Assert.Equal("true", node.Attribute("solved").Value);
 		Assert.Equal("628627", string.Concat(new[] { "doffice1", "doffice2", "doffice3", "symbol1", "symbol2", "symbol3" }.Select(e => node.Element(e).Value)));
 	}
@@ -605,7 +608,7 @@ public class PuzzleTests1 : GameTest {
 		Assert.True(Done("solve_fish_puzzle"));
 		Assert.NotNull(GameObject.Find("fish_part10"));
 		Leaves("swamp_cabin_inside", 8.5f);
-		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("item").Single(i => i.Element("name").Value == "item_laser_ring").Element("available").Value);
+		Assert.True(Available("item", "item_laser_ring"));
 	}
 
 	[Fact]
@@ -645,7 +648,7 @@ public class PuzzleTests1 : GameTest {
 		}
 		Assert.Equal("9", GameObject.Find("number08").GetComponent<tk2dTextMesh>().text);
 		Assert.True(Done("fridge_lock_numbers"));
-		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("item").Single(i => i.Element("name").Value == "item_chloroform").Element("available").Value);
+		Assert.True(Available("item", "item_chloroform"));
 		Host.Step(1.2f);
 		Assert.Equal("hatch_fridge_lock_door", GameObject.Find("door").GetComponent<Animation>().playing);
 	}
@@ -772,16 +775,16 @@ public class PuzzleTests1 : GameTest {
 		});
 		var actions = GameObject.Find("ActionManager").GetComponent<Actions>();
 		Call(actions, "OnPutIronSkillet");
-		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("action").Single(a => a.Element("name").Value == "put_smola").Element("available").Value);
+		Assert.True(Available("action", "put_smola"));
 		Use("item_smola", "hotspot_item_smola");
 		Assert.True(Done("use_item_smola"));
 		Use("item_cup_with_ashes", "hotspot_item_cup_with_ashes");
 		Use("item_cup_with_paper", "hotspot_item_cup_with_paper");
-		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("action").Single(a => a.Element("name").Value == "use_scoop").Element("available").Value);
+		Assert.True(Available("action", "use_scoop"));
 		Call(actions, "OnUseScoop");
 		Assert.Equal("mixing_scoop", GameObject.Find("mixing_scoop").GetComponent<Animation>().playing);
 		Host.Step(3);
-		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("item").Single(i => i.Element("name").Value == "item_glass_bowl").Element("available").Value);
+		Assert.True(Available("item", "item_glass_bowl"));
 		Leaves("gas_station_inside", 3.5f);
 	}
 
