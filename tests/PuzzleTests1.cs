@@ -788,9 +788,10 @@ public class PuzzleTests1 : GameTest {
 		Leaves("gas_station_inside", 3.5f);
 	}
 
-	// ---- J30 jukebox: records and coin placed, songs 1..5, play
-	void Jukebox() {
-		Save("put_record_1", "put_record_2", "put_record_3", "insert_jukebox_coin");
+	// ---- J30 jukebox: records placed and the coin dropped in, songs 1..5, play
+	void Jukebox(params string[] actions) {
+		Save(actions);
+		TAMCXML.SaveGameXML().Root.Element("hud").Element("pos1").Value = "item_coin";
 		Next("houses_basement");
 		Enter("houses_basement_jukebox_puzzle", () => {
 			Boot.Add<PuzzleJukeboxManager>("PuzzleManager");
@@ -799,13 +800,19 @@ public class PuzzleTests1 : GameTest {
 			for (int i = 1; i <= 8; i++) Boot.Add<Renderer>("song_names" + i).enabled = false;
 			Box("button_blocker", 0, 0.6f, -1).GetComponent<Collider>().size = new Vector3(3.4f, 0.7f, 0.1f);
 			Sprite("door_open"); Sprite("door_close"); Sprite("song_numbers12345");
+			var coin = Box("hotspot_item_coin", 0, -0.5f, 0, null, typeof(Renderer), typeof(Hotspot)).GetComponent<Hotspot>();
+			coin.myAction = "insert_jukebox_coin"; coin.resultAction = "OnInsertJukeboxCoin";
+			Boot.Add<tk2dSpriteAnimator>("coin_jukebox").gameObject.AddComponent<Renderer>().enabled = false;
 		});
 	}
 	static void Songs(params string[] buttons) { foreach (var b in buttons) Host.Click(GameObject.Find("song_button" + b)); }
 
 	[Fact]
 	public void JukeboxSongsOneToFiveThenPlayLeavesAndAnotherOrderFails() {
-		Jukebox();
+		Jukebox("put_record_1", "put_record_2", "put_record_3");
+		Assert.Equal(0.6f, GameObject.Find("button_blocker").transform.position.y, 3);
+		Use("item_coin", "hotspot_item_coin");
+		Assert.True(Done("insert_jukebox_coin"));
 		Assert.Equal(-0.7f, GameObject.Find("button_blocker").transform.position.y, 3);
 		Songs("2", "1", "3", "4", "5", "_play");
 		Assert.False(GameObject.Find("song_names2").GetComponent<Renderer>().enabled);
@@ -820,7 +827,7 @@ public class PuzzleTests1 : GameTest {
 
 	[Fact]
 	public void JukeboxSkips() {
-		Jukebox();
+		Jukebox("put_record_1", "put_record_2", "put_record_3", "insert_jukebox_coin");
 		Skip();
 		Assert.True(Done("jukebox_puzzle"));
 		Leaves("houses_basement", 1.5f);
