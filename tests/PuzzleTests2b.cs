@@ -186,4 +186,69 @@ public class PuzzleTests2b : GameTest {
 		Assert.True(Done("solve_arcade_puzzle"));
 		Left("hatch_living_room", 1.5f);
 	}
+
+	// ---- rocket flight (drivein_space_puzzle)
+	// The flight: nav point 1 straight ahead of the start, then a sharp right turn onto a row of nav
+	// points 2..9 and the exit; a wall lies beyond nav point 1, where a rocket too fast to turn flies on.
+	RocketMove Rocket() {
+		RocketMove rocket = null;
+		Enter("drivein_space_puzzle", () => {
+			Boot.Add<SpacePuzzleManager>("PuzzleManager");
+			var start = new Vector3(-21.58f, 5.48f, -11.37f);
+			System.Func<string, Vector3, Vector3, GameObject> part = (name, at, size) => {
+				var g = Boot.Make(name);
+				g.transform.position = start + at;
+				g.AddComponent<BoxCollider>().size = size;
+				return g;
+			};
+			var point = new Vector3(0.4f, 0.4f, 0.4f);
+			part("nav_point_1", new Vector3(0, 0, 2), point);
+			for (int i = 2; i <= 9; i++) part("nav_point_" + i, new Vector3(1 + 0.5f * i, 0, 2), point);
+			part("nav_point_exit", new Vector3(5.6f, 0, 2), point);
+			part("space_wall", new Vector3(0, 0, 3.4f), new Vector3(3, 2, 0.2f)).tag = "spaceobstacle";
+			Boot.Add<ParticleSystem>("rocket_explosion_particle");
+			Boot.Add<Renderer>("space_instruction");
+			Boot.Add<tk2dTextMesh>("count_down_numbers").gameObject.AddComponent<Renderer>();
+			Box("space_screen", 0, 0, null, 3).transform.position = new Vector3(0, 0, 5);
+			var r = part("rocket", Vector3.zero, new Vector3(0.2f, 0.2f, 0.2f));
+			r.GetComponent<Collider>().isTrigger = true;
+			r.AddComponent<Rigidbody>().isKinematic = true;
+			r.AddComponent<TrailRenderer>();
+			rocket = r.AddComponent<RocketMove>();
+		});
+		return rocket;
+	}
+
+	[Fact]
+	public void RocketFlownSlowThroughTheTurnPassesTheNavPointsAndEndsTheGameAnObstacleResetsIt() {
+		Profile();
+		var rocket = Rocket();
+		var explosion = GameObject.Find("rocket_explosion_particle");
+		Host.Step(5.5f);
+		Assert.Equal("1", GameObject.Find("count_down_numbers").GetComponent<tk2dTextMesh>().text);
+		// Left at full speed, it cannot turn at nav point 1 and meets the wall.
+		while (explosion.transform.position == Vector3.zero && Time.time < 20) Host.Step();
+		Assert.InRange(explosion.transform.position.z, -11.37f + 3.2f, -11.37f + 3.6f);
+		Assert.Equal(new Vector3(-21.58f, 5.48f, -11.37f), rocket.transform.position);
+		Assert.Equal(1, rocket.nav);
+		Assert.True(GameObject.Find("nav_point_1").GetComponent<Collider>().enabled);
+		// Held through the flight, the mouse keeps it slow enough to turn.
+		Host.Press(GameObject.Find("space_screen"));
+		while (!Done("solve_space_puzzle") && Time.time < 60) Host.Step();
+		Host.Release();
+		Assert.Equal(10, rocket.nav);
+		Assert.Equal("current", TAMCXML.GetLocationState("houses_main"));
+		Assert.Equal("locked", TAMCXML.GetLocationState("swamp_main"));
+		Assert.Equal("Success message", Comment());
+		Left("video_game_ending", 1.5f);
+	}
+
+	[Fact]
+	public void RocketSkipEndsTheGameToo() {
+		Profile();
+		Rocket();
+		Skip();
+		Assert.True(Done("solve_space_puzzle"));
+		Left("video_game_ending", 1.5f);
+	}
 }
