@@ -251,4 +251,60 @@ public class PuzzleTests2b : GameTest {
 		Assert.True(Done("solve_space_puzzle"));
 		Left("video_game_ending", 1.5f);
 	}
+
+	// ---- wine rack (mansion_cellar_main, panel zzone_wines)
+	static GameObject Bottle(string name, float x, float y, GameObject panel, bool shown) {
+		var g = Box(name, x, y, panel, 0.3f);
+		g.GetComponent<Renderer>().enabled = g.GetComponent<Collider>().enabled = shown;
+		if (!name.EndsWith("_b")) g.AddComponent<PuzzleWineBottle>();
+		return g;
+	}
+
+	[Fact]
+	public void WineRackBottlesFourFiveSixOpenThePassageAndABottlePressedTwiceUndoesItself() {
+		Profile();
+		GameObject caller = null;
+		PuzzleWineManager rack = null;
+		Enter("mansion_cellar_main", () => {
+			Camera.main.gameObject.AddComponent<CameraZoom>();
+			caller = Box("wine_rack", -1, 0.5f);
+			var call = caller.AddComponent<ZZoneCall>();
+			call.zzoneName = "zzone_wines"; call.dontCheck = true;
+			Boot.Add<tk2dSpriteAnimator>("gabriella_large_talk");
+			var panel = Boot.Make("zzone_wines");
+			panel.transform.position = new Vector3(0, 3, 0);
+			panel.AddComponent<ZZoneShow>();
+			rack = Boot.Add<PuzzleWineManager>("PuzzleWineManager");
+			for (int n = 1; n <= 9; n++) {
+				float x = -0.4f + 0.4f * ((n - 1) % 3), y = 0.4f - 0.4f * ((n - 1) / 3);
+				bool lit = n != 4 && n != 6 && n != 5;
+				Bottle("wine_bottle" + n + "_a", x, y, panel, lit);
+				Bottle("wine_bottle" + n + "_b", x, y, panel, false);
+				Bottle("wine_bottle" + n + "_c", x, y, panel, n == 4 || n == 6);
+			}
+			var fifth = GameObject.Find("wine_bottle5_a");
+			fifth.AddComponent<tk2dSprite>(); fifth.AddComponent<SpriteMan>();
+			Boot.Add<tk2dSpriteAnimator>("secret_door_anim").gameObject.AddComponent<Renderer>().enabled = false;
+		});
+		Host.Click(caller);
+		Host.Step(1);
+		// The fifth bottle put in place, as using it on the rack does.
+		Result("OnPutWineBottle");
+		Assert.True(GameObject.Find("wine_bottle5_a").GetComponent<Renderer>().enabled);
+		System.Action<string> press = name => { Host.Click(GameObject.Find(name)); Host.Step(0.2f); };
+		press("wine_bottle1_a");
+		Assert.Equal("0 0 2 2 2 0 2 2 2", string.Join(" ", rack.wineState.Skip(1)));
+		press("wine_bottle1_c");
+		Assert.Equal("2 2 2 0 2 0 2 2 2", string.Join(" ", rack.wineState.Skip(1)));
+		press("wine_bottle4_c");
+		press("wine_bottle5_c");
+		Assert.False(Done("solve_wine_puzzle"));
+		press("wine_bottle6_a");
+		Assert.True(Done("solve_wine_puzzle"));
+		Assert.True(TAMCXML.SaveGameXML().Descendants("action").Single(a => a.Element("name").Value == "activate_passage").Element("available").Value == "true");
+		Assert.True(GameObject.Find("secret_door_anim").GetComponent<Renderer>().enabled);
+		Assert.True(GameObject.Find("secret_door_anim").GetComponent<tk2dSpriteAnimator>().playing == "mansion_secret_door");
+		Host.Step(1);
+		Assert.Equal(0, GameObject.Find("zzone_wines").transform.localScale.x, 3);
+	}
 }
