@@ -48,6 +48,17 @@ public class PuzzleTests1 : GameTest {
 		}
 	}
 
+	// The tablet the HUD holds, for "tablet set log" and "tablet display glow", where the HUD brings none.
+	static void Tablet() {
+		if (UnityEngine.Object.FindObjectsOfType(typeof(TabletManager)).Length > 0) return;
+		var tm = Boot.Add<TabletManager>("TabletManager");
+		tm.tablet = tm.gameObject;
+		tm.tempLog = Sprite("temp_log", tm.gameObject);
+		tm.tempLogText = Boot.Add<tk2dTextMesh>("temp_log_text", tm.gameObject).gameObject;
+		tm.tabletDisplayGlow = Sprite("tablet_display_glow", tm.gameObject);
+		foreach (var n in new[] { "log", "crew", "objectives", "log_button_back", "crew_button_back", "objectives_button_back" }) Boot.Make(n, tm.gameObject);
+	}
+
 	// Waits for the HUD's skip button to charge, then presses it.
 	void Skip() {
 		var skip = GameObject.Find("skip_button");
@@ -158,9 +169,9 @@ public class PuzzleTests1 : GameTest {
 	}
 
 	// ---- J13 gate keys, in the zoom panel zzone_gate_lock
-	GameObject Panel(string zone, Action<GameObject> build) {
+	GameObject Panel(string zone, Action<GameObject> build, string level = "houses_gate") {
 		GameObject call = null;
-		Enter("houses_gate", () => {
+		Enter(level, () => {
 			Camera.main.gameObject.AddComponent<CameraZoom>();
 			var panel = Boot.Make(zone);
 			panel.AddComponent<ZZoneShow>();
@@ -318,5 +329,524 @@ public class PuzzleTests1 : GameTest {
 		Skip();
 		Assert.True(Done("solve_arcade_puzzle"));
 		Leaves("hatch_living_room", 1.5f);
+	}
+
+	[Fact]
+	public void LetterTilesSkip() {
+		Save();
+		Next("university_inside_main_hall");
+		Enter("university_inside_scrabble_puzzle", () => {
+			Boot.Add<tk2dSpriteAnimator>("slot_anim");
+			Result("item_book");
+			Boot.Add<PuzzleScribbleManager>("PuzzleScrabbleManager");
+		});
+		Skip();
+		Assert.True(Done("scrabble_puzzle"));
+		Leaves("university_inside_main_hall", 6.5f);
+	}
+
+	// ---- J17 fridge arrow pads, panel zzone_fridge_puzzle
+	[Fact]
+	public void FridgeArrowPadsAllAtFaceZeroSolveTheirOwnNodeAndFacesAreRestoredAndSaved() {
+		Save();
+		var node = Node("zzone_fridge_puzzle");
+		for (int i = 1; i <= 9; i++) node.Element("arrow" + i).Value = i == 1 ? "7" : i == 5 ? "6" : "0";
+		Panel("zzone_fridge_puzzle", p => {
+			Boot.Add<PuzzleArrowManager>("PuzzleArrowManager", p);
+			for (int i = 1; i <= 9; i++) Box("puzzle_sprite_0" + i, -0.6f + 0.3f * ((i - 1) % 3), 0.3f + 0.2f * ((i - 1) / 3), 0, p, typeof(tk2dSprite), typeof(PuzzleArrowElementRotate));
+		}, "drivein_airstream");
+		var pad5 = GameObject.Find("puzzle_sprite_05");
+		Assert.Equal(6, pad5.GetComponent<PuzzleArrowElementRotate>().arrow_face);
+		Assert.Equal("drive_in_inside_fridge_puzzle_pad_65", pad5.GetComponent<tk2dSprite>().spriteName);
+		Host.Click(pad5);
+		Assert.Equal("drive_in_inside_fridge_puzzle_pad_75", pad5.GetComponent<tk2dSprite>().spriteName);
+		Assert.False(Done("fridge_picture_puzzle"));
+		Host.Click(pad5);
+		Host.Click(GameObject.Find("puzzle_sprite_01"));
+		Assert.True(Done("fridge_picture_puzzle") && Done("puzzle_arrow"));
+		Host.Step(1);
+		Assert.Equal(Vector3.zero, GameObject.Find("zzone_fridge_puzzle").transform.localScale);
+		node = Disk().Descendants("puzzle").Single(p => p.Attribute("name").Value == "zzone_fridge_puzzle");
+		Assert.Equal("true", node.Attribute("solved").Value);
+		Assert.Equal("0", node.Element("arrow5").Value);
+		Assert.Null(Disk().Descendants("puzzle").Single(p => p.Attribute("name").Value == "zzone_frizider").Attribute("solved"));
+	}
+
+	// ---- J18 cables: each head dragged into its slot
+	static readonly string[] Heads = { "cable1_head", "cable2_head", "cable3_head", "cable4_head", "cableB1_head", "cableB2_head", "cableB3_head", "cableB4_head" };
+	static readonly float[][] Homes = { new[] { -1.1f, -1.01f }, new[] { -0.53f, -1.01f }, new[] { 0.05f, -1.01f }, new[] { 0.66f, -1.01f },
+		new[] { 0.8f, 0.7f }, new[] { 0.8f, 0.4f }, new[] { 0.45f, 0.4f }, new[] { 0.45f, 0.7f } };
+	void Cables() {
+		Next("drivein_main");
+		Enter("drivein_puzzle_cables", () => {
+			var pm = Boot.Add<PuzzleCablesManager>("PuzzleManager");
+			for (int i = 1; i <= 4; i++) {
+				var lamp = Sprite("lamp" + i);
+				var spark = Box("spark" + i, -1.5f + 0.3f * i, 0.5f, 0, null, typeof(PuzzleCablesSpark));
+				var cap = Box("cap" + i, 0.2f + 0.3f * i, 0.85f, 0, null, typeof(PuzzleCablesSpark));
+				spark.GetComponent<Collider>().isTrigger = cap.GetComponent<Collider>().isTrigger = true;
+				typeof(PuzzleCablesManager).GetField("lamp" + i).SetValue(pm, lamp);
+				typeof(PuzzleCablesManager).GetField("spark" + i).SetValue(pm, spark);
+				typeof(PuzzleCablesManager).GetField("cap" + i).SetValue(pm, cap);
+			}
+			for (int i = 0; i < 8; i++) Box(Heads[i], Homes[i][0], Homes[i][1], 0, null, typeof(PuzzleCablesDrag), typeof(Rigidbody)).GetComponent<Rigidbody>().isKinematic = true;
+		});
+	}
+	static void Drag(string head, string slot) {
+		Host.Press(GameObject.Find(head));
+		Host.MoveTo(GameObject.Find(slot).transform.position);
+		Host.Step();
+		Host.Release();
+		Host.Step(1);
+	}
+
+	[Fact]
+	public void CablesInTheirSlotsSolveTheBoardAndTheHeadsAreRestoredAndSaved() {
+		Save();
+		var node = Node("drivein_puzzle_cables");
+		for (int i = 1; i <= 4; i++) node.Element("cap" + i).Value = "cableB" + i + "_head";
+		Cables();
+		Assert.Equal("cap3", GameObject.Find("cableB3_head").transform.parent.name);
+		Drag("cable1_head", "spark2");
+		Assert.Equal("spark2", GameObject.Find("cable1_head").transform.parent.name);
+		Drag("cable3_head", "cap4");
+		Assert.Null(GameObject.Find("cable3_head").transform.parent);
+		Assert.Equal(new Vector3(0.05f, -1.01f, 0), GameObject.Find("cable3_head").transform.position);
+		Drag("cable1_head", "spark1"); Drag("cable2_head", "spark4"); Drag("cable3_head", "spark2");
+		Assert.False(Done("cables_puzzle"));
+		Drag("cable4_head", "spark3");
+		Assert.True(Done("cables_puzzle"));
+		Assert.Equal("Success message", GameObject.Find("comment_text").GetComponent<tk2dTextMesh>().text);
+		Leaves("drivein_main", 1.5f);
+		node = Disk().Descendants("puzzle").Single(p => p.Attribute("name").Value == "drivein_puzzle_cables");
+		Assert.Equal("true", node.Attribute("solved").Value);
+		Assert.Equal("cable3_head", node.Element("spark2").Value);
+	}
+
+	[Fact]
+	public void CablesSkip() {
+		Save();
+		Cables();
+		Skip();
+		Assert.True(Done("cables_puzzle"));
+		Leaves("drivein_main");
+	}
+
+	// ---- J19 cash register: 10, 7, 50, then the handle
+	void Register() {
+		Save("put_cashregister_button");
+		Enter("gas_station_inside_cashregister", () => {
+			Boot.Add<PuzzleCashregister>("PuzzleManager");
+			var buttons = new[] { "hotspot_button_10", "button ten pressed", "hotspot_button_7", "button seven pressed", "hotspot_button_50", "button fifty pressed", "hotspot_handle", "check price" };
+			for (int i = 0; i < 8; i += 2) {
+				var b = Box(buttons[i], -0.9f + 0.4f * i, 0.5f, 0, null, typeof(HotspotClick));
+				b.GetComponent<HotspotClick>().actionMessage = buttons[i + 1];
+				b.GetComponent<Collider>().enabled = i == 0 || i == 6;
+			}
+			foreach (var n in new[] { "sprite_number1", "sprite_number7", "sprite_number5", "sprite_cashbox_open" }) Boot.Add<Renderer>(n).enabled = false;
+			Boot.Add<tk2dSpriteAnimator>("cashregister_handle");
+			Box("zz_call", 0, -0.5f).GetComponent<Collider>().enabled = false;
+		});
+	}
+
+	[Fact]
+	public void CashRegisterTenSevenFiftyAndTheHandleOpenTheCashboxAndAnEarlyPullOnlyAnimates() {
+		Register();
+		Host.Click(GameObject.Find("hotspot_handle"));
+		Assert.Equal("cashmashine_handle", GameObject.Find("cashregister_handle").GetComponent<tk2dSpriteAnimator>().playing);
+		Assert.False(Done("cash_register_puzzle"));
+		Host.Step(1.2f);
+		foreach (var b in new[] { "hotspot_button_10", "hotspot_button_7", "hotspot_button_50", "hotspot_handle" }) Host.Click(GameObject.Find(b));
+		Assert.True(Done("cash_register_puzzle") && Done("hotspot_pump_handle") && Done("hotspot_pump"));
+		Assert.True(GameObject.Find("zz_call").GetComponent<Collider>().enabled);
+		Assert.True(GameObject.Find("sprite_cashbox_open").GetComponent<Renderer>().enabled);
+		Host.Step(1.2f);
+		Assert.False(GameObject.Find("hotspot_handle").GetComponent<Collider>().enabled);
+	}
+
+	[Fact]
+	public void CashRegisterSkips() {
+		Register();
+		Skip();
+		Assert.True(Done("cash_register_puzzle"));
+	}
+
+	// ---- J20 chess piece, panel zzone_table
+	[Fact]
+	public void ChessPieceOnA4SolvesTheTableAndOnAXFlashesRed() {
+		Save("lens_picked");
+		Panel("zzone_table", p => {
+			Box("piece", -0.5f, 0.5f, 0, p, typeof(PuzzleChessDrag));
+			foreach (var h in new[] { "hotspot_A0", "hotspot_A4", "hotspot_AX" })
+				Box(h, h == "hotspot_A0" ? -0.5f : h == "hotspot_A4" ? 0.5f : 0, 0.5f, 0.2f, p).GetComponent<Collider>().center = new Vector3(0, 0, 0.3f);
+			foreach (var r in new[] { "a4", "question_red", "question_yellow" }) Boot.Add<Renderer>(r, p).enabled = r == "question_yellow";
+			Tablet();
+		}, "university_inside_library");
+		var piece = GameObject.Find("piece");
+		Host.Press(piece); Host.MoveTo(GameObject.Find("hotspot_AX").transform.position - new Vector3(0, 0, 0.5f)); Host.Release();
+		Assert.Equal("hotspot_AX", piece.transform.parent.name);
+		Assert.True(GameObject.Find("question_red").GetComponent<Renderer>().enabled);
+		Assert.False(Done("chess_puzzle_solved"));
+		Host.Step(1);
+		Host.Press(piece); Host.MoveTo(GameObject.Find("hotspot_A4").transform.position - new Vector3(0, 0, 0.5f)); Host.Release();
+		Assert.Equal("hotspot_A4", piece.transform.parent.name);
+		Assert.True(GameObject.Find("a4").GetComponent<Renderer>().enabled);
+		Assert.True(Done("chess_puzzle_solved") && Done("library_desk_done"));
+		Host.Step(3);
+		Assert.Equal(Vector3.zero, GameObject.Find("zzone_table").transform.localScale);
+	}
+
+	// ---- J21 dean's door: digits 6-2-8, then symbols 6-2-7 and the knob
+	[Fact]
+	public void DeansDoorDigitsThenSymbolsAndTheKnobOpenItWithValuesRestoredAndSaved() {
+		Save("put_doffice_part1", "put_doffice_part2", "put_doffice_part3");
+		Node("university_inside_deans_office_door_puzzle").Element("symbol1").Value = "5";
+		PuzzleDeansDoorManager door = null;
+		Next("university_inside_left_wing");
+		Enter("university_inside_deans_office_door_puzzle", () => {
+			door = Boot.Add<PuzzleDeansDoorManager>("PuzzleManager");
+			door.pointer01 = Boot.Make("pointer01"); door.pointer02 = Boot.Make("pointer02"); door.pointer03 = Boot.Make("pointer03");
+			door.number01Label = Boot.Add<tk2dTextMesh>("number01").gameObject;
+			door.number02Label = Boot.Add<tk2dTextMesh>("number02").gameObject;
+			door.number03Label = Boot.Add<tk2dTextMesh>("number03").gameObject;
+			Boot.Make("puzzle_blocker"); Sprite("door_knob"); Sprite("door_knob_down");
+		});
+		Assert.Equal(0.444f, GameObject.Find("puzzle_blocker").transform.position.y, 3);
+		Assert.Equal(5, door.symbol01);
+		for (int i = 0; i < 6; i++) door.Pointer1up();
+		for (int i = 0; i < 2; i++) door.Pointer2up();
+		for (int i = 0; i < 2; i++) door.Pointer3down();
+		Assert.Equal("8", door.number03Label.GetComponent<tk2dTextMesh>().text);
+		Assert.Equal(0.684f, GameObject.Find("puzzle_blocker").transform.position.y, 3);
+		Host.Step(4.5f);
+		Assert.Equal(0.82f, GameObject.Find("puzzle_blocker").transform.position.y, 3);
+		var actions = GameObject.Find("ActionManager");
+		Call(actions.GetComponent<Actions>(), "OnKnobPull");
+		Host.Step(1.5f);
+		Assert.False(Done("deans_puzzle"));
+		Assert.Equal(1, GameObject.Find("door_knob_down").GetComponent<SpriteMan>().color.a, 2);
+		door.Symbol1press();
+		for (int i = 0; i < 2; i++) door.Symbol2press();
+		for (int i = 0; i < 7; i++) door.Symbol3press();
+		Call(actions.GetComponent<Actions>(), "OnKnobPull");
+		Assert.True(Done("deans_puzzle"));
+		Assert.Equal("Success message", GameObject.Find("comment_text").GetComponent<tk2dTextMesh>().text);
+		Leaves("university_inside_left_wing", 2.5f);
+		var node = Disk().Descendants("puzzle").Single(p => p.Attribute("name").Value == "university_inside_deans_office_door_puzzle");
+		Assert.Equal("true", node.Attribute("solved").Value);
+		Assert.Equal("628627", string.Concat(new[] { "doffice1", "doffice2", "doffice3", "symbol1", "symbol2", "symbol3" }.Select(e => node.Element(e).Value)));
+	}
+
+	[Fact]
+	public void DeansDoorSkips() {
+		Save("put_doffice_part1", "put_doffice_part2", "put_doffice_part3");
+		Next("university_inside_left_wing");
+		Enter("university_inside_deans_office_door_puzzle", () => {
+			var door = Boot.Add<PuzzleDeansDoorManager>("PuzzleManager");
+			door.number01Label = Boot.Add<tk2dTextMesh>("number01").gameObject;
+			door.number02Label = Boot.Add<tk2dTextMesh>("number02").gameObject;
+			door.number03Label = Boot.Add<tk2dTextMesh>("number03").gameObject;
+			Boot.Make("puzzle_blocker");
+		});
+		Skip();
+		Assert.True(Done("deans_puzzle"));
+		Leaves("university_inside_left_wing", 2.5f);
+	}
+
+	// ---- J22 dean's safe: left to 16, right to 34, left to 65
+	[Fact]
+	public void DeansSafeDialOpensTheSafeAndAFirstTurnTheWrongWayOnlyTurnsIt() {
+		Save();
+		PuzzleDeansSafeKnob safe = null;
+		Enter("university_inside_deans_office", () => {
+			safe = Boot.Add<PuzzleDeansSafeKnob>("PuzzleDeansSafeKnob");
+			safe.knob = Boot.Make("knob"); safe.waveSafe = 1;
+			Box("knob_safe").tag = "hintableobject"; Box("handle", 0.5f, 0.5f); Box("chair", 1, 0.5f);
+			Box("knob_left", -0.5f, 0.5f, 0, null, typeof(HotspotClick)).GetComponent<HotspotClick>().actionMessage = "knob left";
+			Box("knob_right", 0.5f, 0.7f, 0, null, typeof(HotspotClick)).GetComponent<HotspotClick>().actionMessage = "knob right";
+		});
+		var left = GameObject.Find("knob_left"); var right = GameObject.Find("knob_right");
+		Host.Click(right);
+		Assert.Equal(1, safe.waveSafe);
+		foreach (var c in new string('L', 36) + "R" + new string('L', 30)) Host.Click(c == 'L' ? left : right);
+		Assert.False(Done("safe_opened"));
+		Host.Click(left);
+		Assert.True(Done("safe_opened") && Done("hotspot_safe"));
+		Assert.Equal("hintableobject", GameObject.Find("handle").tag);
+		Assert.Equal("Untagged", GameObject.Find("knob_safe").tag);
+	}
+
+	// ---- J23 fish pairs
+	void Fish() {
+		Save("activate_fish_puzzle");
+		Next("swamp_cabin_inside");
+		Enter("swamp_cabin_fish_puzzle", () => {
+			Boot.Add<PuzzleFishManager>("PuzzleManager");
+			for (int i = 1; i <= 11; i++) {
+				var part = Box("fish_part" + i.ToString("00"), -1.5f + 0.3f * i, i % 2 == 0 ? 0.5f : 0.8f, 0, null, typeof(PuzzleFishPart));
+				part.GetComponent<PuzzleFishPart>().smer = 1;
+				part.AddComponent<Renderer>(); part.AddComponent<tk2dSprite>(); part.AddComponent<SpriteMan>();
+			}
+			for (int i = 1; i <= 5; i++) { Sprite("ring0" + i + "a"); Sprite("ring0" + i + "b"); }
+			var blocker = Box("fish_blocker", 0, 0.65f, -1);
+			blocker.GetComponent<Collider>().size = new Vector3(4, 0.6f, 0.1f);
+			blocker.GetComponent<Collider>().enabled = false;
+			Boot.Add<Animation>("slider");
+			Result("item_laser_ring");
+		});
+	}
+
+	[Fact]
+	public void FishPairsSolveThePuzzleAndAWrongPairTurnsBack() {
+		Fish();
+		Host.Click(GameObject.Find("fish_part01")); Host.Click(GameObject.Find("fish_part02"));
+		Assert.True(GameObject.Find("fish_blocker").GetComponent<Collider>().enabled);
+		Host.Step(4.5f);
+		Assert.Equal(0, GameObject.Find("fish_part02").transform.eulerAngles.z, 1);
+		Assert.False(GameObject.Find("fish_blocker").GetComponent<Collider>().enabled);
+		foreach (var pair in new[] { "01", "03", "02", "09", "04", "06", "05", "07", "08", "11" }) {
+			Host.Click(GameObject.Find("fish_part" + pair));
+			if (GameObject.Find("fish_blocker").GetComponent<Collider>().enabled) Host.Step(2.5f);
+		}
+		Assert.True(Done("solve_fish_puzzle"));
+		Assert.NotNull(GameObject.Find("fish_part10"));
+		Leaves("swamp_cabin_inside", 8.5f);
+		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("item").Single(i => i.Element("name").Value == "item_laser_ring").Element("available").Value);
+	}
+
+	[Fact]
+	public void FishPairsSkip() {
+		Fish();
+		Skip();
+		Assert.True(Done("solve_fish_puzzle"));
+		Leaves("swamp_cabin_inside", 8.5f);
+	}
+
+	// ---- J24/J25 fridge digits and pins, in the fridge's zoom panel
+	PuzzleFridgeManager Fridge(params string[] actions) {
+		Save(actions);
+		Panel("zzone_fridge", p => {
+			for (int i = 1; i <= 8; i++) {
+				var n = Box("number0" + i, -0.7f + 0.2f * i, 0.8f, 0, p, typeof(tk2dTextMesh), typeof(Renderer), typeof(PuzzleFridgeNumbers));
+				n.GetComponent<Renderer>().enabled = false;
+			}
+			Boot.Add<Animation>("door", p);
+			for (int i = 1; i <= 3; i++) { Box("plocica0" + i, -0.5f, 0.2f + 0.15f * i, 0, p, typeof(PuzzleLockPin)); Boot.Make("cylinder0" + i, p); }
+			Sprite("button", p).AddComponent<PuzzlePinLockButton>().gameObject.AddComponent<BoxCollider>().size = new Vector3(0.1f, 0.1f, 0.1f);
+			GameObject.Find("button").transform.localPosition = new Vector3(1, 0.5f, 0);
+			foreach (var r in new[] { "button_press", "fridge_door_close", "fridge_door_open", "lock", "unlock" }) Boot.Add<Renderer>(r, p).enabled = r == "fridge_door_close" || r == "lock";
+			Boot.Add<PuzzleFridgeManager>("PuzzleFridgeManager", p);
+		}, "hatch_control_room");
+		return GameObject.Find("PuzzleFridgeManager").GetComponent<PuzzleFridgeManager>();
+	}
+
+	[Fact]
+	public void FridgeDigits12875549OpenTheLock() {
+		Fridge("activate_uv_lamps");
+		Assert.True(GameObject.Find("number06").GetComponent<Renderer>().enabled);
+		var code = "12875549";
+		for (int i = 0; i < 8; i++) for (int k = 0; k < code[i] - '0'; k++) {
+			Assert.False(Done("fridge_lock_numbers"));
+			Host.Click(GameObject.Find("number0" + (i + 1)));
+		}
+		Assert.Equal("9", GameObject.Find("number08").GetComponent<tk2dTextMesh>().text);
+		Assert.True(Done("fridge_lock_numbers"));
+		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("item").Single(i => i.Element("name").Value == "item_chloroform").Element("available").Value);
+		Host.Step(1.2f);
+		Assert.Equal("hatch_fridge_lock_door", GameObject.Find("door").GetComponent<Animation>().playing);
+	}
+
+	[Fact]
+	public void FridgePinsTwoOneZeroOpenTheFridgeOnceTheLampsAreOnAndWrongPinsReset() {
+		Fridge("activate_uv_lamps");
+		Host.Click(GameObject.Find("button"));
+		Host.Step(2.5f);
+		Assert.False(Done("open_fridge"));
+		Assert.False(GameObject.Find("button_press").GetComponent<Renderer>().enabled);
+		Assert.Equal(0.15f, GameObject.Find("cylinder01").transform.position.y, 3);
+		foreach (var n in new[] { 1, 1, 2, 3 }) { Host.Click(GameObject.Find("plocica0" + n)); Host.Step(0.6f); }
+		Assert.Equal(0.46f, GameObject.Find("plocica01").transform.position.x, 3);
+		Host.Click(GameObject.Find("button"));
+		Host.Step(1.2f);
+		Assert.True(Done("open_fridge"));
+		Assert.True(GameObject.Find("fridge_door_open").GetComponent<Renderer>().enabled);
+		Host.Step(2);
+		Assert.Equal(Vector3.zero, GameObject.Find("zzone_fridge").transform.localScale);
+	}
+
+	[Fact]
+	public void FridgePinsDoNothingWithoutTheLamps() {
+		var fridge = Fridge();
+		foreach (var n in new[] { 1, 1, 2, 3 }) Host.Click(GameObject.Find("plocica0" + n));
+		Host.Click(GameObject.Find("button"));
+		Host.Step(2.5f);
+		Assert.False(Done("open_fridge"));
+		Assert.False(GameObject.Find("button_press").GetComponent<Renderer>().enabled);
+	}
+
+	// ---- J26 gesture: one stroke through dots 0-1-2-4-6-7-8 (a Z on a 3x3 grid)
+	static void Stroke(params int[] dots) {
+		Host.Press(GameObject.Find("dot" + dots[0]));
+		foreach (var d in dots.Skip(1)) Host.MoveTo(GameObject.Find("dot" + d).transform.position);
+		Host.Release();
+	}
+
+	[Fact]
+	public void GestureZStrokeOpensTheUniversityDoorAndAnotherStrokeResets() {
+		Save("chapter3_started");
+		Panel("zzone_gesture", p => {
+			var gm = Boot.Add<PuzzleGestureManager>("GestureManager", p);
+			gm.gestureDotsIndex = new int[7];
+			Boot.Add<TrailRenderer>("trail", p);
+			Box("zz_background", 0, 0.5f, 0.5f, p).GetComponent<Collider>().size = new Vector3(1.5f, 1, 0.1f);
+			for (int i = 0; i < 9; i++) Box("dot" + i, -0.4f + 0.4f * (i % 3), 0.8f - 0.3f * (i / 3), 0, p, typeof(tk2dSprite), typeof(PuzzleGestureDotTest)).GetComponent<PuzzleGestureDotTest>().dotId = i;
+			Boot.Add<Renderer>("button_enter_press", p).enabled = false;
+			Box("circle_screen1", 1.5f, 0.8f).tag = "hintableobject";
+			Box("hotspot_touch_letter", 5, 5);
+			Sprite("open_door");
+		}, "university_main");
+		Stroke(0, 1, 2, 5, 8);
+		Assert.False(Done("solve_gesture"));
+		Assert.Equal(120 / 255f, GameObject.Find("dot5").GetComponent<tk2dSprite>().color.a, 3);
+		Stroke(0, 1, 2, 4, 6, 7, 8);
+		Assert.True(Done("solve_gesture"));
+		Assert.True(GameObject.Find("button_enter_press").GetComponent<Renderer>().enabled);
+		Assert.Equal("Untagged", GameObject.Find("circle_screen1").tag);
+		Assert.True(TAMCXML.GetObjectiveFinish(10));
+		Host.Step(3);
+		Assert.Equal(Vector3.zero, GameObject.Find("zzone_gesture").transform.localScale);
+	}
+
+	// ---- J28 hatch valves: from the scramble 4,3,1,2, valves 1, 2, 3, 4, 4, 4
+	void Hatch() {
+		Save("activate_hatch_door_puzzle");
+		Next("hatch_main");
+		Enter("hatch_door_puzzle", () => {
+			Boot.Add<PuzzleHatchDoorManager>("PuzzleManager");
+			for (int i = 1; i <= 4; i++) { Box("valve_small_0" + i, -0.9f + 0.4f * i, 0.5f, 0, null, typeof(PuzzleHatchValve)); Boot.Make("clipper_0" + i); }
+			Boot.Make("valve_big");
+		});
+	}
+
+	[Fact]
+	public void HatchValvesFromTheScrambleOpenTheDoor() {
+		Hatch();
+		var hatch = GameObject.Find("PuzzleManager").GetComponent<PuzzleHatchDoorManager>();
+		Assert.Equal("4312", "" + hatch.stormGlass1 + hatch.stormGlass2 + hatch.stormGlass3 + hatch.stormGlass4);
+		foreach (var v in new[] { 1, 2, 3, 4, 4 }) Host.Click(GameObject.Find("valve_small_0" + v));
+		Assert.False(Done("solve_hatch_door_puzzle"));
+		Host.Click(GameObject.Find("valve_small_04"));
+		Assert.True(Done("solve_hatch_door_puzzle"));
+		Assert.Equal("Success message", GameObject.Find("comment_text").GetComponent<tk2dTextMesh>().text);
+		Leaves("hatch_main", 1.5f);
+	}
+
+	[Fact]
+	public void HatchValvesSkip() {
+		Hatch();
+		Skip();
+		Assert.True(Done("solve_hatch_door_puzzle"));
+		Leaves("hatch_main", 1.5f);
+	}
+
+	// ---- J29 hotplate: skillet, smola, ash, paper, scoop
+	// An inventory item dropped on a hotspot: the drop's pair check (the stand-in's HUD puts each slot's collider level with its item).
+	static void Use(string item, string hotspot) {
+		Assert.True(GameObject.Find("InventoryManager").GetComponent<InventoryManager>().CheckPair(item, hotspot));
+		Host.Step(1.2f);
+	}
+
+	[Fact]
+	public void HotplateSkilletSmolaAshPaperScoopGiveTheResult() {
+		Save();
+		var hud = TAMCXML.SaveGameXML().Root.Element("hud");
+		hud.Element("pos1").Value = "item_smola"; hud.Element("pos2").Value = "item_cup_with_ashes"; hud.Element("pos3").Value = "item_cup_with_paper";
+		Next("gas_station_inside");
+		Enter("gas_station_inside_hotplate_puzzle", () => {
+			Boot.Add<PuzzleHotplate>("PuzzleManager");
+			foreach (var s in new[] { "sprite_iron_skilet", "sprite_smola", "sprite_ashes", "sprite_paper", "scoop" }) Sprite(s).GetComponent<Renderer>().enabled = false;
+			Boot.Add<Animation>("mixing_scoop");
+			var uses = new[] { "item_smola", "OnPutSmola", "item_cup_with_ashes", "OnPutAsh", "item_cup_with_paper", "OnPutPaper" };
+			for (int i = 0; i < 6; i += 2) {
+				var h = Box("hotspot_" + uses[i], -0.6f + 0.3f * i, 0.6f, 0, null, typeof(Renderer), typeof(Hotspot)).GetComponent<Hotspot>();
+				h.myAction = "use_" + uses[i]; h.resultAction = uses[i + 1];
+			}
+			Result("item_glass_bowl");
+		});
+		var actions = GameObject.Find("ActionManager").GetComponent<Actions>();
+		Call(actions, "OnPutIronSkillet");
+		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("action").Single(a => a.Element("name").Value == "put_smola").Element("available").Value);
+		Use("item_smola", "hotspot_item_smola");
+		Assert.True(Done("use_item_smola"));
+		Use("item_cup_with_ashes", "hotspot_item_cup_with_ashes");
+		Use("item_cup_with_paper", "hotspot_item_cup_with_paper");
+		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("action").Single(a => a.Element("name").Value == "use_scoop").Element("available").Value);
+		Call(actions, "OnUseScoop");
+		Assert.Equal("mixing_scoop", GameObject.Find("mixing_scoop").GetComponent<Animation>().playing);
+		Host.Step(3);
+		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("item").Single(i => i.Element("name").Value == "item_glass_bowl").Element("available").Value);
+		Leaves("gas_station_inside", 3.5f);
+	}
+
+	// ---- J30 jukebox: records and coin placed, songs 1..5, play
+	void Jukebox() {
+		Save("put_record_1", "put_record_2", "put_record_3", "insert_jukebox_coin");
+		Next("houses_basement");
+		Enter("houses_basement_jukebox_puzzle", () => {
+			Boot.Add<PuzzleJukeboxManager>("PuzzleManager");
+			foreach (var b in new[] { "song_button1", "song_button2", "song_button3", "song_button4", "song_button5", "song_button6", "song_button_play", "song_button_stop" })
+				Box(b, b.Length == 12 ? -1.55f + 0.3f * (b[11] - '0') : b.EndsWith("play") ? 0.6f : 0.9f, b.Length == 12 ? 0.5f : 0.8f, 0, null, typeof(Renderer), typeof(PuzzleJukeboxButton)).GetComponent<Renderer>().enabled = false;
+			for (int i = 1; i <= 8; i++) Boot.Add<Renderer>("song_names" + i).enabled = false;
+			Box("button_blocker", 0, 0.6f, -1).GetComponent<Collider>().size = new Vector3(3.4f, 0.7f, 0.1f);
+			Sprite("door_open"); Sprite("door_close"); Sprite("song_numbers12345");
+		});
+	}
+	static void Songs(params string[] buttons) { foreach (var b in buttons) Host.Click(GameObject.Find("song_button" + b)); }
+
+	[Fact]
+	public void JukeboxSongsOneToFiveThenPlayLeavesAndAnotherOrderFails() {
+		Jukebox();
+		Assert.Equal(-0.7f, GameObject.Find("button_blocker").transform.position.y, 3);
+		Songs("2", "1", "3", "4", "5", "_play");
+		Assert.False(GameObject.Find("song_names2").GetComponent<Renderer>().enabled);
+		Host.Step(1.5f);
+		Songs("1", "2", "3", "4", "5");
+		Assert.Equal(new Vector3(0, 0, -0.1f), GameObject.Find("song_names3").transform.localPosition);
+		Songs("_play");
+		Host.Step(1.2f);
+		Assert.True(Done("jukebox_puzzle"));
+		Assert.Equal("houses_basement", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void JukeboxSkips() {
+		Jukebox();
+		Skip();
+		Assert.True(Done("jukebox_puzzle"));
+		Leaves("houses_basement", 1.5f);
+	}
+
+	// ---- J31 radio knob, panel zzone_radio: clicks until 27165
+	[Fact]
+	public void RadioKnobAt27165FindsTheFrequencyAndNeedsTheNotepad() {
+		Save();
+		Panel("zzone_radio", p => {
+			var knob = Box("radio_knob", 0, 0.5f, 0, p, typeof(PuzzleKnob)).GetComponent<PuzzleKnob>();
+			knob.lcd = Boot.Add<tk2dTextMesh>("lcd", p); knob.freq = 27365;
+			Boot.Make("microphone");
+		}, "drivein_airstream");
+		var lcd = GameObject.Find("lcd").GetComponent<tk2dTextMesh>();
+		Host.Click(GameObject.Find("radio_knob"));
+		Assert.Equal("27365", lcd.text);
+		Assert.Equal("Radio knob", GameObject.Find("comment_text").GetComponent<tk2dTextMesh>().text);
+		TAMCXML.SetAction("notepad_reveal");
+		TAMCXML.SetAction("computer_fix_puzzle");
+		for (int i = 0; i < 13; i++) Host.Click(GameObject.Find("radio_knob"));
+		Assert.Equal("27165", lcd.text);
+		Assert.True(Done("frequency_find"));
+		Assert.False(GameObject.Find("radio_knob").GetComponent<Collider>().enabled);
+		Assert.Equal("hintableobject", GameObject.Find("microphone").tag);
+		Host.Step(3);
+		Assert.Equal(Vector3.zero, GameObject.Find("zzone_radio").transform.localScale);
 	}
 }

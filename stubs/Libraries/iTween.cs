@@ -51,6 +51,8 @@ public class iTween {
 
 	static void Add(GameObject target, string kind, Hashtable hash) {
 		var args = hash.Cast<DictionaryEntry>().ToDictionary(e => (string)e.Key, e => e.Value, StringComparer.OrdinalIgnoreCase);
+		// A tween identical to one still running is dropped.
+		if (tweens.Any(t => t.target == target && t.kind == kind && t.args.Count == args.Count && t.args.All(e => args.ContainsKey(e.Key) && Equals(args[e.Key], e.Value)))) return;
 		tweens.Add(new Tween { target = target, kind = kind, args = args, time = Number(args, "time", 1), delay = Number(args, "delay", 0), frame = Host.frameCount });
 	}
 
@@ -77,8 +79,14 @@ public class iTween {
 			case "move":
 				from = get();
 				var points = a.TryGetValue("path", out v) ? (v as Vector3[] ?? ((Transform[])v).Select(x => x.position).ToArray()) : null;
-				if (points != null) { points = new[] { from }.Concat(points).ToArray(); t.apply = f => set(Along(points, f)); to = points.Last(); }
-				else { to = With(a, a.TryGetValue("position", out v) ? (Vector3)v : from); t.apply = f => set(from + (to - from) * f); }
+				if (points != null) {
+					points = new[] { from }.Concat(points).ToArray();
+					t.apply = f => set(Along(points, f));
+					Speed(t, points.Skip(1).Select((p, i) => (p - points[i]).magnitude).Sum());
+					break;
+				}
+				to = With(a, a.TryGetValue("position", out v) ? (Vector3)v : from);
+				t.apply = f => set(from + (to - from) * f);
 				Speed(t, (to - from).magnitude);
 				break;
 			case "moveby":
@@ -140,6 +148,7 @@ public class iTween {
 	static void Tick() {
 		foreach (var t in tweens.ToArray()) {
 			if (!t.target) { tweens.Remove(t); continue; }
+			if (!t.target.activeInHierarchy) continue;
 			// As iTween's own component, a tween added during a frame first updates in the next one.
 			if (t.frame == Host.frameCount) continue;
 			t.elapsed += Time.deltaTime;
