@@ -161,7 +161,7 @@ public class PuzzleTests2b : GameTest {
 	}
 
 	[Fact]
-	public void ArcadeBirdLeftToFallIsHitAndShowsItsScoreThenTheSkipSolves() {
+	public void ArcadeBirdFlownHigherIsHitAndShowsItsScoreThenTheSkipSolves() {
 		Profile();
 		var parrot = Arcade(1.45f);
 		var bird = parrot.GetComponent<BirdManager>();
