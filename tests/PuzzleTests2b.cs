@@ -161,7 +161,7 @@ public class PuzzleTests2b : GameTest {
 	}
 
 	[Fact]
-	public void ArcadeBirdLeftToFallIsHitAndShowsItsScoreThenTheSkipSolves() {
+	public void ArcadeBirdFlownHigherIsHitAndShowsItsScoreThenTheSkipSolves() {
 		Profile();
 		var parrot = Arcade(1.45f);
 		var bird = parrot.GetComponent<BirdManager>();
@@ -185,5 +185,126 @@ public class PuzzleTests2b : GameTest {
 		Skip();
 		Assert.True(Done("solve_arcade_puzzle"));
 		Left("hatch_living_room", 1.5f);
+	}
+
+	// ---- rocket flight (drivein_space_puzzle)
+	// The flight: nav point 1 straight ahead of the start, then a sharp right turn onto a row of nav
+	// points 2..9 and the exit; a wall lies beyond nav point 1, where a rocket too fast to turn flies on.
+	RocketMove Rocket() {
+		RocketMove rocket = null;
+		Enter("drivein_space_puzzle", () => {
+			Boot.Add<SpacePuzzleManager>("PuzzleManager");
+			var start = new Vector3(-21.58f, 5.48f, -11.37f);
+			System.Func<string, Vector3, Vector3, GameObject> part = (name, at, size) => {
+				var g = Boot.Make(name);
+				g.transform.position = start + at;
+				g.AddComponent<BoxCollider>().size = size;
+				return g;
+			};
+			var point = new Vector3(0.4f, 0.4f, 0.4f);
+			part("nav_point_1", new Vector3(0, 0, 2), point);
+			for (int i = 2; i <= 9; i++) part("nav_point_" + i, new Vector3(1 + 0.5f * i, 0, 2), point);
+			part("nav_point_exit", new Vector3(5.6f, 0, 2), point);
+			part("space_wall", new Vector3(0, 0, 3.4f), new Vector3(3, 2, 0.2f)).tag = "spaceobstacle";
+			Boot.Add<ParticleSystem>("rocket_explosion_particle");
+			Boot.Add<Renderer>("space_instruction");
+			Boot.Add<tk2dTextMesh>("count_down_numbers").gameObject.AddComponent<Renderer>();
+			Box("space_screen", 0, 0, null, 3).transform.position = new Vector3(0, 0, 5);
+			var r = part("rocket", Vector3.zero, new Vector3(0.2f, 0.2f, 0.2f));
+			r.GetComponent<Collider>().isTrigger = true;
+			r.AddComponent<Rigidbody>().isKinematic = true;
+			r.AddComponent<TrailRenderer>();
+			rocket = r.AddComponent<RocketMove>();
+		});
+		return rocket;
+	}
+
+	[Fact]
+	public void RocketFlownSlowThroughTheTurnPassesTheNavPointsAndEndsTheGameAnObstacleResetsIt() {
+		Profile();
+		var rocket = Rocket();
+		var explosion = GameObject.Find("rocket_explosion_particle");
+		Host.Step(5.5f);
+		Assert.Equal("1", GameObject.Find("count_down_numbers").GetComponent<tk2dTextMesh>().text);
+		// Left at full speed, it cannot turn at nav point 1 and meets the wall.
+		while (explosion.transform.position == Vector3.zero && Time.time < 20) Host.Step();
+		Assert.InRange(explosion.transform.position.z, -11.37f + 3.2f, -11.37f + 3.6f);
+		Assert.Equal(new Vector3(-21.58f, 5.48f, -11.37f), rocket.transform.position);
+		Assert.Equal(1, rocket.nav);
+		Assert.True(GameObject.Find("nav_point_1").GetComponent<Collider>().enabled);
+		// Held through the flight, the mouse keeps it slow enough to turn.
+		Host.Press(GameObject.Find("space_screen"));
+		while (!Done("solve_space_puzzle") && Time.time < 60) Host.Step();
+		Host.Release();
+		Assert.Equal(10, rocket.nav);
+		Assert.Equal("current", TAMCXML.GetLocationState("houses_main"));
+		Assert.Equal("locked", TAMCXML.GetLocationState("swamp_main"));
+		Assert.Equal("Success message", Comment());
+		Left("video_game_ending", 1.5f);
+	}
+
+	[Fact]
+	public void RocketSkipEndsTheGameToo() {
+		Profile();
+		Rocket();
+		Skip();
+		Assert.True(Done("solve_space_puzzle"));
+		Left("video_game_ending", 1.5f);
+	}
+
+	// ---- wine rack (mansion_cellar_main, panel zzone_wines)
+	static GameObject Bottle(string name, float x, float y, GameObject panel, bool shown) {
+		var g = Box(name, x, y, panel, 0.3f);
+		g.GetComponent<Renderer>().enabled = g.GetComponent<Collider>().enabled = shown;
+		if (!name.EndsWith("_b")) g.AddComponent<PuzzleWineBottle>();
+		return g;
+	}
+
+	[Fact]
+	public void WineRackBottlesFourFiveSixOpenThePassageAndABottlePressedTwiceUndoesItself() {
+		Profile();
+		GameObject caller = null;
+		PuzzleWineManager rack = null;
+		Enter("mansion_cellar_main", () => {
+			Camera.main.gameObject.AddComponent<CameraZoom>();
+			caller = Box("wine_rack", -1, 0.5f);
+			var call = caller.AddComponent<ZZoneCall>();
+			call.zzoneName = "zzone_wines"; call.dontCheck = true;
+			Boot.Add<tk2dSpriteAnimator>("gabriella_large_talk");
+			var panel = Boot.Make("zzone_wines");
+			panel.transform.position = new Vector3(0, 3, 0);
+			panel.AddComponent<ZZoneShow>();
+			rack = Boot.Add<PuzzleWineManager>("PuzzleWineManager");
+			for (int n = 1; n <= 9; n++) {
+				float x = -0.4f + 0.4f * ((n - 1) % 3), y = 0.4f - 0.4f * ((n - 1) / 3);
+				bool lit = n != 4 && n != 6 && n != 5;
+				Bottle("wine_bottle" + n + "_a", x, y, panel, lit);
+				Bottle("wine_bottle" + n + "_b", x, y, panel, false);
+				Bottle("wine_bottle" + n + "_c", x, y, panel, n == 4 || n == 6);
+			}
+			var fifth = GameObject.Find("wine_bottle5_a");
+			fifth.AddComponent<tk2dSprite>(); fifth.AddComponent<SpriteMan>();
+			Boot.Add<tk2dSpriteAnimator>("secret_door_anim").gameObject.AddComponent<Renderer>().enabled = false;
+		});
+		Host.Click(caller);
+		Host.Step(1);
+		// The fifth bottle put in place, as using it on the rack does.
+		Result("OnPutWineBottle");
+		Assert.True(GameObject.Find("wine_bottle5_a").GetComponent<Renderer>().enabled);
+		System.Action<string> press = name => { Host.Click(GameObject.Find(name)); Host.Step(0.2f); };
+		press("wine_bottle1_a");
+		Assert.Equal("0 0 2 2 2 0 2 2 2", string.Join(" ", rack.wineState.Skip(1)));
+		press("wine_bottle1_c");
+		Assert.Equal("2 2 2 0 2 0 2 2 2", string.Join(" ", rack.wineState.Skip(1)));
+		press("wine_bottle4_c");
+		press("wine_bottle5_c");
+		Assert.False(Done("solve_wine_puzzle"));
+		press("wine_bottle6_a");
+		Assert.True(Done("solve_wine_puzzle"));
+		Assert.True(TAMCXML.SaveGameXML().Descendants("action").Single(a => a.Element("name").Value == "activate_passage").Element("available").Value == "true");
+		Assert.True(GameObject.Find("secret_door_anim").GetComponent<Renderer>().enabled);
+		Assert.True(GameObject.Find("secret_door_anim").GetComponent<tk2dSpriteAnimator>().playing == "mansion_secret_door");
+		Host.Step(1);
+		Assert.Equal(0, GameObject.Find("zzone_wines").transform.localScale.x, 3);
 	}
 }
