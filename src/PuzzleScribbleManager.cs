@@ -194,6 +194,7 @@ public class PuzzleScribbleManager : MonoBehaviour {
 		
 		//Save values to the save file
 		XDocument xDoc = TAMCXML.SaveGameXML();
+		string solved = (string)xDoc.Descendants("puzzle").Where(x => (string)x.Attribute("name") == "universisty_inside_scrabble_puzzle").Select(x => x.Attribute("solved")).FirstOrDefault() ?? "false";
 		// Old state for this puzzle is removed first, so repeated saves replace the element
 		// instead of adding duplicates.
 		xDoc.Descendants("puzzle").Where(x => (string)x.Attribute("name") == "universisty_inside_scrabble_puzzle").Remove();
@@ -201,13 +202,13 @@ public class PuzzleScribbleManager : MonoBehaviour {
 		
 		XElement puzzleState = new XElement("puzzle");
 		puzzleState.SetAttributeValue("name", "universisty_inside_scrabble_puzzle");
-		puzzleState.SetAttributeValue("solved", "false");
+		puzzleState.SetAttributeValue("solved", solved);
 		puzzleState.SetAttributeValue("result_item", "");
 		
 		foreach(GameObject tileObj in tiles){
-            // Each element is named after the object's child sprite, which is the name
-            // LoadPuzzleElements matches letters by.
-            XElement tilePos = new XElement (tileObj.GetComponentInChildren<tk2dSprite>().name, 
+            // Each blank tile is saved as blank_tile, the name LoadPuzzleElements reads blank
+            // tiles by.
+            XElement tilePos = new XElement ("blank_tile", 
 				                                  new XAttribute ("vector3", tileObj.transform.position.ToString()), 
 				                                  new XAttribute ("curx", tileObj.GetComponent<MoveTile>().currentX.ToString()),
 				                                  new XAttribute ("cury", tileObj.GetComponent<MoveTile>().currentY.ToString()),

@@ -17,9 +17,9 @@ public class iTween {
 		public string kind;
 		public Dictionary<string, object> args;
 		public float time, delay, elapsed;
+		public int frame;
 		public Action<float> apply;
 		public bool started, backwards;
-		public int frame;
 	}
 
 	static readonly List<Tween> tweens = new List<Tween>();
@@ -51,9 +51,8 @@ public class iTween {
 
 	static void Add(GameObject target, string kind, Hashtable hash) {
 		var args = hash.Cast<DictionaryEntry>().ToDictionary(e => (string)e.Key, e => e.Value, StringComparer.OrdinalIgnoreCase);
-		// A tween identical to one still running is dropped; any other replaces the running one.
+		// A tween identical to one still running is dropped.
 		if (tweens.Any(t => t.target == target && t.kind == kind && t.args.Count == args.Count && t.args.All(e => args.ContainsKey(e.Key) && Equals(args[e.Key], e.Value)))) return;
-		tweens.RemoveAll(t => t.target == target && t.kind == kind);
 		tweens.Add(new Tween { target = target, kind = kind, args = args, time = Number(args, "time", 1), delay = Number(args, "delay", 0), frame = Host.frameCount });
 	}
 
@@ -91,9 +90,11 @@ public class iTween {
 				Speed(t, (to - from).magnitude);
 				break;
 			case "moveby":
-				from = tr.position; to = from + tr.rotation * With(a, amount);
-				t.apply = f => tr.position = from + (to - from) * f;
-				Speed(t, (to - from).magnitude);
+				// As iTween does, it moves by the change since the last frame, so a parent's motion carries it along.
+				var step = tr.rotation * With(a, amount);
+				float done = 0;
+				t.apply = f => { tr.position = tr.position + step * (f - done); done = f; };
+				Speed(t, step.magnitude);
 				break;
 			case "scale": case "scalefrom": case "scaleadd":
 				from = tr.localScale;
@@ -147,10 +148,14 @@ public class iTween {
 	static void Tick() {
 		foreach (var t in tweens.ToArray()) {
 			if (!t.target) { tweens.Remove(t); continue; }
-			if (t.frame == Host.frameCount) continue; // a tween begins on the frame after it was made, as its component starts
+			if (!t.target.activeInHierarchy) continue;
+			// As iTween's own component, a tween added during a frame first updates in the next one.
+			if (t.frame == Host.frameCount) continue;
 			t.elapsed += Time.deltaTime;
 			if (t.elapsed < t.delay) continue;
-			if (!t.started) { t.started = true; Begin(t); }
+			if (!tweens.Contains(t)) continue;
+			// As it starts (after its delay), a tween replaces a running one of the same type on the same object.
+			if (!t.started) { tweens.RemoveAll(o => o != t && o.started && o.target == t.target && o.kind == t.kind); t.started = true; Begin(t); }
 			float f = t.time <= 0 ? 1 : Math.Min(1, (t.elapsed - t.delay) / t.time);
 			t.apply(Ease(t, t.backwards ? 1 - f : f));
 			if (f < 1) continue;
