@@ -114,13 +114,13 @@ public class ExplorationTests : GameTest {
 		Hud(1, "item_car_keys");
 		Hud(2, "item_bottle");
 		GameObject hotspot = null;
-		Enter("drivein_woods", () => hotspot = Hotspot("hotspot_item_bottle", "use_item_bottle", "OnBottlePut"));
+		Enter("drivein_woods", () => hotspot = Hotspot("hotspot_put_bottle", "put_bottle", "OnBottlePut"));
 		var keys = SlotOf(1).transform.GetChild(0).gameObject;
 		Drop(keys, hotspot);
 		Assert.Equal("Not working", GameObject.Find("comment_message_box/comment_text").GetComponent<tk2dTextMesh>().text);
 		Assert.Equal(SlotOf(2).transform, keys.transform.parent);
 		Assert.Equal(new[] { "item_bottle", "item_car_keys" }, InventoryManager.current.slotContent.Skip(1).Take(2));
-		Assert.False(TAMCXML.CheckAction("use_item_bottle"));
+		Assert.False(TAMCXML.CheckAction("put_bottle"));
 		Assert.True(hotspot.GetComponent<Collider>().enabled);
 		Host.Step(2);
 		Assert.Equal("item_car_keys", Saved().Root.Element("hud").Element("pos2").Value);

@@ -766,20 +766,20 @@ public class PuzzleTests1 : GameTest {
 			Boot.Add<PuzzleHotplate>("PuzzleManager");
 			foreach (var s in new[] { "sprite_iron_skilet", "sprite_smola", "sprite_ashes", "sprite_paper", "scoop" }) Sprite(s).GetComponent<Renderer>().enabled = false;
 			Boot.Add<Animation>("mixing_scoop");
-			var uses = new[] { "item_smola", "OnPutSmola", "item_cup_with_ashes", "OnPutAsh", "item_cup_with_paper", "OnPutPaper" };
+			var uses = new[] { "put_smola", "OnPutSmola", "put_ash", "OnPutAsh", "put_paper", "OnPutPaper" };
 			for (int i = 0; i < 6; i += 2) {
 				var h = Box("hotspot_" + uses[i], -0.6f + 0.3f * i, 0.6f, 0, null, typeof(Renderer), typeof(Hotspot)).GetComponent<Hotspot>();
-				h.myAction = "use_" + uses[i]; h.resultAction = uses[i + 1];
+				h.myAction = uses[i]; h.resultAction = uses[i + 1];
 			}
 			Result("item_glass_bowl");
 		});
 		var actions = GameObject.Find("ActionManager").GetComponent<Actions>();
 		Call(actions, "OnPutIronSkillet");
 		Assert.True(Available("action", "put_smola"));
-		Use("item_smola", "hotspot_item_smola");
-		Assert.True(Done("use_item_smola"));
-		Use("item_cup_with_ashes", "hotspot_item_cup_with_ashes");
-		Use("item_cup_with_paper", "hotspot_item_cup_with_paper");
+		Use("item_smola", "hotspot_put_smola");
+		Assert.True(Done("put_smola"));
+		Use("item_cup_with_ashes", "hotspot_put_ash");
+		Use("item_cup_with_paper", "hotspot_put_paper");
 		Assert.True(Available("action", "use_scoop"));
 		Call(actions, "OnUseScoop");
 		Assert.Equal("mixing_scoop", GameObject.Find("mixing_scoop").GetComponent<Animation>().playing);

@@ -264,13 +264,13 @@ public class PuzzleTests2 : GameTest {
 			freq = Box("hotspot_freq", 0.5f, -0.3f, panel);
 			freq.tag = "Hotspot";
 			var h = freq.AddComponent<Hotspot>();
-			h.myAction = "use_item_touch_pencil"; h.resultAction = "OnPenDraw";
+			h.myAction = "notepad_reveal"; h.resultAction = "OnPenDraw";
 			notepad = Box("notepad", 0, 0.2f, panel, 0.4f);
 			notepad.AddComponent<PuzzlePen>().frequency = Boot.Add<tk2dSpriteAnimator>("frequency", panel);
 		});
 		Host.Click(caller);
 		Host.Step(1);
-		Act("use_item_touch_pencil");
+		Act("notepad_reveal");
 		freq.GetComponent<Hotspot>().OnDoAction();
 		Assert.False(freq.GetComponent<Collider>().enabled);
 		for (int i = 1; i <= 3; i++) {
