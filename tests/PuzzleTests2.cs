@@ -462,4 +462,174 @@ public class PuzzleTests2 : GameTest {
 		Assert.True(Done("slingshot_puzzle_solved"));
 		Left("swamp_cabin", 2.5f);
 	}
+
+	PuzzleTangramElement[] Tangram() {
+		var pieces = new PuzzleTangramElement[7];
+		Enter("houses_door_puzzle", () => {
+			Boot.Add<PuzzleTangramManager>("PuzzleManager");
+			int[] turns = { 2, 1, 3, 0, 1, 2, 1 };
+			for (int i = 0; i < 7; i++) {
+				string name = "tangram_part" + (i + 1);
+				var sil = Box("sil_" + name, i * 0.4f - 1.2f, -0.4f);
+				sil.transform.position = new Vector3(sil.transform.position.x, -0.4f, 0.5f);
+				var piece = Box(name, i * 0.4f - 1.2f, 0.6f, null, 0.15f);
+				piece.AddComponent<tk2dSprite>();
+				pieces[i] = piece.AddComponent<PuzzleTangramElement>();
+				pieces[i].final_number_tangram = turns[i];
+			}
+			foreach (var n in new[] { "tangram_launch_key_light", "tangram_candle_glow", "wall_candlelight", "tangram_launch_key_dark" }) Sprite<tk2dSprite>(n);
+			Result("item_launch_key");
+		});
+		return pieces;
+	}
+	static void Drag(GameObject g, Vector3 to) {
+		Host.Press(g);
+		Host.Step(0.35f);
+		Host.MoveTo(to);
+		Host.Release();
+	}
+
+	[Fact]
+	public void TangramPiecesTurnedAndDroppedOnTheirSilhouettesOpenTheDoor() {
+		Profile();
+		var pieces = Tangram();
+		var sils = pieces.Select(p => GameObject.Find("sil_" + p.name).transform.position).ToArray();
+		Drag(pieces[0].gameObject, sils[0]);
+		Assert.True(pieces[0].GetComponent<Collider>().enabled);
+		Clicks(pieces[1].gameObject, 1);
+		Drag(pieces[1].gameObject, sils[2]);
+		Assert.True(pieces[1].GetComponent<Collider>().enabled);
+		Clicks(pieces[0].gameObject, 2);
+		Assert.False(pieces[0].GetComponent<Collider>().enabled);
+		Assert.Equal(0.8f, pieces[0].GetComponent<tk2dSprite>().color.a);
+		for (int i = 1; i < 7; i++) {
+			if (i != 1) Clicks(pieces[i].gameObject, pieces[i].final_number_tangram);
+			Drag(pieces[i].gameObject, sils[i]);
+		}
+		Assert.True(Done("solve_houses_door_puzzle"));
+		Host.Step(5.5f);
+		Given("item_launch_key");
+		Left("houses_living_room", 4);
+	}
+
+	[Fact]
+	public void TangramSkip() {
+		Profile();
+		Tangram();
+		Skip();
+		Assert.True(Done("solve_houses_door_puzzle"));
+		Left("houses_living_room", 9.5f);
+	}
+
+	PuzzleThereminManager Theremin() {
+		PuzzleThereminManager m = null;
+		Enter("university_inside_university_arts_room_puzzle", () => {
+			m = Boot.Add<AudioSource>("PuzzleManager").gameObject.AddComponent<PuzzleThereminManager>();
+			m.ledLamp = Boot.Add<tk2dSprite>("led").gameObject;
+			m.leftHand = Boot.Make("left_hand"); m.rightHand = Boot.Make("right_hand");
+			foreach (var n in new[] { "strelica_lefthand_left", "strelica_lefthand_right", "strelica_righthand_up", "strelica_righthand_down" }) Box(n, 0, 0).GetComponent<Collider>().enabled = false;
+			var fork = Box("tuning_fork", 1, 0.5f);
+			fork.AddComponent<AudioSource>();
+			var f = fork.AddComponent<PuzzleThereminFork>();
+			f.forkSound = new AudioClip();
+			f.forkAnim = Boot.Make("tuning_fork_anim");
+			f.forkAnim.AddComponent<Renderer>(); f.forkAnim.AddComponent<tk2dSpriteAnimator>();
+		});
+		return m;
+	}
+	static void Steps(System.Action step, int n) { for (int i = 0; i < n; i++) { step(); Host.Step(0.6f); } }
+
+	[Fact]
+	public void ThereminTunedToOneWhileTheForkSoundsGivesTheBook() {
+		Profile();
+		var m = Theremin();
+		Steps(m.OnLeftHandRight, 6);
+		Assert.True(GameObject.Find("strelica_lefthand_left").GetComponent<Collider>().enabled);
+		Send("fork start");
+		Assert.False(Done("theremin_solved_puzzle"));
+		Steps(m.OnRightHandDown, 7);
+		Assert.Equal(new Vector3(0, -0.7f, 0), m.rightHand.transform.position);
+		Send("fork start");
+		Assert.True(Done("theremin_solved_puzzle"));
+		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("item").Single(i => i.Element("name").Value == "item_book").Element("available").Value);
+		Assert.Equal("Success message", Comment());
+		Left("university_inside_university_arts_room", 3.5f);
+	}
+
+	[Fact]
+	public void ThereminSkip() {
+		Profile();
+		Theremin();
+		Skip();
+		Assert.True(Done("theremin_solved_puzzle"));
+		Left("university_inside_university_arts_room", 3.5f);
+	}
+
+	static bool Available(string action) {
+		return TAMCXML.SaveGameXML().Descendants("action").Single(a => a.Element("name").Value == action).Element("available").Value == "true";
+	}
+	// What a hotspot runs once its item was used on it.
+	static void Used(string resultAction) { GameObject.Find("ActionManager").GetComponent<Actions>().OnDoResultAction(resultAction); }
+
+	[Fact]
+	public void TruckWindowClosesAfterRoachesCardboardAndTapeAndReturnsToTheGate() {
+		Profile();
+		Enter("houses_gate_truck_puzzle", () => {
+			Boot.Add<PuzzleTruckManager>("PuzzleManager");
+			foreach (var n in new[] { "tapes", "window", "cardboard_anim", "bug_anim", "bug2_anim", "bug3_anim", "bugspray" }) Sprite<tk2dSprite>(n).GetComponent<Renderer>().enabled = false;
+			Boot.Add<ParticleSystem>("spray");
+			Result("item_propeller_part");
+		});
+		Used("OnRemoveRoaches");
+		Assert.True(Available("remove_cardboard"));
+		Assert.False(InventoryManager.current.CheckPair("item_packing_tape", "hotspot_item_propeller_part"));
+		Assert.Equal("Not working", Comment());
+		Host.Step(3);
+		Used("OnRemoveCardboard");
+		Assert.True(Available("tape_window"));
+		Host.Step(2);
+		Used("OnTapeWindow");
+		Host.Step(1.6f);
+		Assert.NotNull(GameObject.Find("zzone_back_blank"));
+		Host.Step(2.5f);
+		Given("item_propeller_part");
+		Left("houses_gate", 3.5f);
+	}
+
+	void Tv() {
+		Hear("tablet set log");
+		Enter("houses_living_room_tv_puzzle", () => {
+			Boot.Add<AudioSource>("PuzzleManager").gameObject.AddComponent<PuzzleTvManager>();
+			foreach (var n in new[] { "tv_noise2", "tv_glitch1", "tv_glitch2", "tv_glitch3" }) Boot.Add<tk2dSprite>(n);
+			Boot.Make("switch"); Boot.Make("glitches");
+			Box("tv_knob", 0.5f, 0.3f, null, 0.4f).AddComponent<TvKnob>();
+			Box("switch_main1", -0.5f, 0.3f).AddComponent<TvSwitch>();
+		});
+	}
+
+	[Fact]
+	public void TvKnobBackToZeroWithTheSwitchOnTwoShowsTheHint() {
+		Profile();
+		Tv();
+		Host.Click(GameObject.Find("switch_main1"));
+		for (int i = 0; i < 19; i++) Host.Click(new Vector3(0.4f, 0.3f, 0));
+		Host.Click(new Vector3(0.6f, 0.3f, 0));
+		Assert.Equal(20f, GameObject.Find("tv_knob").GetComponent<TvKnob>().rot);
+		Host.Click(new Vector3(0.4f, 0.3f, 0));
+		Assert.False(Done("tv_puzzle"));
+		Host.Click(new Vector3(0.4f, 0.3f, 0));
+		Assert.True(Done("tv_puzzle"));
+		Assert.Equal("true", TAMCXML.SaveGameXML().Descendants("item").Single(i => i.Element("name").Value == "item_kerchief").Element("available").Value);
+		Assert.Equal(new[] { "tablet set log 18" }, heard);
+		Left("video_tv_hint", 1.5f);
+	}
+
+	[Fact]
+	public void TvSkip() {
+		Profile();
+		Tv();
+		Skip();
+		Assert.True(Done("tv_puzzle"));
+		Left("video_tv_hint", 1.5f);
+	}
 }
