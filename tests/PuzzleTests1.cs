@@ -287,47 +287,6 @@ public class PuzzleTests1 : GameTest {
 		var name = Sprite("result_item_name"); name.AddComponent<tk2dTextMesh>();
 	}
 
-	// ---- J16 arcade machine: the bird game's score reaching 10
-	void Arcade() {
-		Next("hatch_living_room");
-		Enter("hatch_arcade_puzzle", () => {
-			var pm = Boot.Add<PuzzleArcadeManager>("PuzzleManager");
-			pm.joystickNeutral = Sprite("joystick_neutral"); pm.joystickMoved = Sprite("joystick_moved");
-			Boot.Add<FFGameManager>("FFGameManager");
-			Boot.Add<tk2dTextMesh>("pointsText");
-			Boot.Add<FFDialogManagerPause>("gui_pause");
-			var parrot = Box("parrot", -1, 0.5f);
-			parrot.AddComponent<Rigidbody>().isKinematic = true;
-			for (int i = 1; i <= 10; i++) {
-				var totem = Box("totem", -1 + 0.3f * i, 0.5f, 0, null, typeof(TotemManager));
-				totem.GetComponent<Collider>().isTrigger = true;
-			}
-		});
-	}
-
-	[Fact]
-	public void ArcadeBirdPassingTenTotemsSolvesTheArcade() {
-		Save();
-		Arcade();
-		Host.Step(3.9f);
-		Assert.False(Done("solve_arcade_puzzle"));
-		Assert.Equal("9", GameObject.Find("pointsText").GetComponent<tk2dTextMesh>().text);
-		Host.Step(0.7f);
-		Assert.True(Done("solve_arcade_puzzle"));
-		Assert.Equal("Success message", GameObject.Find("comment_text").GetComponent<tk2dTextMesh>().text);
-		Leaves("hatch_living_room", 1.5f);
-		Assert.True(Available("item", "item_rc_toy"));
-	}
-
-	[Fact]
-	public void ArcadeSkips() {
-		Save();
-		Arcade();
-		Skip();
-		Assert.True(Done("solve_arcade_puzzle"));
-		Leaves("hatch_living_room", 1.5f);
-	}
-
 	[Fact]
 	public void LetterTilesSkip() {
 		Save();

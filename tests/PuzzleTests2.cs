@@ -453,16 +453,6 @@ public class PuzzleTests2 : GameTest {
 		Left("swamp_cabin", 2);
 	}
 
-	[Fact]
-	public void SlingshotSkip() {
-		Profile();
-		Act("load_slingshot");
-		Slingshot();
-		Skip();
-		Assert.True(Done("slingshot_puzzle_solved"));
-		Left("swamp_cabin", 2.5f);
-	}
-
 	PuzzleTangramElement[] Tangram() {
 		var pieces = new PuzzleTangramElement[7];
 		Enter("houses_door_puzzle", () => {

@@ -21,11 +21,10 @@ namespace UnityEngine {
 		public static string loadedLevelName { get { return Host.loadedLevelName; } }
 		public static string streamingAssetsPath { get { return dataRoot + "/Assets/StreamingAssets"; } }
 		public static int targetFrameRate;
-		public static string openedURL;
 		public static void LoadLevel(string name) { Host.LoadLevel(name); }
 		public static void Quit() { Host.Quit(); }
 		public static void CancelQuit() { Host.quitCancelled = true; }
-		public static void OpenURL(string url) { openedURL = url; }
+		public static void OpenURL(string url) { }
 		internal static void Log(string message, string stack, LogType type) {
 			if (type == LogType.Error || type == LogType.Exception) Host.Errors.Add(message + "\n" + stack);
 			if (logMessageReceived != null) logMessageReceived(message, stack, type);
@@ -70,8 +69,7 @@ namespace UnityEngine {
 	}
 
 	public static class Cursor {
-		public static Texture2D current;
-		public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode mode) { current = texture; }
+		public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode mode) { }
 	}
 
 	public struct LayerMask {

@@ -16,7 +16,7 @@ namespace UnityEngine {
 		public static event Action OnFrame;
 		public static event Action OnReset;
 		public static bool HasQuit { get; private set; }
-		internal static float time, unscaledTime;
+		internal static float time;
 		internal static int frameCount;
 		internal static string loadedLevelName = "";
 		internal static bool quitCancelled;
@@ -374,7 +374,6 @@ namespace UnityEngine {
 		public static void Step() {
 			frameCount++;
 			time += deltaTime * Time.timeScale;
-			unscaledTime += deltaTime;
 			Input.BeginFrame();
 			Mouse();
 			for (var ready = toStart.ToArray(); ready.Length > 0; ready = toStart.ToArray()) {
@@ -438,7 +437,7 @@ namespace UnityEngine {
 		public static void Reset() {
 			foreach (var g in Live().Where(g => g.transform.parent == null)) DestroyNow(g);
 			objects.Clear(); coroutines.Clear(); toStart.Clear(); doomed.Clear(); touching.Clear(); Errors.Clear();
-			time = unscaledTime = 0; frameCount = 0; Time.timeScale = 1; loadedLevelName = ""; Physics.gravity = new Vector3(0, -9.81f, 0);
+			time = 0; frameCount = 0; Time.timeScale = 1; loadedLevelName = ""; Physics.gravity = new Vector3(0, -9.81f, 0);
 			pendingLevel = null; quitRequested = HasQuit = false; hover = pressed = null;
 			Input.Clear();
 			MessengerTable.events.Clear();
