@@ -56,7 +56,6 @@ namespace UnityEngine {
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 		// The host types text and keys for the next frame.
 		public static void Type(string text, params KeyCode[] pressed) { inputString = text; keys.UnionWith(pressed); }
-		internal static void BeginFrame() { }
 		internal static void EndFrame() { wasHeld = held; keys.Clear(); inputString = ""; }
 		internal static void Clear() { held = wasHeld = false; EndFrame(); mousePosition = Vector3.zero; }
 	}

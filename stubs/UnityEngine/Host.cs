@@ -374,7 +374,6 @@ namespace UnityEngine {
 		public static void Step() {
 			frameCount++;
 			time += deltaTime * Time.timeScale;
-			Input.BeginFrame();
 			Mouse();
 			for (var ready = toStart.ToArray(); ready.Length > 0; ready = toStart.ToArray()) {
 				toStart.Clear();
