@@ -204,7 +204,7 @@ public class ExplorationTests : GameTest {
 		Assert.Equal(0f, panel.position.x, 3);
 		Host.Click(GameObject.Find("menu_button"));
 		Assert.True(GameObject.Find("menu_dialog") != null && GameObject.Find("zzone_back_menu") != null);
-		HUDManager.current.MenuDialogHide();
+		Host.Click(GameObject.Find("resume_button"));
 		Host.Step(1.5f);
 		Assert.True(GameObject.Find("menu_dialog") == null && GameObject.Find("zzone_back_menu") == null);
 		Messenger.Broadcast("disable menu button");
@@ -429,6 +429,12 @@ public class ExplorationTests : GameTest {
 		Host.Step(1.5f);
 		Assert.Equal("drivein_woods", Application.loadedLevelName);
 		Assert.Equal("locked", TAMCXML.GetLocationState("university_main"));
+		Host.Click(GameObject.Find("map_close"));
+		Host.Step(1.5f);
+		Assert.Equal(-3f, map.transform.position.y, 3);
+		Assert.Null(GameObject.Find("zzone_back_map"));
+		Host.Click(GameObject.Find("map_button"));
+		Host.Step(1);
 		Host.Click(GameObject.Find("teleport_pathway"));
 		Host.Step(1.5f);
 		Assert.Equal("pathway_main", Application.loadedLevelName);

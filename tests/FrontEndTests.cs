@@ -159,13 +159,8 @@ public class FrontEndTests : GameTest {
 		Assert.False(CustomPointer.customCursorOn);
 
 		Play("drivein_woods");
-		HUDManager.current.menuDialog.SetActive(true);
+		Host.Click(GameObject.Find("menu_button"));
 		var options = HUDManager.current.menuDialog.GetComponentInChildren<InGameMenuManager>();
-		options.musicVolumeSlider.onValueChanged = v => options.OnChangeVolume();
-		options.sfxVolumeSlider.onValueChanged = v => options.OnChangeSFXVolume();
-		options.toogleFullscreen.onValueChanged = on => options.OnCheckFullscreen();
-		options.toogleCursor.onValueChanged = on => options.OnCustomCursor();
-		Host.Step();
 		Assert.Equal(0.5f, options.musicVolumeSlider.value);
 		Assert.True(options.toogleFullscreen.isOn);
 		Assert.False(options.toogleCursor.isOn);
@@ -181,6 +176,10 @@ public class FrontEndTests : GameTest {
 		options.toogleCursor.isOn = true;
 		Assert.Equal("true", Prefs("CustomCursor"));
 		Assert.True(CustomPointer.customCursorOn);
+		Host.Click(GameObject.Find("resume_button"));
+		Host.Step(1.5f);
+		Assert.Null(GameObject.Find("menu_dialog"));
+		Assert.Null(GameObject.Find("zzone_back_menu"));
 	}
 
 	[Fact]
@@ -197,6 +196,7 @@ public class FrontEndTests : GameTest {
 		};
 		Scene("drivein_main", () => {
 			Boot.Add<BoxCollider>("tutorial_blocker").enabled = false;
+			Boot.Add<TutorialManager>("TutorialManager").tutorials = Enumerable.Range(0, 14).Select(i => Resources.Load("Tutorials/tutorial" + i) as GameObject).ToArray();
 			var glow = Boot.Add<Renderer>("tablet_glow");
 			glow.enabled = false;
 			glow.gameObject.AddComponent<BoxCollider>().enabled = false;
@@ -226,6 +226,12 @@ public class FrontEndTests : GameTest {
 		Assert.True(GameObject.Find("tablet_glow").GetComponent<Renderer>().enabled);
 		Assert.True(TAMCXML.GetObjectiveStart(1));
 		Assert.True(HUDManager.current.menuButton.GetComponent<Collider>().enabled);
+		Host.Click(GameObject.Find("tutorial_yes"));
+		Assert.True(TAMCXML.CheckAction("showtutorial"));
+		Assert.False(HUDManager.current.tutorialDialog.activeSelf);
+		Assert.False(GameObject.Find("tutorial_blocker").GetComponent<Collider>().enabled);
+		Host.Step(0.7f);
+		Assert.NotNull(GameObject.Find("tutorial"));
 	}
 
 	[Fact]
@@ -279,7 +285,8 @@ public class FrontEndTests : GameTest {
 		Assert.Null(GameObject.Find("pause_screen"));
 
 		TAMCXML.SetAction("tutorial1");
-		HUDManager.current.OnBackToMainMenu();
+		Host.Click(GameObject.Find("menu_button"));
+		Host.Click(GameObject.Find("main_menu_button"));
 		Host.Step(1);
 		Assert.Equal("main_menu", Application.loadedLevelName);
 		Assert.Null(GameObject.Find("HUD_root"));

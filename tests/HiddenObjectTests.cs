@@ -194,7 +194,7 @@ public class HiddenObjectTests : GameTest {
 		Enter("drivein_airstream", Airstream);
 		var zone = GameObject.Find("silzone_pike");
 		Host.Click(zone);
-		GameObject.Find("silhouette_pike").GetComponent<SilhouetteCloseParameter>().CloseSilhouetteButton();
+		Host.Click(GameObject.Find("close_silhouette"));
 		Host.Step(1.5f);
 		Assert.Null(GameObject.Find("silhouette_pike"));
 		Assert.True(zone.GetComponent<Collider>().enabled);
@@ -203,9 +203,15 @@ public class HiddenObjectTests : GameTest {
 		var skip = GameObject.Find("skip_button_silhouettes");
 		Host.Click(skip);
 		Assert.NotNull(GameObject.Find("skip_button_silhouettes"));
-		Host.Step(20);
-		Host.Click(skip);
+		// Seven turns with under ten seconds of the countdown left offer the skip dialog.
+		Host.Step(11);
+		for (int i = 0; i < 7; i++) { Host.Click(GameObject.Find("rotate_silhouette_y_plus")); Host.Step(1); }
+		Assert.True(HUDManager.current.siluetSkipDialog.activeSelf);
+		Host.Step(3);
+		Assert.True(skip.GetComponent<Collider>().enabled);
+		Host.Click(GameObject.Find("siluet_skip_yes"));
 		Host.Step(1);
+		Assert.False(HUDManager.current.siluetSkipDialog.activeSelf);
 		Assert.Null(GameObject.Find("skip_button_silhouettes"));
 		Assert.True(Done("silhouette_pike"));
 	}
@@ -253,7 +259,7 @@ public class HiddenObjectTests : GameTest {
 		Host.Step(1);
 		Assert.NotNull(GameObject.Find("tutorial"));
 		Assert.True(Done("tutorial8"));
-		GameObject.Find("silhouette_box1").GetComponent<SilhouetteCloseParameter>().CloseSilhouetteButton();
+		Host.Click(GameObject.Find("close_silhouette"));
 		Host.Step(1.5f);
 		Host.Click(GameObject.Find("kutija2"));
 		Host.Step(1);

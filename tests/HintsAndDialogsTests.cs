@@ -194,23 +194,22 @@ public class HintsAndDialogsTests : GameTest {
 		Assert.False(tablet.tabletDisplayGlow.activeSelf);
 		Assert.Null(Find("log_pickup"));
 
-		Messenger.Broadcast("tablet button backward");
-		Assert.Equal("Log 7", tablet.tempLogText.GetComponent<tk2dTextMesh>().text);
-		Assert.Equal("TabletLog1", page.Collection.name);
-		Messenger.Broadcast("tablet button forward");
-		Assert.Equal("Log 3", tablet.tempLogText.GetComponent<tk2dTextMesh>().text);
-		tablet.SendMessage("DisplayTabCrew");
-		Assert.Equal(0.05f, Find("crew").transform.localPosition.z);
-		Assert.Equal(0.5f, Find("log").transform.localPosition.z);
-		Assert.Equal("2", Save.Element("currenttablettab").Value);
-		Messenger.Broadcast("tablet button backward");
-		Assert.Equal("Log 3", tablet.tempLogText.GetComponent<tk2dTextMesh>().text);
-
 		Host.Click(Find("tablet_button"));
 		Host.Step(0.6f);
 		Assert.Equal(0, tablet.transform.position.y);
 		Assert.NotNull(Find("zzone_back_tablet"));
-		Messenger.Broadcast("hide tablet");
+		Host.Click(Find("tablet_backward"));
+		Assert.Equal("Log 7", tablet.tempLogText.GetComponent<tk2dTextMesh>().text);
+		Assert.Equal("TabletLog1", page.Collection.name);
+		Host.Click(Find("tablet_forward"));
+		Assert.Equal("Log 3", tablet.tempLogText.GetComponent<tk2dTextMesh>().text);
+		Host.Click(Find("crew_button_back"));
+		Assert.Equal(0.05f, Find("crew").transform.localPosition.z);
+		Assert.Equal(0.5f, Find("log").transform.localPosition.z);
+		Assert.Equal("2", Save.Element("currenttablettab").Value);
+		Host.Click(Find("tablet_backward"));
+		Assert.Equal("Log 3", tablet.tempLogText.GetComponent<tk2dTextMesh>().text);
+		Host.Click(Find("tablet_close"));
 		Host.Step(1.1f);
 		Assert.Equal(-3, tablet.transform.position.y);
 		Assert.Null(Find("zzone_back_tablet"));
@@ -318,7 +317,7 @@ public class HintsAndDialogsTests : GameTest {
 			Exit("drivein_space_puzzle", -0.8f, ZoneNavigate.HintNavigate.W);
 			Exit("drivein_woods_tent", 0, ZoneNavigate.HintNavigate.S).myAction = "pathway_discovered";
 		});
-		HUDManager.current.OnFindFootsteps();
+		Host.Click(Find("footstep_button"));
 		var steps = UnityEngine.Object.FindObjectsOfType(typeof(GameObject)).Where(g => g.name == "footsteps").Cast<GameObject>().ToArray();
 		Assert.Single(steps);
 		Assert.Equal(0.8f, steps[0].transform.position.x, 2);
@@ -342,7 +341,7 @@ public class HintsAndDialogsTests : GameTest {
 		}, save => { Record(save, "dialog01_seen"); Entry("actions", "firsttime").Element("unlocked").Value = "false"; });
 		var dialog = HUDManager.current.tutorialDialog;
 		HUDManager.current.TutorialDialogOpen();
-		dialog.GetComponent<InteractiveTutorial>().TutorialYes();
+		Host.Click(Find("tutorial_yes"));
 		Assert.True(Recorded("showtutorial"));
 		Assert.False(dialog.activeSelf);
 		Assert.False(Find("tutorial_blocker").GetComponent<Collider>().enabled);
@@ -366,7 +365,8 @@ public class HintsAndDialogsTests : GameTest {
 		Assert.Equal(0, Find("tablet").transform.position.y);
 		Assert.Equal(1, Count("zzone_back_tablet"));
 
-		dialog.GetComponent<InteractiveTutorial>().TutorialNo();
+		HUDManager.current.TutorialDialogOpen();
+		Host.Click(Find("tutorial_no"));
 		Assert.True(Enumerable.Range(1, 13).All(i => Recorded("tutorial" + i)));
 	}
 

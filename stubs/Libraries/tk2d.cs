@@ -1,6 +1,7 @@
 // Stand-in for the 2D Toolkit sprite library (tk2d, written from its callers): sprites that hold
 // a collection and a sprite name, text meshes, sprite animators whose blank clips end on the next
-// frame, and UI items whose OnClick the host raises when their collider is clicked.
+// frame, and UI items whose OnClick the host raises when their collider is clicked, and which then
+// send the method a prefab names to its target object.
 using System;
 using UnityEngine;
 
@@ -42,5 +43,10 @@ public class tk2dSpriteAnimator : MonoBehaviour {
 
 public class tk2dUIItem : MonoBehaviour {
 	public event Action OnClick;
-	internal void Click() { if (OnClick != null) OnClick(); }
+	public GameObject sendMessageTarget;
+	public string SendMessageOnClickMethodName = "";
+	internal void Click() {
+		if (OnClick != null) OnClick();
+		if (sendMessageTarget != null && SendMessageOnClickMethodName != "") sendMessageTarget.SendMessage(SendMessageOnClickMethodName);
+	}
 }

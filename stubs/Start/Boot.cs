@@ -96,13 +96,13 @@ public static class Boot {
 		Add<Button>("ExitButton", canvas);
 		Add<Text>("EditionText", canvas).gameObject.AddComponent<GetEditionAndVersion>();
 		menu.musicVolumeSlider = Add<Slider>("MusicVolumeSlider", menu.optionsDialog);
-		menu.musicVolumeSlider.onValueChanged = v => menu.ChangeVolume();
+		menu.musicVolumeSlider.onValueChanged.AddListener(v => menu.ChangeVolume());
 		menu.sfxVolumeSlider = Add<Slider>("SFXVolumeSlider", menu.optionsDialog);
-		menu.sfxVolumeSlider.onValueChanged = v => menu.ChangeSFXVolume();
+		menu.sfxVolumeSlider.onValueChanged.AddListener(v => menu.ChangeSFXVolume());
 		menu.toogleFullscreen = Add<Toggle>("FullscreenToggle", menu.optionsDialog);
-		menu.toogleFullscreen.onValueChanged = on => menu.OnCheckFullscreen();
+		menu.toogleFullscreen.onValueChanged.AddListener(on => menu.OnCheckFullscreen());
 		menu.toogleCursor = Add<Toggle>("CursorToggle", menu.optionsDialog);
-		menu.toogleCursor.onValueChanged = on => menu.OnCustomCursor();
+		menu.toogleCursor.onValueChanged.AddListener(on => menu.OnCustomCursor());
 		menu.fullScreenText = Add<Text>("FullscreenText", menu.optionsDialog).gameObject;
 		menu.customCursorText = Add<Text>("CustomCursorText", menu.optionsDialog).gameObject;
 	}

@@ -247,7 +247,8 @@ namespace UnityEngine {
 			SendAll("OnLevelWasLoaded", 0, true);
 		}
 
-		// Copies an object tree as Instantiate does; references inside the tree point into the copy.
+		// Copies an object tree as Instantiate does; references inside the tree point into the copy,
+		// and a serializable class (an event's saved calls) is copied with it.
 		internal static Object Clone(Object original, Vector3? position = null, Quaternion? rotation = null) {
 			var source = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<object, object>();
@@ -272,7 +273,7 @@ namespace UnityEngine {
 
 		static void CopyFields(object from, object to, Dictionary<object, object> map) {
 			bool engine = from.GetType().Assembly == typeof(Host).Assembly;
-			for (var t = from.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
+			for (var t = from.GetType(); t != typeof(object) && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					if ((!engine && !f.IsPublic) || f.IsNotSerialized || f.IsInitOnly || f.IsLiteral || f.FieldType.IsSubclassOf(typeof(Delegate))) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
@@ -293,6 +294,11 @@ namespace UnityEngine {
 			if (list != null && value.GetType().IsGenericType) {
 				var copy = (IList)Activator.CreateInstance(value.GetType());
 				foreach (var item in list) copy.Add(Remap(item, map));
+				return copy;
+			}
+			if (value != null && value.GetType().IsClass && value.GetType().IsSerializable && !(value is Object) && value.GetType().Assembly != typeof(object).Assembly) {
+				var copy = Activator.CreateInstance(value.GetType());
+				CopyFields(value, copy, map);
 				return copy;
 			}
 			return value;

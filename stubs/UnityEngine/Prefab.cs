@@ -1,7 +1,8 @@
 // Stand-in for Unity's asset loading (not Unity): a prefab under Assets/Resources is a JSON tree
 // of objects {name, tag, layer, active, position, scale, rotation, components: {Type: {field:
 // value}}, children: [...]}. A reference is the path of an object inside the prefab ("" is the
-// root); art fields take a name and get a blank placeholder.
+// root); art fields take a name and get a blank placeholder; a serializable class (an event's
+// saved calls) is an object of its fields.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -64,7 +65,7 @@ namespace UnityEngine {
 			return types[name];
 		}
 
-		static void Set(Component c, string name, JsonElement json, List<Action<GameObject>> refs) {
+		static void Set(object c, string name, JsonElement json, List<Action<GameObject>> refs) {
 			const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 			var field = c.GetType().GetField(name, all);
 			var property = field == null ? c.GetType().GetProperty(name, all) : null;
@@ -104,6 +105,11 @@ namespace UnityEngine {
 				return null;
 			}
 			if (typeof(Object).IsAssignableFrom(type)) return Blank(type, json.GetString());
+			if (json.ValueKind == JsonValueKind.Object) {
+				var o = Activator.CreateInstance(type);
+				foreach (var f in json.EnumerateObject()) Set(o, f.Name, f.Value, refs);
+				return o;
+			}
 			throw new NotSupportedException("prefab value of type " + type);
 		}
 

@@ -1,6 +1,28 @@
-// Stand-in for Unity's uGUI widgets (UnityEngine.UI) and video player (UnityEngine.Video): the
-// state the game's scripts set and read. A scene wires a slider's or toggle's onValueChanged.
+// Stand-in for Unity's uGUI widgets (UnityEngine.UI), their events (UnityEngine.Events) and video
+// player (UnityEngine.Video): the state the game's scripts set and read. A slider's or toggle's
+// onValueChanged holds the calls a prefab saves with it and the listeners a scene adds.
 using System;
+using UnityEngine.Events;
+
+namespace UnityEngine.Events {
+	// A call saved with a scene or prefab: the method named here, sent to the target object.
+	[Serializable]
+	public class PersistentCall {
+		public GameObject m_Target;
+		public string m_MethodName;
+	}
+
+	[Serializable]
+	public class UnityEvent<T> {
+		public PersistentCall[] m_PersistentCalls = new PersistentCall[0];
+		[NonSerialized] Action<T> listeners;
+		public void AddListener(Action<T> call) { listeners += call; }
+		public void Invoke(T value) {
+			foreach (var call in m_PersistentCalls) call.m_Target.SendMessage(call.m_MethodName);
+			if (listeners != null) listeners(value);
+		}
+	}
+}
 
 namespace UnityEngine.UI {
 	public class Selectable : Behaviour {
@@ -16,19 +38,19 @@ namespace UnityEngine.UI {
 		public string text = "";
 	}
 	public class Slider : Selectable {
-		public Action<float> onValueChanged;
+		public UnityEvent<float> onValueChanged = new UnityEvent<float>();
 		float current;
 		public float value {
 			get { return current; }
-			set { if (value == current) return; current = value; if (onValueChanged != null) onValueChanged(value); }
+			set { if (value == current) return; current = value; onValueChanged.Invoke(value); }
 		}
 	}
 	public class Toggle : Selectable {
-		public Action<bool> onValueChanged;
+		public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
 		bool on;
 		public bool isOn {
 			get { return on; }
-			set { if (value == on) return; on = value; if (onValueChanged != null) onValueChanged(value); }
+			set { if (value == on) return; on = value; onValueChanged.Invoke(value); }
 		}
 	}
 }
