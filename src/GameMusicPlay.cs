@@ -138,9 +138,8 @@ public class GameMusicPlay : MonoBehaviour {
 		}
 		
 		// HOUSE DESERTED - PATHWAYS
-		if (Application.loadedLevelName.Contains("houses_") || Application.loadedLevelName.Contains("pathway_")) {		
+		if ((Application.loadedLevelName.Contains("houses_") || Application.loadedLevelName.Contains("pathway_")) && !Application.loadedLevelName.Contains("video_")) {		
 			
-			// Unlike the other areas, there is no "video_" exclusion here.
 			TurnUpMusic();
 			if (GetComponent<AudioSource>().clip != themeFour) {
 				GetComponent<AudioSource>().clip = themeFour;

@@ -59,6 +59,11 @@ public class SoundAndVideoTests : GameTest {
 		Assert.Equal("themeTwo", Clip(music));
 		Assert.True(music.isPlaying);
 		Assert.Equal(0.5f, music.volume);
+		Enter("pathway_main");
+		Assert.Equal("themeFour", Clip(music));
+		LoadVideo("video_houses_intro", "", "houses_main");
+		Host.Step(0.2f);
+		Assert.Equal(0f, music.volume);
 	}
 
 	[Fact]
