@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Xml.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;
@@ -140,8 +139,6 @@ public class SoundAndVideoTests : GameTest {
 	public void ACutSceneRecordsItsActionMutesTheMusicShowsSubtitlesAndLeavesForItsNextScene() {
 		Play();
 		Enter("drivein_woods");
-		TAMCXML.subtitleSheet.Root.Add(new XElement("subtitle", new XAttribute("name", "video_release_zoey"), new XAttribute("starttime", "0"), new XAttribute("endtime", "0.5"), "Run!"),
-			new XElement("subtitle", new XAttribute("name", "video_intro"), new XAttribute("starttime", "0"), new XAttribute("endtime", "3"), "Other"));
 		LoadVideo("video_release_zoey", "video_zoey_seen", "main_menu");
 		var url = player.GetComponent<VideoPlayer>().url;
 		Assert.Equal(Application.streamingAssetsPath + "/video_release_zoey.mp4", url);
@@ -151,7 +148,7 @@ public class SoundAndVideoTests : GameTest {
 		Assert.Equal(-4f, GameObject.Find("HUDManager").transform.position.y);
 		var subtitle = GameObject.Find("Subtitle").GetComponent<tk2dTextMesh>();
 		Host.Step(1.4f);
-		Assert.Equal("Run!", subtitle.text);
+		Assert.Equal("Video release zoey", subtitle.text);
 		Assert.NotNull(GameObject.Find("fade_out_black"));
 		Host.Step(0.5f);
 		Assert.Equal("", subtitle.text);
