@@ -60,7 +60,7 @@ public class GameManager : MonoBehaviour {
 	/// <summary>
 	/// gamePaused stores the focus flag exactly as passed in. On non-mobile platforms a false flag
 	/// (focus lost) creates a single pause screen and turns the custom cursor off, while a true
-	/// flag removes the screen if one exists.
+	/// flag removes the screen if one exists and takes the CustomCursor preference again.
 	/// </summary>
 	void OnApplicationFocus(bool focusStatus)
 	{
@@ -79,6 +79,7 @@ public class GameManager : MonoBehaviour {
    if (gamePaused == true && GameObject.Find("pause_screen")!=null)
    {
     Destroy(GameObject.Find("pause_screen"));
+    CustomPointer.customCursorOn = System.Convert.ToBoolean(TAMCXML.GetPrefs("CustomCursor"));
    }
   }
 	}

@@ -274,9 +274,11 @@ public class FrontEndTests : GameTest {
 		Host.Focus(false);
 		Host.Step();
 		Assert.NotNull(GameObject.Find("pause_screen"));
+		Assert.False(CustomPointer.customCursorOn);
 		Host.Focus(true);
 		Host.Step();
 		Assert.Null(GameObject.Find("pause_screen"));
+		Assert.True(CustomPointer.customCursorOn);
 
 		TAMCXML.SetAction("tutorial1");
 		HUDManager.current.OnBackToMainMenu();
