@@ -254,9 +254,9 @@ public class HintsAndDialogsTests : GameTest {
 
 	[Fact]
 	public void AHintForAnInventoryItemRaisesTheHudThenCirclesTheItemAndItsHotspot() {
-		Play("drivein_woods", () => Sprite("hotspot_item_shank", -0.4f, 0.4f, null, "Hotspot").AddComponent<Hotspot>().myAction = "use_item_shank", save => {
+		Play("mansion_tower", () => Sprite("hotspot_untie_gab", -0.4f, 0.4f, null, "Hotspot").AddComponent<Hotspot>().myAction = "untie_gab", save => {
 			save.Element("hud").Element("pos1").Value = "item_shank";
-			Entry("actions", "use_item_shank").Element("available").Value = "true";
+			Entry("actions", "untie_gab").Element("available").Value = "true";
 		});
 		Host.Click(Find("hint_button"));
 		Assert.Null(Find("hint_circle_item(Clone)"));
