@@ -55,6 +55,15 @@ public abstract class GameTest : IDisposable {
 		Host.Step(1.5f);
 	}
 
+	// An inventory item picked from its slot and dropped on a hotspot.
+	protected static void Use(string item, string hotspot) {
+		var it = GameObject.Find(item);
+		Host.Click(it);
+		Host.MoveTo(GameObject.Find(hotspot).transform.position);
+		Host.Click(it);
+		Host.Step(1.2f);
+	}
+
 	public void Dispose() {
 		var errors = Host.Errors.ToArray();
 		Host.Reset();

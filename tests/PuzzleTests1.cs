@@ -706,41 +706,32 @@ public class PuzzleTests1 : GameTest {
 	}
 
 	// ---- J29 hotplate: skillet, smola, ash, paper, scoop
-	// An inventory item picked from its slot and dropped on a hotspot.
-	static void Use(string item, string hotspot) {
-		var it = GameObject.Find(item);
-		Host.Click(it);
-		Host.MoveTo(GameObject.Find(hotspot).transform.position);
-		Host.Click(it);
-		Host.Step(1.2f);
-	}
-
 	[Fact]
 	public void HotplateSkilletSmolaAshPaperScoopGiveTheResult() {
 		Save();
 		var hud = TAMCXML.SaveGameXML().Root.Element("hud");
-		hud.Element("pos1").Value = "item_smola"; hud.Element("pos2").Value = "item_cup_with_ashes"; hud.Element("pos3").Value = "item_cup_with_paper";
+		var items = new[] { "item_iron_skilet", "item_smola", "item_cup_with_ashes", "item_cup_with_paper", "item_scoop" };
+		for (int i = 0; i < 5; i++) hud.Element("pos" + (i + 1)).Value = items[i];
 		Next("gas_station_inside");
 		Enter("gas_station_inside_hotplate_puzzle", () => {
 			Boot.Add<PuzzleHotplate>("PuzzleManager");
 			foreach (var s in new[] { "sprite_iron_skilet", "sprite_smola", "sprite_ashes", "sprite_paper", "scoop" }) Sprite(s).GetComponent<Renderer>().enabled = false;
 			Boot.Add<Animation>("mixing_scoop");
-			var uses = new[] { "put_smola", "OnPutSmola", "put_ash", "OnPutAsh", "put_paper", "OnPutPaper" };
-			for (int i = 0; i < 6; i += 2) {
-				var h = Box("hotspot_" + uses[i], -0.6f + 0.3f * i, 0.6f, 0, null, typeof(Renderer), typeof(Hotspot)).GetComponent<Hotspot>();
+			var uses = new[] { "put_iron_skillet", "OnPutIronSkillet", "put_smola", "OnPutSmola", "put_ash", "OnPutAsh", "put_paper", "OnPutPaper", "use_scoop", "OnUseScoop" };
+			for (int i = 0; i < 10; i += 2) {
+				var h = Box("hotspot_" + uses[i], -0.6f + 0.15f * i, 0.6f, 0, null, typeof(Renderer), typeof(Hotspot)).GetComponent<Hotspot>();
 				h.myAction = uses[i]; h.resultAction = uses[i + 1];
 			}
 			Result("item_glass_bowl");
 		});
-		var actions = GameObject.Find("ActionManager").GetComponent<Actions>();
-		Call(actions, "OnPutIronSkillet");
+		Use("item_iron_skilet", "hotspot_put_iron_skillet");
 		Assert.True(Available("action", "put_smola"));
 		Use("item_smola", "hotspot_put_smola");
 		Assert.True(Done("put_smola"));
 		Use("item_cup_with_ashes", "hotspot_put_ash");
 		Use("item_cup_with_paper", "hotspot_put_paper");
 		Assert.True(Available("action", "use_scoop"));
-		Call(actions, "OnUseScoop");
+		Use("item_scoop", "hotspot_use_scoop");
 		Assert.Equal("mixing_scoop", GameObject.Find("mixing_scoop").GetComponent<Animation>().playing);
 		Host.Step(3);
 		Assert.True(Available("item", "item_glass_bowl"));

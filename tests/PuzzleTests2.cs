@@ -565,27 +565,38 @@ public class PuzzleTests2 : GameTest {
 	static bool Available(string action) {
 		return TAMCXML.SaveGameXML().Descendants("action").Single(a => a.Element("name").Value == action).Element("available").Value == "true";
 	}
-	// What a hotspot runs once its item was used on it.
-	static void Used(string resultAction) { GameObject.Find("ActionManager").GetComponent<Actions>().OnDoResultAction(resultAction); }
+	// A story hotspot that runs its handler once its item is used on it.
+	static void Spot(string action, string handler, float x, float y, GameObject parent = null) {
+		var h = Box("hotspot_" + action, x, y, parent).AddComponent<Hotspot>();
+		h.myAction = action; h.resultAction = handler;
+	}
 
 	[Fact]
 	public void TruckWindowClosesAfterRoachesCardboardAndTapeAndReturnsToTheGate() {
 		Profile();
+		var hud = TAMCXML.SaveGameXML().Root.Element("hud");
+		hud.Element("pos1").Value = "item_bugspray"; hud.Element("pos2").Value = "item_packing_tape";
+		GameObject cardboard = null;
 		Enter("houses_gate_truck_puzzle", () => {
 			Boot.Add<PuzzleTruckManager>("PuzzleManager");
 			foreach (var n in new[] { "tapes", "window", "cardboard_anim", "bug_anim", "bug2_anim", "bug3_anim", "bugspray" }) Sprite<tk2dSprite>(n).GetComponent<Renderer>().enabled = false;
 			Boot.Add<ParticleSystem>("spray");
 			Result("item_propeller_part");
+			Spot("remove_roaches", "OnRemoveRoaches", -0.5f, 0.5f);
+			Spot("tape_window", "OnTapeWindow", 0.5f, 0.5f);
+			cardboard = Box("cardboard", 0, 0.5f);
+			cardboard.AddComponent<HotspotClick>().resultMethod = "OnRemoveCardboard";
 		});
-		Used("OnRemoveRoaches");
-		Assert.True(Available("remove_cardboard"));
-		Assert.False(InventoryManager.current.CheckPair("item_packing_tape", "hotspot_item_propeller_part"));
+		Use("item_packing_tape", "hotspot_remove_roaches");
 		Assert.Equal("Not working", Comment());
+		Use("item_bugspray", "hotspot_remove_roaches");
+		Assert.True(Available("remove_cardboard"));
 		Host.Step(3);
-		Used("OnRemoveCardboard");
+		// A click hotspot starts its handler through "hotspot click".
+		Host.Click(cardboard);
 		Assert.True(Available("tape_window"));
 		Host.Step(2);
-		Used("OnTapeWindow");
+		Use("item_packing_tape", "hotspot_tape_window");
 		Host.Step(1.6f);
 		Assert.NotNull(GameObject.Find("zzone_back_blank"));
 		Host.Step(2.5f);
@@ -855,6 +866,7 @@ public class PuzzleTests2 : GameTest {
 	[Fact]
 	public void WineRackBottlesFourFiveSixOpenThePassageAndABottlePressedTwiceUndoesItself() {
 		Profile();
+		TAMCXML.SaveGameXML().Root.Element("hud").Element("pos1").Value = "item_wine_bottle";
 		GameObject caller = null;
 		PuzzleWineManager rack = null;
 		Enter("mansion_cellar_main", () => {
@@ -874,14 +886,14 @@ public class PuzzleTests2 : GameTest {
 				Bottle("wine_bottle" + n + "_b", x, y, panel, false);
 				Bottle("wine_bottle" + n + "_c", x, y, panel, n == 4 || n == 6);
 			}
+			Spot("put_wine_bottle", "OnPutWineBottle", 0, 0, panel);
 			var fifth = GameObject.Find("wine_bottle5_a");
 			fifth.AddComponent<tk2dSprite>(); fifth.AddComponent<SpriteMan>();
 			Boot.Add<tk2dSpriteAnimator>("secret_door_anim").gameObject.AddComponent<Renderer>().enabled = false;
 		});
 		Host.Click(caller);
 		Host.Step(1);
-		// The fifth bottle put in place, as using it on the rack does.
-		Use("OnPutWineBottle");
+		Use("item_wine_bottle", "hotspot_put_wine_bottle");
 		Assert.True(GameObject.Find("wine_bottle5_a").GetComponent<Renderer>().enabled);
 		System.Action<string> press = name => { Host.Click(GameObject.Find(name)); Host.Step(0.2f); };
 		press("wine_bottle1_a");
