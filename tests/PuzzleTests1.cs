@@ -236,48 +236,36 @@ public class PuzzleTests1 : GameTest {
 		Assert.Equal("video_ce_ending", Application.loadedLevelName);
 	}
 
-	// ---- J15 letter tiles: 11 letters, restored from the save, on a grid one unit apart (at z 1, clear of the HUD's colliders
-	// that the tiles' rays would otherwise meet); letter_4 is one slide from its target
+	// ---- J15 letter tiles: the template's board, 11 letters and 4 blank tiles on a 4 x 4 grid one unit apart (at z 1, clear of
+	// the HUD's colliders that the tiles' rays would otherwise meet), each tile's target cell as the scene holds it
 	[Fact]
-	public void LetterTileSlidIntoPlaceSolvesTheScrabbleAndItsPositionIsRestoredAndSaved() {
+	public void LetterTilesSlidIntoPlaceOnAFirstVisitSolveTheScrabbleAndTheirPositionsAreSaved() {
 		Save();
-		var node = Node("universisty_inside_scrabble_puzzle");
-		for (int y = 0, n = 0; y < 3; y++) for (int x = 0; x < 4; x++) if (x != 1 || y != 0)
-			node.Add(new XElement("letter_" + n++, new XAttribute("vector3", "(" + (x - 1.5f) + ", " + (0.5f - y) + ", 1.0)"),
-				new XAttribute("curx", x), new XAttribute("cury", y), new XAttribute("finx", x), new XAttribute("finy", x == 1 && y == 1 ? 0 : y)));
-		node.Add(new XElement("blank_tile", new XAttribute("vector3", "(3.5, 0.5, 1.0)"), new XAttribute("curx", 5), new XAttribute("cury", 0), new XAttribute("finx", 5), new XAttribute("finy", 0)));
 		Next("university_inside_main_hall");
 		Enter("university_inside_scrabble_puzzle", () => {
-			for (int y = 0, n = 0; y < 3; y++) for (int x = 0; x < 4; x++) if (x != 1 || y != 0) {
-				var t = Box("tile" + n, 5, 5, 1, null, typeof(MoveTile));
-				t.tag = "letter";
-				t.GetComponent<MoveTile>().finalX = x; t.GetComponent<MoveTile>().finalY = n == 4 ? 0 : y;
-				Boot.Add<tk2dSprite>("letter_" + n++, t);
+			int n = 0;
+			foreach (var e in Node("universisty_inside_scrabble_puzzle").Elements()) {
+				var t = Box("tile" + n++, 5, 5, 1, null, typeof(MoveTile));
+				t.tag = e.Name == "blank_tile" ? "tile" : "letter";
+				t.GetComponent<MoveTile>().finalX = (int)e.Attribute("finx"); t.GetComponent<MoveTile>().finalY = (int)e.Attribute("finy");
+				Boot.Add<tk2dSprite>(e.Name.LocalName, t);
 			}
-			var blank = Box("blank", 5, 5, 1, null, typeof(MoveTile));
-			blank.tag = "tile";
-			Boot.Add<tk2dSprite>("blank_sprite", blank);
-			for (int i = -1; i <= 4; i++) { Box("border", i - 1.5f, 1.5f, 1); Box("border", i - 1.5f, -2.5f, 1); }
-			for (int y = 0; y < 3; y++) { Box("border", -2.5f, 0.5f - y, 1); Box("border", 2.5f, 0.5f - y, 1); }
+			for (int i = 0; i < 4; i++) { Box("border", i - 1.5f, 2.5f, 1); Box("border", i - 1.5f, -2.5f, 1); Box("border", -2.5f, 1.5f - i, 1); Box("border", 2.5f, 1.5f - i, 1); }
 			Boot.Add<tk2dSpriteAnimator>("slot_anim");
 			Result("item_book");
 			Boot.Add<PuzzleScribbleManager>("PuzzleScrabbleManager");
 		});
-		var k = GameObject.Find("tile4").GetComponent<MoveTile>();
-		Assert.Equal(new Vector3(-0.5f, -0.5f, 1), k.transform.position);
-		Assert.Equal(new Vector3(3.5f, 0.5f, 1), GameObject.Find("blank").transform.position);
-		Host.Click(GameObject.Find("tile5"));
-		Assert.Equal(new Vector3(0.5f, -0.5f, 1), GameObject.Find("tile5").transform.position);
-		Assert.False(Done("scrabble_puzzle"));
-		Host.Click(k.gameObject);
-		Host.Step(0.5f);
-		Assert.Equal(0.5f, k.transform.position.y, 3);
+		// The cells (4 y + x) to slide, one after another, into the free cell.
+		foreach (var c in new[] { 8, 4, 0, 1, 5, 6, 7, 11 }) {
+			Assert.False(Done("scrabble_puzzle"));
+			Host.Click(new Vector3(c % 4 - 1.5f, 1.5f - c / 4, 1));
+			Host.Step(0.5f);
+		}
 		Assert.True(Done("scrabble_puzzle"));
 		Leaves("university_inside_main_hall", 6.5f);
-		node = Saved("universisty_inside_scrabble_puzzle");
+		var node = Saved("universisty_inside_scrabble_puzzle");
 		Assert.Equal("true", node.Attribute("solved").Value);
-		Assert.Equal("0", node.Element("letter_4").Attribute("cury").Value);
-		Assert.Equal("(3.5, 0.5, 1.0)", node.Element("blank_tile").Attribute("vector3").Value);
+		Assert.Equal("1", node.Element("letter_9").Attribute("curx").Value);
 	}
 
 	// The reward shown and given by "activate result item".
