@@ -1,11 +1,13 @@
 /*
  * Runs the globe puzzle screen. Each "city found" message adds its city; once every city that
  * cities lists is found, or on the skip message, it records globe_puzzle_solved, shows the success
- * comment and fades back to the dean's office a second later.
+ * comment and fades back to the dean's office a second later. Start offers the skip again on a
+ * return visit once the lens is in, which made globe_puzzle_solved available.
  */
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 public class PuzzleGlobeManager : MonoBehaviour {
 
@@ -21,6 +23,12 @@ public class PuzzleGlobeManager : MonoBehaviour {
 		Messenger<string>.RemoveListener("city found", OnCityFound);
 		Messenger.RemoveListener("skip university_inside_deans_office_globe_puzzle", OnPuzzleSolved);
 		Messenger.Broadcast("show hint");
+	}
+
+	void Start(){
+		if(TAMCXML.SaveGameXML().Descendants("action").Single(x => x.Element("name").Value == "globe_puzzle_solved").Element("available").Value == "true"){
+			Messenger.Broadcast("show skip");
+		}
 	}
 
 	void OnCityFound(string cityName){

@@ -1,7 +1,7 @@
 /*
  * Runs the go board screen as far as the code tells of it: "init go puzzle", sent once both button
- * sets are placed, makes it ready, and the skip message, once ready, records go_puzzle_solved and
- * fades back to the cabin a second later.
+ * sets are placed, or Start, finding both placed on a return visit, makes it ready, and the skip
+ * message, once ready, records go_puzzle_solved and fades back to the cabin a second later.
  */
 using UnityEngine;
 using System.Collections;
@@ -19,6 +19,13 @@ public class PuzzleGoManager : MonoBehaviour {
 		Messenger.RemoveListener("init go puzzle", OnInitGoPuzzle);
 		Messenger.RemoveListener("skip swamp_go_puzzle", OnPuzzleSolved);
 		Messenger.Broadcast("show hint");
+	}
+
+	void Start(){
+		if(TAMCXML.CheckAction("set_white_buttons") && TAMCXML.CheckAction("set_black_buttons")){
+			OnInitGoPuzzle();
+			Messenger.Broadcast("show skip");
+		}
 	}
 
 	void OnInitGoPuzzle(){

@@ -657,14 +657,20 @@ public class PuzzleTests2 : GameTest {
 		Left("university_inside_deans_office", 1.5f, "chair");
 	}
 
-	[Fact]
-	public void GlobeSkipSolvesIt() {
-		Profile();
+	void Globe() {
 		Enter("university_inside_deans_office_globe_puzzle", () => {
 			Boot.Add<PuzzleGlobeManager>("PuzzleManager").cities = new[] { "London" };
 			Box("globe_lowpoly_lens", 0, -0.5f);
 		});
+	}
+
+	[Fact]
+	public void GlobeEnteredAgainOnceTheLensIsInOffersTheSkipThatSolvesIt() {
+		Profile();
+		Globe();
 		Use("OnPutLens");
+		Globe();
+		Assert.NotNull(GameObject.Find("skip_button"));
 		Skip();
 		Assert.True(Done("globe_puzzle_solved"));
 		Left("university_inside_deans_office", 1.5f, "chair");
@@ -672,7 +678,7 @@ public class PuzzleTests2 : GameTest {
 
 	// ---- the go board
 	[Fact]
-	public void GoBoardSkipsOnlyOnceBothButtonSetsArePlaced() {
+	public void GoBoardSkipsOnlyOnceBothButtonSetsArePlacedAndAgainWhenEnteredLater() {
 		Profile();
 		Enter("swamp_go_puzzle", () => Boot.Add<PuzzleGoManager>("PuzzleManager"));
 		TAMCXML.SetAction("set_white_buttons");
@@ -682,6 +688,7 @@ public class PuzzleTests2 : GameTest {
 		Assert.False(Done("go_puzzle_solved"));
 		TAMCXML.SetAction("set_black_buttons");
 		Use("OnSetBlackButtons");
+		Enter("swamp_go_puzzle", () => Boot.Add<PuzzleGoManager>("PuzzleManager"));
 		Skip();
 		Assert.True(Done("go_puzzle_solved"));
 		Left("swamp_cabin_inside", 1.5f);
