@@ -1,8 +1,9 @@
 /*
  * Runs the globe puzzle screen. Each "city found" message adds its city; once every city that
  * cities lists is found, or on the skip message, it records globe_puzzle_solved, shows the success
- * comment and fades back to the dean's office a second later. Start offers the skip again on a
- * return visit once the lens is in, which made globe_puzzle_solved available.
+ * comment and goes out through OnPuzzleClose, which the "puzzle close" message also reaches: it
+ * fades back to the dean's office a second later. Start offers the skip again on a return visit
+ * once the lens is in, which made globe_puzzle_solved available.
  */
 using UnityEngine;
 using System.Collections;
@@ -15,11 +16,13 @@ public class PuzzleGlobeManager : MonoBehaviour {
 	List<string> citiesFound = new List<string>();
 
 	void OnEnable(){
+		Messenger.AddListener("puzzle close", OnPuzzleClose);
 		Messenger<string>.AddListener("city found", OnCityFound);
 		Messenger.AddListener("skip university_inside_deans_office_globe_puzzle", OnPuzzleSolved);
 	}
 
 	void OnDisable(){
+		Messenger.RemoveListener("puzzle close", OnPuzzleClose);
 		Messenger<string>.RemoveListener("city found", OnCityFound);
 		Messenger.RemoveListener("skip university_inside_deans_office_globe_puzzle", OnPuzzleSolved);
 		Messenger.Broadcast("show hint");
@@ -44,6 +47,10 @@ public class PuzzleGlobeManager : MonoBehaviour {
 	void OnPuzzleSolved(){
 		TAMCXML.SetAction("globe_puzzle_solved");
 		GameObject.Find("SceneManager").GetComponent<CommentManager>().DisplayComment("success_message",1);
+		OnPuzzleClose();
+	}
+
+	void OnPuzzleClose(){
 		if(GameObject.Find("fade_black")){
 			Destroy(GameObject.Find("fade_black"));
 		}

@@ -1,7 +1,8 @@
 /*
  * Runs the go board screen as far as the code tells of it: "init go puzzle", sent once both button
  * sets are placed, or Start, finding both placed on a return visit, makes it ready, and the skip
- * message, once ready, records go_puzzle_solved and fades back to the cabin a second later.
+ * message, once ready, records go_puzzle_solved and goes out through OnPuzzleClose, which the
+ * "puzzle close" message also reaches: it fades back to the cabin a second later.
  */
 using UnityEngine;
 using System.Collections;
@@ -11,11 +12,13 @@ public class PuzzleGoManager : MonoBehaviour {
 	public bool puzzleReady;
 
 	void OnEnable(){
+		Messenger.AddListener("puzzle close", OnPuzzleClose);
 		Messenger.AddListener("init go puzzle", OnInitGoPuzzle);
 		Messenger.AddListener("skip swamp_go_puzzle", OnPuzzleSolved);
 	}
 
 	void OnDisable(){
+		Messenger.RemoveListener("puzzle close", OnPuzzleClose);
 		Messenger.RemoveListener("init go puzzle", OnInitGoPuzzle);
 		Messenger.RemoveListener("skip swamp_go_puzzle", OnPuzzleSolved);
 		Messenger.Broadcast("show hint");
@@ -35,6 +38,10 @@ public class PuzzleGoManager : MonoBehaviour {
 	void OnPuzzleSolved(){
 		if(!puzzleReady) return;
 		TAMCXML.SetAction("go_puzzle_solved");
+		OnPuzzleClose();
+	}
+
+	void OnPuzzleClose(){
 		if(GameObject.Find("fade_black")){
 			Destroy(GameObject.Find("fade_black"));
 		}

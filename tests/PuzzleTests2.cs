@@ -657,18 +657,24 @@ public class PuzzleTests2 : GameTest {
 		Left("university_inside_deans_office", 1.5f, "chair");
 	}
 
+	// A puzzle screen with its close control.
+	void Closable(string level, System.Action build) {
+		Enter(level, () => { build(); Box("close", 1.2f, 0.8f).AddComponent<HotspotClick>().actionMessage = "puzzle close"; });
+	}
 	void Globe() {
-		Enter("university_inside_deans_office_globe_puzzle", () => {
+		Closable("university_inside_deans_office_globe_puzzle", () => {
 			Boot.Add<PuzzleGlobeManager>("PuzzleManager").cities = new[] { "London" };
 			Box("globe_lowpoly_lens", 0, -0.5f);
 		});
 	}
 
 	[Fact]
-	public void GlobeEnteredAgainOnceTheLensIsInOffersTheSkipThatSolvesIt() {
+	public void GlobeLeftByItsCloseAndEnteredAgainOnceTheLensIsInOffersTheSkipThatSolvesIt() {
 		Profile();
 		Globe();
 		Use("OnPutLens");
+		Host.Click(GameObject.Find("close"));
+		Left("university_inside_deans_office", 1.5f, "chair");
 		Globe();
 		Assert.NotNull(GameObject.Find("skip_button"));
 		Skip();
@@ -678,9 +684,9 @@ public class PuzzleTests2 : GameTest {
 
 	// ---- the go board
 	[Fact]
-	public void GoBoardSkipsOnlyOnceBothButtonSetsArePlacedAndAgainWhenEnteredLater() {
+	public void GoBoardSkipsOnlyOnceBothButtonSetsArePlacedAndAgainWhenLeftByItsCloseAndEnteredLater() {
 		Profile();
-		Enter("swamp_go_puzzle", () => Boot.Add<PuzzleGoManager>("PuzzleManager"));
+		Closable("swamp_go_puzzle", () => Boot.Add<PuzzleGoManager>("PuzzleManager"));
 		TAMCXML.SetAction("set_white_buttons");
 		Use("OnSetWhiteButtons");
 		Skip();
@@ -688,7 +694,9 @@ public class PuzzleTests2 : GameTest {
 		Assert.False(Done("go_puzzle_solved"));
 		TAMCXML.SetAction("set_black_buttons");
 		Use("OnSetBlackButtons");
-		Enter("swamp_go_puzzle", () => Boot.Add<PuzzleGoManager>("PuzzleManager"));
+		Host.Click(GameObject.Find("close"));
+		Left("swamp_cabin_inside", 1.5f);
+		Closable("swamp_go_puzzle", () => Boot.Add<PuzzleGoManager>("PuzzleManager"));
 		Skip();
 		Assert.True(Done("go_puzzle_solved"));
 		Left("swamp_cabin_inside", 1.5f);
