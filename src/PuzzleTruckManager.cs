@@ -1,6 +1,6 @@
 /*
- * Ends the truck puzzle. OnPuzzleSolved, called from outside, records the scrabble_puzzle action,
- * shows the blank zone backdrop and broadcasts 'activate result item' so the reward is presented.
+ * Ends the truck puzzle. OnPuzzleSolved, called from outside, shows the blank zone backdrop and
+ * broadcasts 'activate result item' so the reward is presented.
  * Five seconds later it hands OnPuzzleClose by name to StartCoroutine. Closing, by that route or
  * by the 'puzzle close' message, fades to black and loads houses_gate one second later.
  */
@@ -24,7 +24,6 @@ public class PuzzleTruckManager : MonoBehaviour
 	{
 		StartCoroutine(Pause(5.0f, "OnPuzzleClose"));
 		Messenger.Broadcast("blank zone back");
-		TAMCXML.SetAction("scrabble_puzzle");
 		GameObject.Find("zzone_back_blank").GetComponent<SpriteMan>().ShowTween(0.0f, 0.5f);
 		Messenger.Broadcast("activate result item");
 	}

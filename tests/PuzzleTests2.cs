@@ -590,6 +590,7 @@ public class PuzzleTests2 : GameTest {
 		Assert.NotNull(GameObject.Find("zzone_back_blank"));
 		Host.Step(2.5f);
 		Given("item_propeller_part");
+		Assert.False(Done("scrabble_puzzle"));
 		Left("houses_gate", 3.5f);
 	}
 
