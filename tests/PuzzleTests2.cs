@@ -704,11 +704,10 @@ public class PuzzleTests2 : GameTest {
 	}
 
 	// ---- the arcade bird game in hatch_arcade_puzzle
-	// The game's world: the bird flaps along +x and the project's gravity pulls it back along -x; totems
-	// come along -x, each a score gate with a killer part that bobs across the bird's line.
+	// The game's world: the bird flaps along +x and the project's gravity, as the start sets it, pulls it
+	// back along -x; totems come along -x, each a score gate with a killer part that bobs across the bird's line.
 	GameObject Arcade(float kreatorX) {
 		GameObject parrot = null;
-		Physics.gravity = new Vector3(-3, 0, 0);
 		Random.InitState(3);
 		Enter("hatch_arcade_puzzle", () => {
 			var pm = Boot.Add<PuzzleArcadeManager>("PuzzleManager");

@@ -17,6 +17,8 @@ public static class Boot {
 		Application.dataRoot = root;
 		Application.persistentDataPath = persistentDataPath;
 		Directory.CreateDirectory(persistentDataPath);
+		// The project's gravity, as the player loads it: the arcade bird flaps along +x and falls along -x.
+		Physics.gravity = new Vector3(-3, 0, 0);
 		Host.Scenes[FirstLevel] = FirstScene;
 		Host.Scenes["main_menu"] = MainMenu;
 	}

@@ -77,7 +77,7 @@ namespace UnityEngine {
 	}
 
 	public static class Physics {
-		// The project's gravity setting; a test sets it as the project does, and Host.Reset restores the default.
+		// The project's gravity setting; the start (Boot.Setup) sets it as the project does, and Host.Reset restores the default.
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Host.Raycast(ray, out hit, distance); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) {
