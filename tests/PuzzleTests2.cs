@@ -601,6 +601,7 @@ public class PuzzleTests2 : GameTest {
 		Assert.NotNull(GameObject.Find("zzone_back_blank"));
 		Host.Step(2.5f);
 		Given("item_propeller_part");
+		Assert.False(Done("scrabble_puzzle"));
 		Left("houses_gate", 3.5f);
 	}
 
@@ -668,14 +669,26 @@ public class PuzzleTests2 : GameTest {
 		Left("university_inside_deans_office", 1.5f, "chair");
 	}
 
-	[Fact]
-	public void GlobeSkipSolvesIt() {
-		Profile();
-		Enter("university_inside_deans_office_globe_puzzle", () => {
+	// A puzzle screen with its close control.
+	void Closable(string level, System.Action build) {
+		Enter(level, () => { build(); Box("close", 1.2f, 0.8f).AddComponent<HotspotClick>().actionMessage = "puzzle close"; });
+	}
+	void Globe() {
+		Closable("university_inside_deans_office_globe_puzzle", () => {
 			Boot.Add<PuzzleGlobeManager>("PuzzleManager").cities = new[] { "London" };
 			Box("globe_lowpoly_lens", 0, -0.5f);
 		});
+	}
+
+	[Fact]
+	public void GlobeLeftByItsCloseAndEnteredAgainOnceTheLensIsInOffersTheSkipThatSolvesIt() {
+		Profile();
+		Globe();
 		Use("OnPutLens");
+		Host.Click(GameObject.Find("close"));
+		Left("university_inside_deans_office", 1.5f, "chair");
+		Globe();
+		Assert.NotNull(GameObject.Find("skip_button"));
 		Skip();
 		Assert.True(Done("globe_puzzle_solved"));
 		Left("university_inside_deans_office", 1.5f, "chair");
@@ -683,9 +696,9 @@ public class PuzzleTests2 : GameTest {
 
 	// ---- the go board
 	[Fact]
-	public void GoBoardSkipsOnlyOnceBothButtonSetsArePlaced() {
+	public void GoBoardSkipsOnlyOnceBothButtonSetsArePlacedAndAgainWhenLeftByItsCloseAndEnteredLater() {
 		Profile();
-		Enter("swamp_go_puzzle", () => Boot.Add<PuzzleGoManager>("PuzzleManager"));
+		Closable("swamp_go_puzzle", () => Boot.Add<PuzzleGoManager>("PuzzleManager"));
 		TAMCXML.SetAction("set_white_buttons");
 		Use("OnSetWhiteButtons");
 		Skip();
@@ -693,17 +706,19 @@ public class PuzzleTests2 : GameTest {
 		Assert.False(Done("go_puzzle_solved"));
 		TAMCXML.SetAction("set_black_buttons");
 		Use("OnSetBlackButtons");
+		Host.Click(GameObject.Find("close"));
+		Left("swamp_cabin_inside", 1.5f);
+		Closable("swamp_go_puzzle", () => Boot.Add<PuzzleGoManager>("PuzzleManager"));
 		Skip();
 		Assert.True(Done("go_puzzle_solved"));
 		Left("swamp_cabin_inside", 1.5f);
 	}
 
 	// ---- the arcade bird game in hatch_arcade_puzzle
-	// The game's world: the bird flaps along +x and the project's gravity pulls it back along -x; totems
-	// come along -x, each a score gate with a killer part that bobs across the bird's line.
+	// The game's world: the bird flaps along +x and the project's gravity, as the start sets it, pulls it
+	// back along -x; totems come along -x, each a score gate with a killer part that bobs across the bird's line.
 	GameObject Arcade(float kreatorX) {
 		GameObject parrot = null;
-		Physics.gravity = new Vector3(-3, 0, 0);
 		Random.InitState(3);
 		Enter("hatch_arcade_puzzle", () => {
 			var pm = Boot.Add<PuzzleArcadeManager>("PuzzleManager");
