@@ -3,12 +3,11 @@
  * cities lists is found, or on the skip message, it records globe_puzzle_solved, shows the success
  * comment and goes out through OnPuzzleClose, which the "puzzle close" message also reaches: it
  * fades back to the dean's office a second later. Start offers the skip again on a return visit
- * once the lens is in, which made globe_puzzle_solved available.
+ * once the lens is in (put_lens).
  */
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 
 public class PuzzleGlobeManager : MonoBehaviour {
 
@@ -29,7 +28,7 @@ public class PuzzleGlobeManager : MonoBehaviour {
 	}
 
 	void Start(){
-		if(TAMCXML.SaveGameXML().Descendants("action").Single(x => x.Element("name").Value == "globe_puzzle_solved").Element("available").Value == "true"){
+		if(TAMCXML.CheckAction("put_lens")){
 			Messenger.Broadcast("show skip");
 		}
 	}

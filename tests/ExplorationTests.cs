@@ -411,6 +411,16 @@ public class ExplorationTests : GameTest {
 	}
 
 	[Fact]
+	public void TheSmolaClickHotspotPicksItUpAndRecordsGetSmolaThatTheTractorNeeds() {
+		Profile();
+		Enter("gas_station_bridge", () => Box("hotspot_smola", 0.5f, 0.5f, 0).AddComponent<HotspotClick>().resultMethod = "OnGetSmola");
+		Host.Click(GameObject.Find("hotspot_smola"));
+		Host.Step(2);
+		Assert.Equal("item_smola", InventoryManager.current.slotContent[1]);
+		Assert.True(TAMCXML.CheckAction("get_smola"));
+	}
+
+	[Fact]
 	public void TheMapOpensAndTravelsToAnUnlockedLocationOnly() {
 		Profile();
 		TAMCXML.SaveLocationState("pathway_main", "unlocked");

@@ -453,7 +453,7 @@ public class PuzzleTests1 : GameTest {
 			door.number01Label = Boot.Add<tk2dTextMesh>("number01").gameObject;
 			door.number02Label = Boot.Add<tk2dTextMesh>("number02").gameObject;
 			door.number03Label = Boot.Add<tk2dTextMesh>("number03").gameObject;
-			Boot.Make("puzzle_blocker"); Sprite("door_knob"); Sprite("door_knob_down");
+			Boot.Make("puzzle_blocker"); Sprite("door_knob").AddComponent<BoxCollider>().gameObject.AddComponent<HotspotClick>().resultMethod = "OnKnobPull"; Sprite("door_knob_down");
 		});
 		Assert.Equal(0.444f, GameObject.Find("puzzle_blocker").transform.position.y, 3);
 		Assert.Equal(5, door.symbol01);
@@ -464,15 +464,15 @@ public class PuzzleTests1 : GameTest {
 		Assert.Equal(0.684f, GameObject.Find("puzzle_blocker").transform.position.y, 3);
 		Host.Step(4.5f);
 		Assert.Equal(0.82f, GameObject.Find("puzzle_blocker").transform.position.y, 3);
-		var actions = GameObject.Find("ActionManager");
-		Call(actions.GetComponent<Actions>(), "OnKnobPull");
+		var knob = GameObject.Find("door_knob");
+		Host.Click(knob);
 		Host.Step(1.5f);
 		Assert.False(Done("deans_puzzle"));
 		Assert.Null(Node("university_inside_deans_office_door_puzzle").Attribute("solved"));
 		door.Symbol1press();
 		for (int i = 0; i < 2; i++) door.Symbol2press();
 		for (int i = 0; i < 7; i++) door.Symbol3press();
-		Call(actions.GetComponent<Actions>(), "OnKnobPull");
+		Host.Click(knob);
 		Assert.True(Done("deans_puzzle"));
 		Assert.Equal("Success message", GameObject.Find("comment_text").GetComponent<tk2dTextMesh>().text);
 		Leaves("university_inside_left_wing", 2.5f);

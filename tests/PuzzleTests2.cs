@@ -646,6 +646,7 @@ public class PuzzleTests2 : GameTest {
 	[Fact]
 	public void GlobeSolvesWhenTheLensHasFoundEveryListedCity() {
 		Profile();
+		TAMCXML.SaveGameXML().Root.Element("hud").Element("pos1").Value = "item_lens";
 		GameObject lens = null;
 		Enter("university_inside_deans_office_globe_puzzle", () => {
 			var m = Boot.Add<PuzzleGlobeManager>("PuzzleManager");
@@ -657,8 +658,9 @@ public class PuzzleTests2 : GameTest {
 			}
 			lens = Box("globe_lowpoly_lens", 0, -0.5f, null, 0.1f);
 			lens.GetComponent<Collider>().enabled = lens.GetComponent<Renderer>().enabled = false;
+			Spot("put_lens", "OnPutLens", -0.8f, -0.5f);
 		});
-		Use("OnPutLens");
+		Use("item_lens", "hotspot_put_lens");
 		Assert.True(lens.GetComponent<Collider>().enabled);
 		foreach (var x in new[] { -0.5f, 0, -0.5f }) { lens.transform.position = new Vector3(x, 0.5f, 0); Host.Step(); }
 		Assert.False(Done("globe_puzzle_solved"));
@@ -677,14 +679,16 @@ public class PuzzleTests2 : GameTest {
 		Closable("university_inside_deans_office_globe_puzzle", () => {
 			Boot.Add<PuzzleGlobeManager>("PuzzleManager").cities = new[] { "London" };
 			Box("globe_lowpoly_lens", 0, -0.5f);
+			Spot("put_lens", "OnPutLens", -0.8f, -0.5f);
 		});
 	}
 
 	[Fact]
 	public void GlobeLeftByItsCloseAndEnteredAgainOnceTheLensIsInOffersTheSkipThatSolvesIt() {
 		Profile();
+		TAMCXML.SaveGameXML().Root.Element("hud").Element("pos1").Value = "item_lens";
 		Globe();
-		Use("OnPutLens");
+		Use("item_lens", "hotspot_put_lens");
 		Host.Click(GameObject.Find("close"));
 		Left("university_inside_deans_office", 1.5f, "chair");
 		Globe();
@@ -698,17 +702,22 @@ public class PuzzleTests2 : GameTest {
 	[Fact]
 	public void GoBoardSkipsOnlyOnceBothButtonSetsArePlacedAndAgainWhenLeftByItsCloseAndEnteredLater() {
 		Profile();
-		Closable("swamp_go_puzzle", () => Boot.Add<PuzzleGoManager>("PuzzleManager"));
-		TAMCXML.SetAction("set_white_buttons");
-		Use("OnSetWhiteButtons");
+		var hud = TAMCXML.SaveGameXML().Root.Element("hud");
+		hud.Element("pos1").Value = "item_go_white"; hud.Element("pos2").Value = "item_go_black";
+		System.Action board = () => {
+			Boot.Add<PuzzleGoManager>("PuzzleManager");
+			Spot("set_white_buttons", "OnSetWhiteButtons", -0.5f, -0.5f);
+			Spot("set_black_buttons", "OnSetBlackButtons", 0.5f, -0.5f);
+		};
+		Closable("swamp_go_puzzle", board);
+		Use("item_go_white", "hotspot_set_white_buttons");
 		Skip();
 		Host.Step(1.5f);
 		Assert.False(Done("go_puzzle_solved"));
-		TAMCXML.SetAction("set_black_buttons");
-		Use("OnSetBlackButtons");
+		Use("item_go_black", "hotspot_set_black_buttons");
 		Host.Click(GameObject.Find("close"));
 		Left("swamp_cabin_inside", 1.5f);
-		Closable("swamp_go_puzzle", () => Boot.Add<PuzzleGoManager>("PuzzleManager"));
+		Closable("swamp_go_puzzle", board);
 		Skip();
 		Assert.True(Done("go_puzzle_solved"));
 		Left("swamp_cabin_inside", 1.5f);
