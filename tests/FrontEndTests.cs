@@ -187,12 +187,7 @@ public class FrontEndTests : GameTest {
 		NewProfile();
 		Host.Scenes["video_intro"] = () => {
 			Boot.MainCamera();
-			var video = Boot.Add<VideoPlayer>("video");
-			video.playOnAwake = false;
-			video.gameObject.AddComponent<AudioSource>();
-			video.gameObject.AddComponent<BoxCollider>();
-			video.gameObject.AddComponent<Renderer>();
-			video.gameObject.AddComponent<RALLANEXVideoPlayer>().sceneToLoad = "drivein_main";
+			Cutscene().sceneToLoad = "drivein_main";
 		};
 		Scene("drivein_main", () => {
 			Boot.Add<BoxCollider>("tutorial_blocker").enabled = false;

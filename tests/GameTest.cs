@@ -55,6 +55,16 @@ public abstract class GameTest : IDisposable {
 		Host.Step(1.5f);
 	}
 
+	// A cut-scene's player as its scene holds it, with its sound, collider and quad.
+	protected static RALLANEXVideoPlayer Cutscene() {
+		var video = Boot.Add<UnityEngine.Video.VideoPlayer>("video");
+		video.playOnAwake = false;
+		video.gameObject.AddComponent<AudioSource>();
+		video.gameObject.AddComponent<BoxCollider>();
+		video.gameObject.AddComponent<Renderer>();
+		return video.gameObject.AddComponent<RALLANEXVideoPlayer>();
+	}
+
 	// An inventory item picked from its slot and dropped on a hotspot.
 	protected static void Use(string item, string hotspot) {
 		var it = GameObject.Find(item);

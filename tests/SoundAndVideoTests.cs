@@ -16,12 +16,7 @@ public class SoundAndVideoTests : GameTest {
 	static void LoadVideo(string level, string action, string next) {
 		Host.Scenes[level] = () => {
 			Boot.MainCamera();
-			var video = Boot.Add<VideoPlayer>("video");
-			video.playOnAwake = false;
-			video.gameObject.AddComponent<AudioSource>();
-			video.gameObject.AddComponent<BoxCollider>();
-			video.gameObject.AddComponent<Renderer>();
-			player = video.gameObject.AddComponent<RALLANEXVideoPlayer>();
+			player = Cutscene();
 			player.videoAction = action;
 			player.sceneToLoad = next;
 			Boot.Add<tk2dTextMesh>("Subtitle").gameObject.AddComponent<SubtitlePlayer>();
