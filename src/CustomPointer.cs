@@ -102,11 +102,11 @@ public class CustomPointer : MonoBehaviour {
 	
 	void SetCustomCursor() {
 		if (numberOfFrames > 0) {
-			// The fractional part of Time.time, times 100, is divided by the integer 100 /
-			// numberOfFrames. With 5 textures, numberOfFrames is 4 and the divisor is 25; at 12.6
-			// s the index is 60 / 25 = 2.4, so frame 2 is shown. Over each second, indices 0 to 3
-			// each last a quarter second.
-			int index = (int)(((Time.time - (float)System.Math.Floor (Time.time)) * 100) / (100 / numberOfFrames));
+			// The fractional part of Time.time, times 100, is divided by 100f / numberOfFrames,
+			// so the index never passes numberOfFrames. With 5 textures, numberOfFrames is 4 and
+			// the divisor is 25; at 12.6 s the index is 60 / 25 = 2.4, so frame 2 is shown. Over
+			// each second, indices 0 to 3 each last a quarter second.
+			int index = (int)(((Time.time - (float)System.Math.Floor (Time.time)) * 100) / (100f / numberOfFrames));
 			Cursor.SetCursor(cursorAnim[index], hotSpotA, cursorMode);
 		}
 		else {

@@ -18,11 +18,12 @@ public class ExceptionManager : MonoBehaviour {
 	}
 	
 	void HandleLog(string logString, string stackTrace, LogType type) {
-	     output = logString;
-	     stack = stackTrace;
 		 if(type == LogType.Exception || type == LogType.Error) {
 			Debug.Log("naisao sam na error");
 		}
+	     // Set after the extra log, which comes back through this handler.
+	     output = logString;
+	     stack = stackTrace;
 	}
 	
 	

@@ -87,8 +87,10 @@ public class ExtrasManager : MonoBehaviour {
 		CloseConcept();
 		CloseAchievementsPanel();
 		
-		GameObject.Find("wallpText").GetComponent<Text>().text = "1/6";
-		GameObject.Find("saveWallpaperButton").GetComponent<CanvasGroup>().interactable = true;
+		// Paging forward from before the first wallpaper shows wallpaper one, with its unlock check
+		// and counter.
+		wallpNum = -1;
+		ChangeWallpaperImage(true);
 	}
 
 	public void CloseWallpapers() {
@@ -106,6 +108,7 @@ public class ExtrasManager : MonoBehaviour {
 		// buttons are made non-interactable, which keeps ChangeConceptImage, with no unlock check
 		// of its own, from being reached.
 		if (TAMCXML.CheckExtra("8")) {
+			concNum = 0;
 			noConceptText.SetActive(false);
 			GameObject.Find("concText").GetComponent<Text>().text = "1/6";
 			GameObject.Find("conceptHolder").GetComponent<Image>().sprite = conceptImages[0];
@@ -154,7 +157,7 @@ public class ExtrasManager : MonoBehaviour {
 			noWallpaperText.SetActive(true);
 			GameObject.Find("saveWallpaperButton").GetComponent<CanvasGroup>().interactable = false;
 		}
-		GameObject.Find("wallpText").GetComponent<Text>().text = (wallpNum + 1).ToString() + "/6";
+		GameObject.Find("wallpText").GetComponent<Text>().text = (wallpNum + 1).ToString() + "/3";
 	}
 	
 	public void ChangeConceptImage(bool direction) {

@@ -2,7 +2,8 @@
  * Provides file helpers for the save XML and for copying bundled data files from streaming assets
  * into the edition path. One instance persists across scenes as current. On Android the copy runs
  * as a coroutine that reads the file through WWW, while other platforms use File.Copy at once.
- * Both paths finish by setting TAMCXML.fileCopied and calling TAMCXML.OnFileCopied.
+ * Both paths finish a successful copy by setting TAMCXML.fileCopied and calling
+ * TAMCXML.OnFileCopied.
  */
 using UnityEngine;
 using System.IO;
@@ -82,6 +83,8 @@ public class FENBENEXUniIO : MonoBehaviour {
 			
 			yield return www1;
 			
+			// A failed read writes nothing and does not report the copy as done.
+			if (!string.IsNullOrEmpty(www1.error)) yield break;
 			File.WriteAllBytes(toPath + _filedest, www1.bytes);
 		
 		}

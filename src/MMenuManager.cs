@@ -101,8 +101,8 @@ public class MMenuManager : MonoBehaviour
 	void Start ()
 	{
 		// The no-sound dialog appears once per run, because OnNoSoundHide sets the static
-		// GameManager.noSoundShown flag that later menu loads check.
-		if(waveOutGetNumDevs() <= 0 && !GameManager.noSoundShown)
+		// GameManager.noSoundShown flag that later menu loads check. winmm exists on Windows only.
+		if((Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.WindowsEditor) && waveOutGetNumDevs() <= 0 && !GameManager.noSoundShown)
 		{
 			OnNoSoundShow();
 		}

@@ -21,13 +21,14 @@ public class ShotZoom : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The home position is read three seconds after start, once layout has placed the thumbnail. A
-	/// zoom-out before then returns to whatever thumbPosition held.
+	/// The home position is read three seconds after start, once layout has placed the thumbnail,
+	/// unless the thumbnail is zoomed or moving then; OnZoomIn reads it too, before it moves.
 	/// </summary>
 	IEnumerator SetThumbPosition()
 	{
 		yield return new WaitForSeconds(3f);
-		thumbPosition = GetComponent<RectTransform>().anchoredPosition;
+		if (!isZoomed && GetComponent<UnityEngine.UI.Button>().interactable)
+			thumbPosition = GetComponent<RectTransform>().anchoredPosition;
 	}
 	
 	void OnEnable () {
@@ -41,6 +42,7 @@ public class ShotZoom : MonoBehaviour {
 	
 	public void OnZoomIn()
 	{
+		thumbPosition = GetComponent<RectTransform>().anchoredPosition;
         this.gameObject.GetComponent<RectTransform>().DOAnchorPos(new Vector2(0f,0f), 1f, true); 
         this.gameObject.GetComponent<RectTransform>().DOSizeDelta(new Vector2(900f,600f), 1f, true).OnComplete(SetZoomTrue);
 		// Moving to the last sibling draws the enlarged thumbnail above the others; SetZoomFalse

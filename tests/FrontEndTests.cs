@@ -8,7 +8,8 @@ using UnityEngine.Video;
 using Xunit;
 
 // The front end: profiles, options, new game, continue, reset, save and quit, pause, trial and
-// purchase, help/exit/no-sound dialogs and the edition text, driven through the menus' handlers.
+// purchase, help/exit/no-sound dialogs, the edition text and the error box, driven through the
+// menus' handlers.
 public class FrontEndTests : GameTest {
 	MMenuManager Menu { get { return GameObject.Find("MMenuManager").GetComponent<MMenuManager>(); } }
 	static string Template { get { return File.ReadAllText(Application.streamingAssetsPath + "/savegame.xml"); } }
@@ -180,6 +181,15 @@ public class FrontEndTests : GameTest {
 		Host.Step(1.5f);
 		Assert.Null(GameObject.Find("menu_dialog"));
 		Assert.Null(GameObject.Find("zzone_back_menu"));
+	}
+
+	[Fact]
+	public void AnAnimatedCursorOfSixteenFramesRunsAWholeSecondWithoutAnError() {
+		BootToMainMenu();
+		Assert.True(CustomPointer.customCursorOn);
+		GameObject.Find("CustomPointer").GetComponent<CustomPointer>().cursorZoomTexture = Enumerable.Range(0, 16).Select(i => new Texture2D()).ToArray();
+		Messenger.Broadcast("cursor zoom");
+		Host.Step(1);
 	}
 
 	[Fact]
@@ -377,5 +387,16 @@ public class FrontEndTests : GameTest {
 		Assert.False(Host.HasQuit);
 		Host.Step(1.5f);
 		Assert.True(Host.HasQuit);
+	}
+
+	[Fact]
+	public void TheErrorBoxKeepsTheErrorTextAndItsTrace() {
+		BootToMainMenu();
+		var box = Boot.Add<ExceptionManager>("ExceptionManager");
+		Host.Step();
+		Debug.LogError("no such save");
+		Host.Errors.Clear();
+		Assert.Equal("no such save", box.output);
+		Assert.Contains(nameof(TheErrorBoxKeepsTheErrorTextAndItsTrace), box.stack);
 	}
 }

@@ -287,8 +287,10 @@ public class SoundAndVideoTests : GameTest {
 		extras.OpenWallpapers();
 		Assert.Equal(new[] { "wallpapersScreen" }, screens.Where(s => s.activeSelf).Select(s => s.name));
 		var holder = GameObject.Find("wallpaperHolder").GetComponent<Image>();
+		Assert.Equal("locked", holder.sprite.name);
+		Assert.False(GameObject.Find("saveWallpaperButton").GetComponent<CanvasGroup>().interactable);
 		extras.ChangeWallpaperImage(false);
-		Assert.Equal("3/6", GameObject.Find("wallpText").GetComponent<Text>().text);
+		Assert.Equal("3/3", GameObject.Find("wallpText").GetComponent<Text>().text);
 		Assert.Equal("locked", holder.sprite.name);
 		Assert.True(extras.noWallpaperText.activeSelf);
 		Assert.False(GameObject.Find("saveWallpaperButton").GetComponent<CanvasGroup>().interactable);
@@ -296,6 +298,13 @@ public class SoundAndVideoTests : GameTest {
 		extras.ChangeWallpaperImage(true);
 		Assert.Equal("wallpaper1", holder.sprite.name);
 		Assert.False(extras.noWallpaperText.activeSelf);
+		// Reopened after paging away, the screen is back on wallpaper one.
+		extras.ChangeWallpaperImage(true);
+		extras.OpenWallpapers();
+		Assert.Equal(new[] { "1/3", "wallpaper1" }, new[] { GameObject.Find("wallpText").GetComponent<Text>().text, holder.sprite.name });
+		Assert.True(GameObject.Find("saveWallpaperButton").GetComponent<CanvasGroup>().interactable);
+		extras.ChangeWallpaperImage(true);
+		Assert.Equal("2/3", GameObject.Find("wallpText").GetComponent<Text>().text);
 
 		extras.OpenConcept();
 		Assert.Equal(new[] { "conceptScreen" }, screens.Where(s => s.activeSelf).Select(s => s.name));
@@ -319,5 +328,27 @@ public class SoundAndVideoTests : GameTest {
 		Assert.False(one.isZoomed);
 		Assert.Equal(new Vector2(100, 50), one.GetComponent<RectTransform>().anchoredPosition);
 		Assert.True(two.GetComponent<Button>().interactable);
+	}
+
+	[Fact]
+	public void AThumbnailZoomedInBeforeItsHomeIsReadStillGoesBackToItsSlot() {
+		Play();
+		ShotZoom shot = null;
+		Host.Scenes["extras"] = () => {
+			Boot.MainCamera();
+			var go = Boot.Make("shot1", Boot.Make("Canvas"));
+			go.AddComponent<RectTransform>().anchoredPosition = new Vector2(100, 50);
+			go.AddComponent<Button>();
+			shot = go.AddComponent<ShotZoom>();
+		};
+		Application.LoadLevel("extras");
+		Host.Step(1);
+		shot.OnClick();
+		Host.Step(3);
+		Assert.True(shot.isZoomed);
+		shot.OnClick();
+		Host.Step(1.1f);
+		Assert.False(shot.isZoomed);
+		Assert.Equal(new Vector2(100, 50), shot.GetComponent<RectTransform>().anchoredPosition);
 	}
 }

@@ -7,7 +7,7 @@ using System.IO;
 using System.Linq;
 
 namespace UnityEngine {
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, IPhonePlayer, Android, WSAPlayerARM }
+	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, IPhonePlayer, Android, WSAPlayerARM, WindowsEditor }
 	public enum LogType { Error, Assert, Warning, Log, Exception }
 	public enum KeyCode { None, R = 114, Escape = 27 }
 	public enum CursorMode { Auto, ForceSoftware }
@@ -129,6 +129,7 @@ namespace UnityEngine {
 	// Reads a local file, which is all the game asks of it.
 	public class WWW {
 		public readonly byte[] bytes;
+		public readonly string error;
 		public WWW(string url) { bytes = File.ReadAllBytes(url.Replace("file://", "")); }
 	}
 }
