@@ -13,15 +13,24 @@ public class AnimationManager : MonoBehaviour
 
 	public string animationName;
 
+	bool isWaiting;
+
 	void Update()
 	{
-		// Every frame the animation is idle starts another delayed play.
-		if (!gameObject.GetComponent<tk2dSpriteAnimator>().IsPlaying(animationName))
+		// An idle animation starts one delayed play; none other starts until that one has played.
+		if (!gameObject.GetComponent<tk2dSpriteAnimator>().IsPlaying(animationName) && !isWaiting)
 		{
 			randomTime = Random.Range(randomMin, randomMax);
 
+			isWaiting = true;
 			StartCoroutine("PlayAnimation", randomTime);
 		}
+	}
+
+	// Coroutines stop when the object is deactivated, so the next enable starts a new delayed play.
+	void OnDisable()
+	{
+		isWaiting = false;
 	}
 
 	IEnumerator PlayAnimation(float randomTime)
@@ -29,5 +38,6 @@ public class AnimationManager : MonoBehaviour
 		yield return new WaitForSeconds(randomTime);
 		gameObject.GetComponent<Renderer>().enabled = true;
 		gameObject.GetComponent<tk2dSpriteAnimator>().Play(animationName);
+		isWaiting = false;
 	}
 }

@@ -311,6 +311,27 @@ public class ExplorationTests : GameTest {
 	}
 
 	[Fact]
+	public void AnIdleSceneAnimationPlaysOnceAfterEachDelay() {
+		Profile();
+		Enter("drivein_woods", () => {
+			var anim = Sprite("idle_anim");
+			anim.GetComponent<Renderer>().enabled = false;
+			anim.AddComponent<tk2dSpriteAnimator>();
+			var manager = anim.AddComponent<AnimationManager>();
+			manager.randomMin = manager.randomMax = 10;
+			manager.animationName = "idle";
+		});
+		var shown = GameObject.Find("idle_anim").GetComponent<Renderer>();
+		Assert.False(shown.enabled);
+		Host.Step(10);
+		Assert.True(shown.enabled);
+		Assert.Equal("idle", GameObject.Find("idle_anim").GetComponent<tk2dSpriteAnimator>().playing);
+		shown.enabled = false;
+		Host.Step(5);
+		Assert.False(shown.enabled);
+	}
+
+	[Fact]
 	public void ACloseUpZoneOpensOnItsTriggerClosesByItsButtonAndClosesItselfWhenDone() {
 		Profile();
 		GameObject trigger = null, panel = null;
