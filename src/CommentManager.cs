@@ -36,6 +36,9 @@ public class CommentManager : MonoBehaviour {
 			commBack = GameObject.Find("comment_message_box");
 
 			XDocument mRoot = TAMCXML.SaveGameXML(); // for checking if the comment is defined
+			// A name that is no XML name, such as "lamp (1)" of a copied object, is encoded so
+			// the lookup finds no key instead of throwing.
+			commentObject = System.Xml.XmlConvert.EncodeLocalName(commentObject);
 
 
 			// A missing key shows the placeholder text no_comment_found instead of failing.

@@ -74,6 +74,17 @@ public class HintsAndDialogsTests : GameTest {
 	}
 
 	[Fact]
+	public void ACopiedObjectWhoseNameIsNoKeyShowsNoCommentFoundAndItsBoxHides() {
+		Play("drivein_woods", () => Sprite("car_broke (1)", 0, 0).AddComponent<CommentClick>());
+		Host.Click(Find("car_broke (1)"));
+		Assert.Equal("no_comment_found", Find("comment_message_box/comment_text").GetComponent<tk2dTextMesh>().text);
+		Host.Step(3.4f);
+		Assert.Null(Find("comment_message_box"));
+		Host.Click(Find("car_broke (1)"));
+		Assert.Equal(1, Count("comment_message_box"));
+	}
+
+	[Fact]
 	public void OneTooltipShowsBesideTheHoveredExitOrInventoryItemSizedToItsText() {
 		Play("drivein_woods", () => {
 			Exit("drivein_main", 1, ZoneNavigate.HintNavigate.E);
