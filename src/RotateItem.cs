@@ -72,25 +72,25 @@ public class RotateItem : MonoBehaviour {
 				// longer than the 0.7 s turn, so the buttons come back only after the turn has
 				// ended.
 				iTween.ScaleFrom(gameObject, iTween.Hash("scale", new Vector3(0.8f, 0.8f, 1f), "time", 0.8f, "easetype", iTween.EaseType.easeOutQuart, "oncomplete", "EnableMouse"));
-				iTween.RotateAdd(item, iTween.Hash("amount", rotation, "time", 0.7f, "space", "world", "oncomplete", "TweenDone" , "easetype", iTween.EaseType.easeOutQuart));
+				iTween.RotateAdd(item, iTween.Hash("amount", rotation, "time", 0.7f, "space", "world", "oncomplete", "TweenDone" , "oncompletetarget", gameObject, "easetype", iTween.EaseType.easeOutQuart));
 				Messenger.Broadcast("siluet button sfx");
 			}
 			if (transform.name == "rotate_silhouette_y_minus") {
 				rotation = new Vector3(0, -90f, 0);
 				iTween.ScaleFrom(gameObject, iTween.Hash("scale", new Vector3(0.8f, 0.8f, 1f), "time", 0.8f, "easetype", iTween.EaseType.easeOutQuart, "oncomplete", "EnableMouse"));
-				iTween.RotateAdd(item, iTween.Hash("amount", rotation, "time", 0.7f, "space", "world", "oncomplete", "TweenDone", "easetype", iTween.EaseType.easeOutQuart));
+				iTween.RotateAdd(item, iTween.Hash("amount", rotation, "time", 0.7f, "space", "world", "oncomplete", "TweenDone", "oncompletetarget", gameObject, "easetype", iTween.EaseType.easeOutQuart));
 				Messenger.Broadcast("siluet button sfx");
 			}
 			if (transform.name == "rotate_silhouette_x_plus") {
 				rotation = new Vector3(90f, 0, 0);
 				iTween.ScaleFrom(gameObject, iTween.Hash("scale", new Vector3(0.8f, 0.8f, 1f), "time", 0.8f, "easetype", iTween.EaseType.easeOutQuart, "oncomplete", "EnableMouse"));
-				iTween.RotateAdd(item, iTween.Hash("amount", rotation, "time", 0.7f, "space", "world", "oncomplete", "TweenDone", "easetype", iTween.EaseType.easeOutQuart));
+				iTween.RotateAdd(item, iTween.Hash("amount", rotation, "time", 0.7f, "space", "world", "oncomplete", "TweenDone", "oncompletetarget", gameObject, "easetype", iTween.EaseType.easeOutQuart));
 				Messenger.Broadcast("siluet button sfx");
 			}
 			if (transform.name == "rotate_silhouette_x_minus") {
 				rotation = new Vector3(-90f, 0, 0);
 				iTween.ScaleFrom(gameObject, iTween.Hash("scale", new Vector3(0.8f, 0.8f, 1f), "time", 0.8f, "easetype", iTween.EaseType.easeOutQuart, "oncomplete", "EnableMouse"));
-				iTween.RotateAdd(item, iTween.Hash("amount", rotation, "time", 0.7f, "space", "world", "oncomplete", "TweenDone", "easetype", iTween.EaseType.easeOutQuart));
+				iTween.RotateAdd(item, iTween.Hash("amount", rotation, "time", 0.7f, "space", "world", "oncomplete", "TweenDone", "oncompletetarget", gameObject, "easetype", iTween.EaseType.easeOutQuart));
 				Messenger.Broadcast("siluet button sfx");
 				// Only x_minus also broadcasts "destroy tutorial".
 				Messenger.Broadcast("destroy tutorial");
@@ -98,13 +98,13 @@ public class RotateItem : MonoBehaviour {
 			if (transform.name == "rotate_side_silhouette_z_plus") {
 				rotation = new Vector3(0, 0, 90f);
 				iTween.ScaleFrom(gameObject, iTween.Hash("scale", new Vector3(0.8f, 0.8f, 1f), "time", 0.8f, "easetype", iTween.EaseType.easeOutQuart, "oncomplete", "EnableMouse"));
-				iTween.RotateAdd(item, iTween.Hash("amount", rotation, "time", 0.7f, "space", "world", "oncomplete", "TweenDone" , "easetype", iTween.EaseType.easeOutQuart));
+				iTween.RotateAdd(item, iTween.Hash("amount", rotation, "time", 0.7f, "space", "world", "oncomplete", "TweenDone" , "oncompletetarget", gameObject, "easetype", iTween.EaseType.easeOutQuart));
 				Messenger.Broadcast("siluet button sfx");
 			}
 			if (transform.name == "rotate_side_silhouette_z_minus") {
 				rotation = new Vector3(0, 0, -90f);
 				iTween.ScaleFrom(gameObject, iTween.Hash("scale", new Vector3(0.8f, 0.8f, 1f), "time", 0.8f, "easetype", iTween.EaseType.easeOutQuart, "oncomplete", "EnableMouse"));
-				iTween.RotateAdd(item, iTween.Hash("amount", rotation, "time", 0.7f, "space", "world", "oncomplete", "TweenDone" , "easetype", iTween.EaseType.easeOutQuart));
+				iTween.RotateAdd(item, iTween.Hash("amount", rotation, "time", 0.7f, "space", "world", "oncomplete", "TweenDone" , "oncompletetarget", gameObject, "easetype", iTween.EaseType.easeOutQuart));
 				Messenger.Broadcast("siluet button sfx");
 			}
 		}

@@ -27,7 +27,7 @@ public class SiluetModeDetector : MonoBehaviour {
 		GameObject SilObj = GameObject.Find("obj");
 		// The detector collider stays off while obj rotates; TweenDone turns it back on.
 		GameObject.Find("siluet_detector").GetComponent<BoxCollider>().enabled = false;
-		iTween.RotateTo(SilObj, iTween.Hash("rotation", new Vector3(0,0,00), "speed", 200, "space", "world", "oncomplete", "TweenDone", "easetype",iTween.EaseType.easeInOutSine));
+		iTween.RotateTo(SilObj, iTween.Hash("rotation", new Vector3(0,0,00), "speed", 200, "space", "world", "oncomplete", "TweenDone", "oncompletetarget", gameObject, "easetype",iTween.EaseType.easeInOutSine));
 	}
 	
 	void OnTriggerEnter(Collider other) {
