@@ -81,6 +81,7 @@ public class BigButtonPress : MonoBehaviour {
 			yield return new WaitForSeconds (0.5f);
 			SpriteHide("big_button_press");
 			SpriteShow("big_button");
+			gameObject.GetComponent<Collider>().enabled = true;
 		}
 		
 	}

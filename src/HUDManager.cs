@@ -286,7 +286,7 @@ public class HUDManager : MonoBehaviour {
 	{
 		// Scrolls one step only while the panel is left of -0.1, so at x = 0 nothing happens.
 		if(inventoryPanel.transform.position.x < -0.1) {
-			iTween.MoveBy(inventoryPanel, iTween.Hash("amount", new Vector3(0.2f, 0f, 0f), "speed", 1.75f, "eastype", iTween.EaseType.easeInSine));
+			iTween.MoveBy(inventoryPanel, iTween.Hash("amount", new Vector3(0.2f, 0f, 0f), "speed", 1.75f, "easetype", iTween.EaseType.easeInSine));
 		}
     }
 	
@@ -314,7 +314,7 @@ public class HUDManager : MonoBehaviour {
 			// as 2 positions.
 			int mvPositions = Math.Abs (Convert.ToInt16 (inventoryPanel.transform.position.x / 0.2f));
 			if((items_total - mvPositions) > 10 && inventoryPanel.transform.position.x > -1.8f) {
-				iTween.MoveBy(inventoryPanel, iTween.Hash("amount", new Vector3(-0.2f, 0f, 0f), "speed", 1.75f, "eastype", iTween.EaseType.easeOutSine));
+				iTween.MoveBy(inventoryPanel, iTween.Hash("amount", new Vector3(-0.2f, 0f, 0f), "speed", 1.75f, "easetype", iTween.EaseType.easeOutSine));
             }
 		}
 	}

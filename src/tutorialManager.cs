@@ -85,8 +85,8 @@ public class TutorialManager : MonoBehaviour
 	
 	/// <summary>
 	/// Hides the glow and tweens the tablet upright over 1.5 seconds and to its HUD spot over 2. It
-	/// swaps which collider takes clicks and records tutorial1. ShowHudTablet runs right away here
-	/// and is also the move's oncomplete callback.
+	/// swaps which collider takes clicks and records tutorial1. ShowHudTablet is the move's
+	/// oncomplete callback.
 	/// </summary>
 	public void OnPickupTablet()
 	{
@@ -101,7 +101,6 @@ public class TutorialManager : MonoBehaviour
 		GameObject.Find("tablet_glow").GetComponent<AudioSource>().Stop();
 		TAMCXML.SetAction("tutorial1");
 		
-		ShowHudTablet();
 		DestroyTutorial();
 	}
 	

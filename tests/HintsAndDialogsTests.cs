@@ -368,11 +368,11 @@ public class HintsAndDialogsTests : GameTest {
 		Host.Click(Find("tablet_glow"));
 		Assert.False(Find("tablet_glow").GetComponent<Collider>().enabled);
 		Assert.False(Find("tablet_glow").GetComponent<AudioSource>().isPlaying);
+		Assert.True(Find("tablet_button").GetComponent<Collider>().enabled);
+		Host.Step(2.5f);
 		Assert.Null(Find("tablet_fall"));
 		Assert.True(Find("tablet_sprite").GetComponent<Renderer>().enabled);
-		Assert.True(Find("tablet_button").GetComponent<Collider>().enabled);
 		Assert.NotNull(Find("tutorialTablet"));
-		Host.Step(2.5f);
 		Assert.Equal(0, Find("tablet").transform.position.y);
 		Assert.Equal(1, Count("zzone_back_tablet"));
 
