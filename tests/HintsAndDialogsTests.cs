@@ -74,6 +74,17 @@ public class HintsAndDialogsTests : GameTest {
 	}
 
 	[Fact]
+	public void ACopiedObjectWhoseNameIsNoKeyShowsNoCommentFoundAndItsBoxHides() {
+		Play("drivein_woods", () => Sprite("car_broke (1)", 0, 0).AddComponent<CommentClick>());
+		Host.Click(Find("car_broke (1)"));
+		Assert.Equal("no_comment_found", Find("comment_message_box/comment_text").GetComponent<tk2dTextMesh>().text);
+		Host.Step(3.4f);
+		Assert.Null(Find("comment_message_box"));
+		Host.Click(Find("car_broke (1)"));
+		Assert.Equal(1, Count("comment_message_box"));
+	}
+
+	[Fact]
 	public void OneTooltipShowsBesideTheHoveredExitOrInventoryItemSizedToItsText() {
 		Play("drivein_woods", () => {
 			Exit("drivein_main", 1, ZoneNavigate.HintNavigate.E);
@@ -357,11 +368,11 @@ public class HintsAndDialogsTests : GameTest {
 		Host.Click(Find("tablet_glow"));
 		Assert.False(Find("tablet_glow").GetComponent<Collider>().enabled);
 		Assert.False(Find("tablet_glow").GetComponent<AudioSource>().isPlaying);
+		Assert.True(Find("tablet_button").GetComponent<Collider>().enabled);
+		Host.Step(2.5f);
 		Assert.Null(Find("tablet_fall"));
 		Assert.True(Find("tablet_sprite").GetComponent<Renderer>().enabled);
-		Assert.True(Find("tablet_button").GetComponent<Collider>().enabled);
 		Assert.NotNull(Find("tutorialTablet"));
-		Host.Step(2.5f);
 		Assert.Equal(0, Find("tablet").transform.position.y);
 		Assert.Equal(1, Count("zzone_back_tablet"));
 
