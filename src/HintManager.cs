@@ -274,6 +274,7 @@ public class HintManager : MonoBehaviour
     void Awake () {
         if (current != null && current != this) {
             Destroy (this.gameObject);
+            return;
         } else {
             DontDestroyOnLoad (this.gameObject);
             current = this;
@@ -394,9 +395,10 @@ public class HintManager : MonoBehaviour
     /// step.
     /// </summary>
     private void OnCheckHints () {
-        // While TAMCXML.CheckAction reports launch_puzzle_started, every press first plans a route
-        // to houses_bunker_inside, unless the player is already there.
+        // While TAMCXML.CheckAction reports launch_puzzle_started, every press first plans a new
+        // route from here to houses_bunker_inside, unless the player is already there.
         if (TAMCXML.CheckAction("launch_puzzle_started") && Application.loadedLevelName != "houses_bunker_inside"){
+            hintPath = new List<string>();
             CheckRoute(Application.loadedLevelName, "houses_bunker_inside");
         }
         TAMCXML.SetGetAchSHP("ach_"+Application.loadedLevelName,"","1");
@@ -405,9 +407,7 @@ public class HintManager : MonoBehaviour
         if (hintTimer <= 0){
             //hintElement check
             if (GameObject.Find(hintElement) == null && hintPath.Count == 0){
-                if (GameObject.Find(hintElement) != null){
-                    hintElement = "";
-                }
+                hintElement = "";
             }
             else{
                 // A remembered target that is already in the inventory, or whose object is now
@@ -498,7 +498,8 @@ public class HintManager : MonoBehaviour
                                         hintCheckCounter = 0;
                                         StartCoroutine(PlayBat(hintPlace.position));
                                         StartTimer();
-                                        break;
+                                        ZZoneActive = null;
+                                        return;
                                     }
                                 }
                             }
@@ -506,8 +507,7 @@ public class HintManager : MonoBehaviour
 
                     }
                     // Then hintable objects in the zone, checked through their action's available
-                    // value. This pass runs even after the item pass has marked something, because
-                    // break only leaves the item loop.
+                    // value, when the item pass has marked nothing.
                     foreach (GameObject hintHintable in hintHintables){
                         if (isItemonZZone(hintHintable.name, ZZoneActiveName) != null ){
                             if (hintElement == hintHintable.name || hintElement == "") {

@@ -227,6 +227,18 @@ public class ZoneNavigate : MonoBehaviour {
 				ggg.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, ggg.transform.position.z);
 
 			} 
+			if (hintNavigateChoice == HintNavigate.SW && zoneName == tempZoneName) {
+				GameObject ggg = Instantiate (Resources.Load ("Hint/path_nav_SW")) as GameObject;
+				ggg.gameObject.name = "path_nav_SW";
+				ggg.gameObject.tag = "path_nav";
+				ggg.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, ggg.transform.position.z);
+			} 
+			if (hintNavigateChoice == HintNavigate.SE && zoneName == tempZoneName) {
+				GameObject ggg = Instantiate (Resources.Load ("Hint/path_nav_SE")) as GameObject;
+				ggg.gameObject.name = "path_nav_SE";
+				ggg.gameObject.tag = "path_nav";
+				ggg.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, ggg.transform.position.z);
+			} 
 			if (hintNavigateChoice == HintNavigate.W && zoneName == tempZoneName) {
 				GameObject ggg = Instantiate (Resources.Load ("Hint/path_nav_W")) as GameObject;
 				ggg.gameObject.name = "path_nav_W";

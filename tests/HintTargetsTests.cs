@@ -55,8 +55,17 @@ public class HintTargetsTests : GameTest {
 
 	[Fact]
 	public void AHintMarksTheHoZoneThenTheShoZoneThenTheSilhouetteZoneOfThisScene() {
-		Play("drivein_main", () => Zone("hozone_trashcan", -0.6f, 0.2f, "hozone").AddComponent<HOCall>().hoZoneName = "drivein_trashcan_ho");
+		Play("drivein_main", () => {
+			Zone("hozone_trashcan", -0.6f, 0.2f, "hozone").AddComponent<HOCall>().hoZoneName = "drivein_trashcan_ho";
+			Zone("exit_drivein_woods", 0.8f, 0.5f, "znavigate").AddComponent<ZoneNavigate>().zoneName = "drivein_woods";
+		}, () => Action("intro_swamp_seen").Element("available").Value = "true");
 		var hint = Find("hint_button");
+		// The boat's route is shown and pressed through; once the boat is done, it holds back no HO hint.
+		Host.Click(hint);
+		Assert.Equal(new[] { "drivein_woods" }, HintManager.hintPath);
+		Host.Click(hint);
+		Assert.Empty(HintManager.hintPath);
+		Action("intro_swamp_seen").Element("unlocked").Value = "true";
 		Host.Click(hint);
 		Assert.Equal(new Vector3(-0.6f, 0.2f, 0), Marked());
 
