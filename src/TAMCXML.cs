@@ -598,7 +598,8 @@ public class TAMCXML : MonoBehaviour
     public static string[] MakeObjectivesList()
     {
         // Eight fixed slots, and the counter rises before each write, so slot 0 always stays ""
-        // and active objectives fill slots 1 to 7; an eighth active objective overruns the array.
+        // and active objectives fill slots 1 to 7, the seven lines the tablet shows; later active
+        // objectives are left out.
         string[] returnString = {"", "", "", "", "", "", "", ""};
         int br = 0;
         foreach (var f in
@@ -611,7 +612,7 @@ public class TAMCXML : MonoBehaviour
         {
             // An objective counts as active only when started is exactly "true" and finished
             // exactly "false"; an objective missing either attribute throws.
-            if (f.started.Value == "true" && f.finished.Value == "false")
+            if (f.started.Value == "true" && f.finished.Value == "false" && br < 7)
             {
                 br++;
                 returnString[br] = f.text;

@@ -383,7 +383,7 @@ public class TabletManager : MonoBehaviour
 		{
 				if(currentTab == 1) {
 						Messenger.Broadcast("click sfx");
-						for(int x = 1; x < 39; x++){
+						for(int x = 0; x < 40; x++){
 								if(tabletOrder[x] == currentLog + 1){
 										if(tabletLog[x]){
 												currentLog++;

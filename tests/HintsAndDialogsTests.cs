@@ -158,18 +158,23 @@ public class HintsAndDialogsTests : GameTest {
 		Host.Click(Find("objective_call"));
 		Assert.Equal("Objective 5", Find("objectives_dialog_solved_text").GetComponent<tk2dTextMesh>().text);
 		Assert.False(TAMCXML.GetObjectiveStart(5) && !TAMCXML.GetObjectiveFinish(5));
+		// With eight active, the first seven are listed.
+		Messenger<string, int>.Broadcast("objective", "objectives_dialog_add", 12);
+		Messenger<string, int>.Broadcast("objective", "objectives_dialog_add", 13);
+		Host.Step(0.3f);
+		Assert.Equal("Objective 13", Find("objective7_text").GetComponent<tk2dTextMesh>().text);
 	}
 
 	[Fact]
 	public void PickingUpALogUnlocksAndShowsItAndTheTabletPagesByUnlockOrder() {
 		Play("drivein_woods", () => {
 			Tutorials();
-			Sprite("log_pickup", 0, 0).AddComponent<tk2DTweenAlpha>().gameObject.AddComponent<ItemTablet>().itemTabletID = 3;
+			Sprite("log_pickup", 0, 0).AddComponent<tk2DTweenAlpha>().gameObject.AddComponent<ItemTablet>().itemTabletID = 39;
 			Sprite("held_log_pickup", 0.5f, 0).AddComponent<tk2DTweenAlpha>().gameObject.AddComponent<ItemTablet>().itemTabletID = 7;
 			Sprite("log_hidden_object", -0.5f, 0).AddComponent<HideLogObject>().itemTabletID = 7;
 		}, save => {
 			Record(save, "tutorial1", "tutorial2");
-			Log(3).Element("collection").Value = "TabletLog5";
+			Log(39).Element("collection").Value = "TabletLog5";
 			Log(7).Element("logged").Value = "true";
 			Log(7).Element("order").Value = "1";
 			save.Element("currenttabletlog").Value = save.Element("currenttabletcount").Value = "1";
@@ -182,13 +187,13 @@ public class HintsAndDialogsTests : GameTest {
 		var tablet = Find("tablet").GetComponent<TabletManager>();
 		Assert.Equal("Log 7", tablet.tempLogText.GetComponent<tk2dTextMesh>().text);
 		Host.Click(Find("log_pickup"));
-		Assert.Equal("true", Log(3).Element("logged").Value);
-		Assert.Equal("2", Log(3).Element("order").Value);
-		Assert.Equal("3", Save.Element("currenttabletlogid").Value);
+		Assert.Equal("true", Log(39).Element("logged").Value);
+		Assert.Equal("2", Log(39).Element("order").Value);
+		Assert.Equal("39", Save.Element("currenttabletlogid").Value);
 		var page = tablet.tempLog.GetComponent<tk2dBaseSprite>();
 		Assert.Equal("TabletLog5", page.Collection.name);
-		Assert.Equal("log3", page.spriteName);
-		Assert.Equal("Log 3", tablet.tempLogText.GetComponent<tk2dTextMesh>().text);
+		Assert.Equal("log39", page.spriteName);
+		Assert.Equal("Log 39", tablet.tempLogText.GetComponent<tk2dTextMesh>().text);
 		Assert.True(tablet.tabletDisplayGlow.activeSelf);
 		Host.Step(1.2f);
 		Assert.False(tablet.tabletDisplayGlow.activeSelf);
@@ -202,13 +207,13 @@ public class HintsAndDialogsTests : GameTest {
 		Assert.Equal("Log 7", tablet.tempLogText.GetComponent<tk2dTextMesh>().text);
 		Assert.Equal("TabletLog1", page.Collection.name);
 		Host.Click(Find("tablet_forward"));
-		Assert.Equal("Log 3", tablet.tempLogText.GetComponent<tk2dTextMesh>().text);
+		Assert.Equal("Log 39", tablet.tempLogText.GetComponent<tk2dTextMesh>().text);
 		Host.Click(Find("crew_button_back"));
 		Assert.Equal(0.05f, Find("crew").transform.localPosition.z);
 		Assert.Equal(0.5f, Find("log").transform.localPosition.z);
 		Assert.Equal("2", Save.Element("currenttablettab").Value);
 		Host.Click(Find("tablet_backward"));
-		Assert.Equal("Log 3", tablet.tempLogText.GetComponent<tk2dTextMesh>().text);
+		Assert.Equal("Log 39", tablet.tempLogText.GetComponent<tk2dTextMesh>().text);
 		Host.Click(Find("tablet_close"));
 		Host.Step(1.1f);
 		Assert.Equal(-3, tablet.transform.position.y);
