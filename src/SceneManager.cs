@@ -551,7 +551,7 @@ public class SceneManager : MonoBehaviour
 
 	/// <summary>
 	/// The menu button is blocked before the check. In the first-ride branch StartElevator releases
-	/// it just before loading the next scene.
+	/// it just before loading the next scene, and the comment branch releases it at once.
 	/// </summary>
 	void OnRideElevator()
 	{
@@ -565,7 +565,10 @@ public class SceneManager : MonoBehaviour
 			this.StartCoroutine(StartElevator());
 		}
 		else
+		{
 			GameObject.Find("SceneManager").GetComponent<CommentManager>().DisplayComment("elevator", 2);
+			Messenger.Broadcast("enable menu button");
+		}
 	}
 
 	/// <summary>

@@ -263,7 +263,7 @@ public class ExplorationTests : GameTest {
 	[Fact]
 	public void SceneDevicesRecordTheirStepAndSwitchTheirSprites() {
 		Profile();
-		foreach (var done in new[] { "silhouette_punchcard", "assemble_bomb", "activate_passage", "set_chloroform_ventilator", "send_gab_message", "solve_mindhunting_machine_puzzle" })
+		foreach (var done in new[] { "silhouette_punchcard", "assemble_bomb", "activate_passage", "set_chloroform_ventilator", "send_gab_message", "solve_mindhunting_machine_puzzle", "elevator_started" })
 			TAMCXML.SetAction(done);
 		Register("video_lift_explosion");
 		Register("video_wornoff_defeated");
@@ -279,8 +279,13 @@ public class ExplorationTests : GameTest {
 			GameObject.Find("rc_handle").AddComponent<SpriteMan>();
 			Sprite("handle_moved").AddComponent<SpriteMan>();
 			Box("log_note", 1.4f, -0.5f).AddComponent<HideLogObject>().itemTabletID = 23;
+			Box("lift_button", -0.4f, -0.5f).AddComponent<HotspotClick>().actionMessage = "ride elevator";
 		});
 		Assert.True(GameObject.Find("log_note").GetComponent<Renderer>().enabled);
+		// After the ride, the lift button only comments and leaves the menu usable.
+		Host.Click(GameObject.Find("lift_button"));
+		Assert.Equal("Elevator", GameObject.Find("comment_message_box/comment_text").GetComponent<tk2dTextMesh>().text);
+		Assert.True(GameObject.Find("menu_button").GetComponent<Collider>().enabled);
 		Host.Click(GameObject.Find("hotspot_stairs_switch"));
 		Assert.True(TAMCXML.CheckAction("activate_uv_lamps"));
 		Assert.True(GameObject.Find("tablet").GetComponent<TabletManager>().CheckTabletLog(23));
