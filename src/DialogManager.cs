@@ -45,7 +45,7 @@ public class DialogManager : MonoBehaviour {
 	}
 	
 	public void SetupDialog(string dialogObject, string dialogIdleAnimation) {
-		if (Application.loadedLevelName == "hatch_main") {
+		if (Application.loadedLevelName == "hatch_main" && !TAMCXML.CheckAction("chapter6_started")) {
 			dialogPause = 6;
 		}
 		// Started by name, so it can also be stopped by that name; dialogPause is in whole
