@@ -1,8 +1,9 @@
 /*
  * Runs the steering mini-game. Each wave flashes one row of sequence on the left and right arrows,
  * then checks the player's arrow clicks, which arrive as "wheel mouse down" events, against that
- * row. Clicking the opposite arrow pulls the car aside. ResetPosition then reports the result,
- * recentres the car and calls StartWave, which replays a row or finishes the scene after the last
+ * row. Clicking the opposite arrow pulls the car aside. ResetPosition then reports the result and
+ * recentres the car. After a pull it calls StartWave to replay the row; after a completed wave
+ * WheelMouseDown calls StartWave, which plays the next row or finishes the scene after the last
  * wave. sequenceNow, sequenceCounter and waveNumber carry progress between these callbacks.
  */
 using UnityEngine;
@@ -281,11 +282,14 @@ public class ActionWheelCar : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Makes the same game-state changes as the end of StartWave, and also re-enables the map and
-	/// tablet buttons that Start and StartAction disabled.
+	/// Stops the waves and StartAction still running, makes the same game-state changes as the end
+	/// of StartWave, and also re-enables the map and tablet buttons that Start and StartAction
+	/// disabled.
 	/// </summary>
 	public void SkipActionScene()
 	{
+		StopAllCoroutines();
+
 		GameObject.Find ("map_button").GetComponent<BoxCollider>().enabled = true;		
 		GameObject.Find ("tablet_button").GetComponent<BoxCollider>().enabled = true;		
 
@@ -357,6 +361,8 @@ public class ActionWheelCar : MonoBehaviour
 			Messenger<int>.Broadcast("car led red", waveNumber);
 
 			Messenger.Broadcast("driving action wrong sfx");
+
+			StartWave();
 		}
 
 		bumpLeft = false;
@@ -365,8 +371,6 @@ public class ActionWheelCar : MonoBehaviour
 		side = 0;
 
 		iTween.MoveTo(this.gameObject, iTween.Hash("x", 0, "time", 0.5f, "easetype", "linear"));
-
-		StartWave();
 	}
 
 	void Update()

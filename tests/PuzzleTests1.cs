@@ -92,6 +92,11 @@ public class PuzzleTests1 : GameTest {
 		Assert.Equal("blow_tire_drive_light_led", leds.carLed1.spriteName);
 		Steer("LRR");
 		Assert.Equal("blow_tire_drive_light_led_green", leds.carLed1.spriteName);
+		// The next row is shown once: one arrow sound a step.
+		int beeps = 0;
+		Messenger.AddListener("driving arrow sfx", () => beeps++);
+		Steer("");
+		Assert.Equal(4, beeps);
 		Steer("RRLR"); Steer("RLRRR"); Steer("LRLLRL");
 		Assert.True(Done("tireblow_action_sequence"));
 		Assert.Equal("current", TAMCXML.GetLocationState("gas_station_main"));
@@ -103,6 +108,21 @@ public class PuzzleTests1 : GameTest {
 		Save();
 		Steering();
 		Skip();
+		Assert.True(Done("tireblow_action_sequence"));
+		Leaves("gas_station_main", 1.5f);
+	}
+
+	[Fact]
+	public void SteeringSkippedWhileARowIsShownStopsIt() {
+		Save();
+		Steering();
+		var skip = GameObject.Find("skip_button");
+		while (!skip.GetComponent<Collider>().enabled && Time.time < 1000) Host.Step(0.5f);
+		Steer("LRR");
+		Host.Step(0.5f);
+		Host.Click(skip);
+		Host.Step(0.6f);
+		Assert.False(GameObject.Find("rotate_wheel_left").GetComponent<Renderer>().enabled);
 		Assert.True(Done("tireblow_action_sequence"));
 		Leaves("gas_station_main", 1.5f);
 	}
@@ -266,6 +286,26 @@ public class PuzzleTests1 : GameTest {
 		var node = Saved("universisty_inside_scrabble_puzzle");
 		Assert.Equal("true", node.Attribute("solved").Value);
 		Assert.Equal("1", node.Element("letter_9").Attribute("curx").Value);
+	}
+
+	// A system whose locale writes decimals with a comma and groups digits with a point.
+	[Fact]
+	public void LetterTilesAreRestoredOnACommaDecimalSystem() {
+		Save();
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		var comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ","; comma.NumberFormat.NumberGroupSeparator = ".";
+		System.Globalization.CultureInfo.CurrentCulture = comma;
+		try {
+			Next("university_inside_main_hall");
+			Enter("university_inside_scrabble_puzzle", () => {
+				Box("tile0", 5, 5, 1, null, typeof(MoveTile)).tag = "tile";
+				Boot.Add<tk2dSpriteAnimator>("slot_anim");
+				Result("item_book");
+				Boot.Add<PuzzleScribbleManager>("PuzzleScrabbleManager");
+			});
+			Assert.Equal(new Vector3(-1.5f, -1.5f, 1), GameObject.Find("tile0").transform.position);
+		} finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 	}
 
 	// The reward shown and given by "activate result item".

@@ -163,6 +163,8 @@ namespace UnityEngine {
 			return co;
 		}
 
+		internal static void StopCoroutines(MonoBehaviour owner) { foreach (var co in coroutines.Where(co => co.owner == owner)) co.done = true; }
+
 		static void Step(Coroutine co) {
 			co.frame = frameCount;
 			while (true) {

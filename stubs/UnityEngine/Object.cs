@@ -132,6 +132,7 @@ namespace UnityEngine {
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
 			return Host.Call(m, this, value == null ? null : new[] { value }) as Coroutine;
 		}
+		public void StopAllCoroutines() { Host.StopCoroutines(this); }
 		public void CancelInvoke() { }
 	}
 
