@@ -94,7 +94,8 @@ public class BirdManager : MonoBehaviour {
 
 	void OnTouchDown (Touch touch){
 		Messenger.Broadcast("hide tutorial");
-		if (state != ParrotState.Hit){
+		// A tap also reported as a mouse click has already flapped, or will, in Update.
+		if (state != ParrotState.Hit && !Input.GetMouseButtonDown(0)){
 			Flap ();
 		}
 	}

@@ -187,6 +187,25 @@ public class PuzzleTests2 : GameTest {
 		Assert.Equal("1", (string)saved.Element("tape2").Attribute("tempPosition"));
 	}
 
+	// A system whose locale writes decimals with a comma and groups digits with a point.
+	[Fact]
+	public void MindhuntingMachineRestoresAndSavesItsPiecesOnACommaDecimalSystem() {
+		Profile();
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		var comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ","; comma.NumberFormat.NumberGroupSeparator = ".";
+		System.Globalization.CultureInfo.CurrentCulture = comma;
+		try {
+			var m = MindMachine();
+			Assert.Equal(new Vector3(-0.3f, 0.3f, 0), m.lampFat1Pos.transform.position);
+			Host.Click(m.lampFat1Pos); Host.Click(m.lampFat2Pos);
+			Host.Step(1);
+			Skip();
+			Left("mansion_lab", 1.5f);
+			Assert.Equal("(-0.100, 0.300, 0.000)", (string)Puzzle("mansion_mindhunting_puzzle", Saved()).Element("fat1").Attribute("vector3"));
+		} finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+	}
+
 	[Fact]
 	public void MindhuntingMachineSkipSolvesItToo() {
 		Profile();
@@ -758,7 +777,7 @@ public class PuzzleTests2 : GameTest {
 			parrot = Box("parrot", -0.58f, 0, null, 0.05f);
 			parrot.AddComponent<Rigidbody>();
 			var bird = parrot.AddComponent<BirdManager>();
-			bird.parrot = parrot; bird.speed = 0.5f; bird.featherDie = Boot.Make("feather_die", assets);
+			bird.parrot = parrot; bird.speed = 1f; bird.featherDie = Boot.Make("feather_die", assets);
 			Box("arcade_screen", 0, 0, null, 3).transform.position = new Vector3(0, 0, 5);
 		});
 		return parrot;
@@ -779,7 +798,8 @@ public class PuzzleTests2 : GameTest {
 		Host.Click(GameObject.Find("arcade_screen"));
 		Assert.False(GameObject.Find("tutorial_dialog").GetComponent<Renderer>().enabled);
 		Assert.True(GameObject.Find("joystick_moved").GetComponent<Renderer>().enabled);
-		Assert.True(parrot.GetComponent<Rigidbody>().velocity.x > before + 0.5f);
+		// One flap of the bird's speed, though the click is also a touch, less the two frames' gravity.
+		Assert.Equal(before + 1f + 2 * Physics.gravity.x * Host.deltaTime, parrot.GetComponent<Rigidbody>().velocity.x, 4);
 		while (!Done("solve_arcade_puzzle") && Time.time < 80) Fly(parrot, 1f / 30);
 		Assert.Equal("10", GameObject.Find("pointsText").GetComponent<tk2dTextMesh>().text);
 		Assert.True(TAMCXML.SaveGameXML().Descendants("item").Single(e => e.Element("name").Value == "item_rc_toy").Element("available").Value == "true");
