@@ -11,6 +11,7 @@ using UnityEngine;
 using System.Collections;
 using System.Xml.Linq;
 using System.Linq;
+using System.Globalization;
 
 public class PuzzleMindhuntingMachineManager : MonoBehaviour {
 	
@@ -84,17 +85,27 @@ public class PuzzleMindhuntingMachineManager : MonoBehaviour {
 	/// <summary>
 	/// Parses text in the form Vector3.ToString produces, such as "(-0.190, -0.390, 0.000)". The
 	/// first and last characters (the parentheses) are cut, the rest is split on commas, and each
-	/// of the first three parts goes through float.Parse, which accepts the leading space. Input
-	/// without three comma-separated numbers throws.
+	/// of the first three parts goes through float.Parse, which accepts the leading space and reads
+	/// a point as the decimal separator whatever the system's locale. Input without three
+	/// comma-separated numbers throws.
 	/// </summary>
 	public Vector3 getVector3(string rString)
 	{
 		string[] temp 	= rString.Substring (1, rString.Length-2).Split (',');
-		float x 		= float.Parse(temp[0]);
-		float y 		= float.Parse(temp[1]);
-		float z 		= float.Parse(temp[2]);
+		float x 		= float.Parse(temp[0], CultureInfo.InvariantCulture);
+		float y 		= float.Parse(temp[1], CultureInfo.InvariantCulture);
+		float z 		= float.Parse(temp[2], CultureInfo.InvariantCulture);
 		
 		return new Vector3(x, y, z);
+	}
+
+	/// <summary>
+	/// Writes a position as getVector3 reads it, three decimals per axis with a point as the
+	/// decimal separator whatever the system's locale, such as "(-0.190, -0.390, 0.000)".
+	/// </summary>
+	string getVector3String(Vector3 v)
+	{
+		return string.Format(CultureInfo.InvariantCulture, "({0:F3}, {1:F3}, {2:F3})", v.x, v.y, v.z);
 	}
 
 	
@@ -168,8 +179,8 @@ public class PuzzleMindhuntingMachineManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Mirrors Start. Each piece's position is written with format F3, three decimals per axis in
-	/// the parenthesised form that getVector3 reads back, plus tempPosition for valves and tapes.
+	/// Mirrors Start. Each piece's position is written by getVector3String, three decimals per axis
+	/// in the parenthesised form that getVector3 reads back, plus tempPosition for valves and tapes.
 	/// SetAttributeValue adds an attribute when it is missing, so after one save the optional
 	/// attributes Start checks for are present. The whole document is then written to
 	/// TAMCXML.filepath.
@@ -179,36 +190,36 @@ public class PuzzleMindhuntingMachineManager : MonoBehaviour {
 		XDocument gameXML = TAMCXML.SaveGameXML();
 		XElement thisPuzzle = (from x in gameXML.Descendants("puzzles").Elements("puzzle") where x.Attribute("name").Value == "mansion_mindhunting_puzzle" select x).Single();
 
-		thisPuzzle.Element("fat1").SetAttributeValue("vector3", 	GameObject.Find("valve_fat_01").transform.position.ToString("F3"));
+		thisPuzzle.Element("fat1").SetAttributeValue("vector3", 	getVector3String(GameObject.Find("valve_fat_01").transform.position));
 		thisPuzzle.Element("fat1").SetAttributeValue("tempPosition",GameObject.Find("valve_fat_01").GetComponent<PuzzleMindhuntingLamp>().tempPosition.ToString());
-		thisPuzzle.Element("fat2").SetAttributeValue("vector3", 	GameObject.Find("valve_fat_02").transform.position.ToString("F3"));
+		thisPuzzle.Element("fat2").SetAttributeValue("vector3", 	getVector3String(GameObject.Find("valve_fat_02").transform.position));
 		thisPuzzle.Element("fat2").SetAttributeValue("tempPosition",GameObject.Find("valve_fat_02").GetComponent<PuzzleMindhuntingLamp>().tempPosition.ToString());
-		thisPuzzle.Element("fat3").SetAttributeValue("vector3", 	GameObject.Find("valve_fat_03").transform.position.ToString("F3"));
+		thisPuzzle.Element("fat3").SetAttributeValue("vector3", 	getVector3String(GameObject.Find("valve_fat_03").transform.position));
 		thisPuzzle.Element("fat3").SetAttributeValue("tempPosition",GameObject.Find("valve_fat_03").GetComponent<PuzzleMindhuntingLamp>().tempPosition.ToString());
-		thisPuzzle.Element("fat4").SetAttributeValue("vector3", 	GameObject.Find("valve_fat_04").transform.position.ToString("F3"));
+		thisPuzzle.Element("fat4").SetAttributeValue("vector3", 	getVector3String(GameObject.Find("valve_fat_04").transform.position));
 		thisPuzzle.Element("fat4").SetAttributeValue("tempPosition",GameObject.Find("valve_fat_04").GetComponent<PuzzleMindhuntingLamp>().tempPosition.ToString());
 		
-		thisPuzzle.Element("size1").SetAttributeValue("vector3", 	GameObject.Find("valve_size_01").transform.position.ToString("F3"));
+		thisPuzzle.Element("size1").SetAttributeValue("vector3", 	getVector3String(GameObject.Find("valve_size_01").transform.position));
 		thisPuzzle.Element("size1").SetAttributeValue("tempPosition",GameObject.Find("valve_size_01").GetComponent<PuzzleMindhuntingLamp>().tempPosition.ToString());
-		thisPuzzle.Element("size2").SetAttributeValue("vector3", 	GameObject.Find("valve_size_02").transform.position.ToString("F3"));
+		thisPuzzle.Element("size2").SetAttributeValue("vector3", 	getVector3String(GameObject.Find("valve_size_02").transform.position));
 		thisPuzzle.Element("size2").SetAttributeValue("tempPosition",GameObject.Find("valve_size_02").GetComponent<PuzzleMindhuntingLamp>().tempPosition.ToString());
-		thisPuzzle.Element("size3").SetAttributeValue("vector3", 	GameObject.Find("valve_size_03").transform.position.ToString("F3"));
+		thisPuzzle.Element("size3").SetAttributeValue("vector3", 	getVector3String(GameObject.Find("valve_size_03").transform.position));
 		thisPuzzle.Element("size3").SetAttributeValue("tempPosition",GameObject.Find("valve_size_03").GetComponent<PuzzleMindhuntingLamp>().tempPosition.ToString());
-		thisPuzzle.Element("size4").SetAttributeValue("vector3", 	GameObject.Find("valve_size_04").transform.position.ToString("F3"));
+		thisPuzzle.Element("size4").SetAttributeValue("vector3", 	getVector3String(GameObject.Find("valve_size_04").transform.position));
 		thisPuzzle.Element("size4").SetAttributeValue("tempPosition",GameObject.Find("valve_size_04").GetComponent<PuzzleMindhuntingLamp>().tempPosition.ToString());
-		thisPuzzle.Element("size5").SetAttributeValue("vector3", 	GameObject.Find("valve_size_05").transform.position.ToString("F3"));
+		thisPuzzle.Element("size5").SetAttributeValue("vector3", 	getVector3String(GameObject.Find("valve_size_05").transform.position));
 		thisPuzzle.Element("size5").SetAttributeValue("tempPosition",GameObject.Find("valve_size_05").GetComponent<PuzzleMindhuntingLamp>().tempPosition.ToString());
-		thisPuzzle.Element("size6").SetAttributeValue("vector3", 	GameObject.Find("valve_size_06").transform.position.ToString("F3"));
+		thisPuzzle.Element("size6").SetAttributeValue("vector3", 	getVector3String(GameObject.Find("valve_size_06").transform.position));
 		thisPuzzle.Element("size6").SetAttributeValue("tempPosition",GameObject.Find("valve_size_06").GetComponent<PuzzleMindhuntingLamp>().tempPosition.ToString());
 
-		thisPuzzle.Element("scp1").SetAttributeValue("vector3", 	GameObject.Find("screen_pointer1").transform.position.ToString("F3"));
-		thisPuzzle.Element("scp2").SetAttributeValue("vector3", 	GameObject.Find("screen_pointer2").transform.position.ToString("F3"));
-		thisPuzzle.Element("scp3").SetAttributeValue("vector3", 	GameObject.Find("screen_pointer3").transform.position.ToString("F3"));
-		thisPuzzle.Element("scp4").SetAttributeValue("vector3", 	GameObject.Find("screen_pointer4").transform.position.ToString("F3"));
+		thisPuzzle.Element("scp1").SetAttributeValue("vector3", 	getVector3String(GameObject.Find("screen_pointer1").transform.position));
+		thisPuzzle.Element("scp2").SetAttributeValue("vector3", 	getVector3String(GameObject.Find("screen_pointer2").transform.position));
+		thisPuzzle.Element("scp3").SetAttributeValue("vector3", 	getVector3String(GameObject.Find("screen_pointer3").transform.position));
+		thisPuzzle.Element("scp4").SetAttributeValue("vector3", 	getVector3String(GameObject.Find("screen_pointer4").transform.position));
 		
-		thisPuzzle.Element("tape1").SetAttributeValue("vector3", 	GameObject.Find("tape_01").transform.position.ToString("F3"));
+		thisPuzzle.Element("tape1").SetAttributeValue("vector3", 	getVector3String(GameObject.Find("tape_01").transform.position));
 		thisPuzzle.Element("tape1").SetAttributeValue("tempPosition",GameObject.Find("tape_01").GetComponent<PuzzleMindhuntingLamp>().tempPosition.ToString());
-		thisPuzzle.Element("tape2").SetAttributeValue("vector3", 	GameObject.Find("tape_02_part").transform.position.ToString("F3"));
+		thisPuzzle.Element("tape2").SetAttributeValue("vector3", 	getVector3String(GameObject.Find("tape_02_part").transform.position));
 		thisPuzzle.Element("tape2").SetAttributeValue("tempPosition",GameObject.Find("tape_02_part").GetComponent<PuzzleMindhuntingLamp>().tempPosition.ToString());
 		
 		

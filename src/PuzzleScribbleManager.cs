@@ -12,6 +12,7 @@ using System;
 using System.Collections;
 using System.Linq;
 using System.Xml.Linq;
+using System.Globalization;
 
 
 public class PuzzleScribbleManager : MonoBehaviour {
@@ -50,18 +51,26 @@ public class PuzzleScribbleManager : MonoBehaviour {
 	/// <summary>
 	/// Parses text shaped like Vector3.ToString output by dropping the first and last characters
 	/// and splitting on commas. For "(1.5, -2.0, 0.0)" the inner text splits into "1.5", " -2.0"
-	/// and " 0.0", which float.Parse reads as 1.5, -2 and 0. A string with fewer than three parts
-	/// throws.
+	/// and " 0.0", which float.Parse reads as 1.5, -2 and 0, with a point as the decimal separator
+	/// whatever the system's locale. A string with fewer than three parts throws.
 	/// </summary>
 	public Vector3 getVector3(string rString)
     {
         string[] temp = rString.Substring(1, rString.Length - 2).Split(',');
-        float x = float.Parse(temp[0]);
-        float y = float.Parse(temp[1]);
-        float z = float.Parse(temp[2]);
+        float x = float.Parse(temp[0], CultureInfo.InvariantCulture);
+        float y = float.Parse(temp[1], CultureInfo.InvariantCulture);
+        float z = float.Parse(temp[2], CultureInfo.InvariantCulture);
         Vector3 rValue = new Vector3(x, y, z);
         return rValue;
     }
+	/// <summary>
+	/// Writes a position as getVector3 reads it, three decimals per axis with a point as the
+	/// decimal separator whatever the system's locale, such as "(1.500, -2.000, 0.000)".
+	/// </summary>
+	string getVector3String(Vector3 v)
+	{
+		return string.Format(CultureInfo.InvariantCulture, "({0:F3}, {1:F3}, {2:F3})", v.x, v.y, v.z);
+	}
 	private void LoadPuzzleElements(){
 		XDocument xDoc = TAMCXML.SaveGameXML();
 		
@@ -209,7 +218,7 @@ public class PuzzleScribbleManager : MonoBehaviour {
             // Each blank tile is saved as blank_tile, the name LoadPuzzleElements reads blank
             // tiles by.
             XElement tilePos = new XElement ("blank_tile", 
-				                                  new XAttribute ("vector3", tileObj.transform.position.ToString()), 
+				                                  new XAttribute ("vector3", getVector3String(tileObj.transform.position)), 
 				                                  new XAttribute ("curx", tileObj.GetComponent<MoveTile>().currentX.ToString()),
 				                                  new XAttribute ("cury", tileObj.GetComponent<MoveTile>().currentY.ToString()),
 				                                  new XAttribute ("finx", tileObj.GetComponent<MoveTile>().finalX.ToString()),
@@ -220,7 +229,7 @@ public class PuzzleScribbleManager : MonoBehaviour {
 
 		foreach(GameObject letterObj in letterTiles){
             XElement letterPos = new XElement (letterObj.GetComponentInChildren<tk2dSprite>().name, 
-				                                  new XAttribute ("vector3", letterObj.transform.position.ToString()), 
+				                                  new XAttribute ("vector3", getVector3String(letterObj.transform.position)), 
 				                                  new XAttribute ("curx", letterObj.GetComponent<MoveTile>().currentX.ToString()),
 				                                  new XAttribute ("cury", letterObj.GetComponent<MoveTile>().currentY.ToString()),
 				                                  new XAttribute ("finx", letterObj.GetComponent<MoveTile>().finalX.ToString()),
