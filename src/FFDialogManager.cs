@@ -42,7 +42,8 @@ public class FFDialogManager : MonoBehaviour {
 
 		// The tiers overlap, so each one passed overwrites the sprite and the last one wins. At 45
 		// points the sprite becomes bronze, then silver, then gold, and the particle plays three
-		// times. Under 10 points nothing here shows the trophy.
+		// times. Under 10 points the trophy of an earlier run is hidden.
+		trophy.GetComponent<Renderer>().enabled = false;
 		if (bestScore >= 10) {
 			trophy.GetComponent<Renderer>().enabled = true;
 			trophy.SetSprite ("bronze_totem");
