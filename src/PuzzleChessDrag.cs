@@ -35,8 +35,8 @@ public class PuzzleChessDrag : MonoBehaviour
 		Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z);
 		Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint);
 		
-		// The piece's position follows the cursor directly at that depth.
-		transform.position = curPosition;
+		// The piece follows the cursor at that depth, keeping the offset it was grabbed at.
+		transform.position = curPosition + offset;
 	}
 
 	private void CheckPlace()

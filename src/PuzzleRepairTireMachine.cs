@@ -116,8 +116,8 @@ public class PuzzleRepairTireMachine: MonoBehaviour {
 	void OnTurnOnMachine(){
 		GameObject.Find("sprite_button_down").GetComponent<Renderer>().enabled = true;
 		Messenger.Broadcast("button tire repair sfx");
-		// On failure, if the machine is up, Wait1sec changes nothing, so the pressed-button sprite
-		// stays shown.
+		// On failure Wait1sec releases the pressed button a second later, and raises the machine if
+		// it is down.
 		if(TAMCXML.CheckAction("put_tire_onrepair") && TAMCXML.CheckAction("fill_air") && TAMCXML.CheckAction("put_glue") && TAMCXML.CheckAction("put_tire_patch") && placeIndex == 1 && isMachineDown){
 			TAMCXML.SetAction("tire_repair_puzzle");
 			GameObject.Find("hotspot_get_repaired_tire").GetComponent<Collider>().enabled = true;
@@ -134,9 +134,9 @@ public class PuzzleRepairTireMachine: MonoBehaviour {
 			iTween.MoveTo(nosacVertical, iTween.Hash("position", new Vector3(0.5f,0.5f,0), "time", 1, "easetype", iTween.EaseType.easeInOutQuad, "islocal", true));
 			isMachineDown = false;
 			GameObject.Find("sprite_handle_down").GetComponent<Renderer>().enabled = false;
-			GameObject.Find("sprite_button_down").GetComponent<Renderer>().enabled = false;
 			Messenger.Broadcast("handle tire repair sfx");
 		}
+		GameObject.Find("sprite_button_down").GetComponent<Renderer>().enabled = false;
 	}
 
 	void OnGetFixedTire(){

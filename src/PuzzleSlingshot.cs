@@ -54,9 +54,9 @@ public class PuzzleSlingshot : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The collider stays off for the whole 1.5-second shot, so clicks cannot stack. The hit window
-	/// is x between -0.25 and 0.15 and y between -0.25 and 0.25, both exclusive. At (0.1, 0.2) the
-	/// shot hits; at (0.2, 0) it misses.
+	/// The collider stays off for the whole 1.5-second shot, so clicks cannot stack, and stays off
+	/// once the puzzle is solved. The hit window is x between -0.25 and 0.15 and y between -0.25
+	/// and 0.25, both exclusive. At (0.1, 0.2) the shot hits; at (0.2, 0) it misses.
 	/// </summary>
 	IEnumerator ResetSlingshot(){
 		gameObject.GetComponent<Collider>().enabled = false;
@@ -73,7 +73,7 @@ public class PuzzleSlingshot : MonoBehaviour {
 			slingshotFired = true;
 		}
 		yield return new WaitForSeconds(.3f);
-		gameObject.GetComponent<Collider>().enabled = true;
+		gameObject.GetComponent<Collider>().enabled = !TAMCXML.CheckAction("slingshot_puzzle_solved");
 		gameObject.GetComponent<tk2dSpriteAnimator>().StopAndResetFrame();
 	}
 }

@@ -91,7 +91,7 @@ public class PuzzleTangramElement : MonoBehaviour {
 	void OnMouseDrag () {
 	 	Vector3 currentScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z);
 	   	Vector3 currentPosition = Camera.main.ScreenToWorldPoint(currentScreenPoint);
-	   	transform.position = currentPosition;
+	   	transform.position = currentPosition + offset;
 	}
 	
 	public void OnElementRotate(){
