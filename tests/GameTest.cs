@@ -55,6 +55,16 @@ public abstract class GameTest : IDisposable {
 		Host.Step(1.5f);
 	}
 
+	// Makes this system's locale write decimals with a comma and group digits with a point;
+	// returns the culture to restore.
+	protected static System.Globalization.CultureInfo CommaDecimals() {
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		var comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ","; comma.NumberFormat.NumberGroupSeparator = ".";
+		System.Globalization.CultureInfo.CurrentCulture = comma;
+		return culture;
+	}
+
 	// A cut-scene's player as its scene holds it, with its sound, collider and quad.
 	protected static RALLANEXVideoPlayer Cutscene() {
 		var video = Boot.Add<UnityEngine.Video.VideoPlayer>("video");

@@ -288,14 +288,10 @@ public class PuzzleTests1 : GameTest {
 		Assert.Equal("1", node.Element("letter_9").Attribute("curx").Value);
 	}
 
-	// A system whose locale writes decimals with a comma and groups digits with a point.
 	[Fact]
 	public void LetterTilesAreRestoredOnACommaDecimalSystem() {
 		Save();
-		var culture = System.Globalization.CultureInfo.CurrentCulture;
-		var comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
-		comma.NumberFormat.NumberDecimalSeparator = ","; comma.NumberFormat.NumberGroupSeparator = ".";
-		System.Globalization.CultureInfo.CurrentCulture = comma;
+		var culture = CommaDecimals();
 		try {
 			Next("university_inside_main_hall");
 			Enter("university_inside_scrabble_puzzle", () => {

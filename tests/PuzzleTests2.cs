@@ -187,14 +187,10 @@ public class PuzzleTests2 : GameTest {
 		Assert.Equal("1", (string)saved.Element("tape2").Attribute("tempPosition"));
 	}
 
-	// A system whose locale writes decimals with a comma and groups digits with a point.
 	[Fact]
 	public void MindhuntingMachineRestoresAndSavesItsPiecesOnACommaDecimalSystem() {
 		Profile();
-		var culture = System.Globalization.CultureInfo.CurrentCulture;
-		var comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
-		comma.NumberFormat.NumberDecimalSeparator = ","; comma.NumberFormat.NumberGroupSeparator = ".";
-		System.Globalization.CultureInfo.CurrentCulture = comma;
+		var culture = CommaDecimals();
 		try {
 			var m = MindMachine();
 			Assert.Equal(new Vector3(-0.3f, 0.3f, 0), m.lampFat1Pos.transform.position);
