@@ -38,37 +38,37 @@ public class FFDialogManager : MonoBehaviour {
 		scoreText.GetComponent<tk2dTextMesh>().text = GameObject.Find ("FFGameManager").GetComponent<FFGameManager>().points.ToString();
 		scoreText.GetComponent<tk2dTextMesh>().Commit();
 		// Holds the current run's points, which each trophy tier below checks in turn.
-		int bestScore = GameObject.Find ("FFGameManager").GetComponent<FFGameManager>().points;
+		int score = GameObject.Find ("FFGameManager").GetComponent<FFGameManager>().points;
 
 		// The tiers overlap, so each one passed overwrites the sprite and the last one wins. At 45
 		// points the sprite becomes bronze, then silver, then gold, and the particle plays three
 		// times. Under 10 points the trophy of an earlier run is hidden.
 		trophy.GetComponent<Renderer>().enabled = false;
-		if (bestScore >= 10) {
+		if (score >= 10) {
 			trophy.GetComponent<Renderer>().enabled = true;
 			trophy.SetSprite ("bronze_totem");
 			trophyParticle.Play();
 		} 
 			
-		if (bestScore >= 20) {
+		if (score >= 20) {
 			trophy.GetComponent<Renderer>().enabled = true;
 			trophy.SetSprite ("silver_totem");
 			trophyParticle.Play();
 		} 
 
-		if (bestScore >= 40) {
+		if (score >= 40) {
 			trophy.GetComponent<Renderer>().enabled = true;
 			trophy.SetSprite ("gold_totem");
 			trophyParticle.Play();
 		} 
 
-		if (bestScore >= 60) {
+		if (score >= 60) {
 			trophy.GetComponent<Renderer>().enabled = true;
 			trophy.SetSprite ("platinum_totem");
 			trophyParticle.Play();
 		} 
 
-		if (bestScore >= 100) {
+		if (score >= 100) {
 			trophy.GetComponent<Renderer>().enabled = true;
 			trophy.SetSprite ("carbone_totem");
 			trophyParticle.Play();
