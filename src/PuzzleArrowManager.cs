@@ -73,12 +73,12 @@ public class PuzzleArrowManager : MonoBehaviour
 		// load sprites
 		for(int i = 0; i < 9; i++)
 		{
-			GameObject var = GameObject.Find("puzzle_sprite_0"+(i+1).ToString());
+			GameObject pad = GameObject.Find("puzzle_sprite_0"+(i+1).ToString());
 			// Pad i+1 is named "puzzle_sprite_0" plus its number, and its sprite is the prefix
 			// plus face plus number; face 5 on pad 2 gives "..._pad_52". The pad's own face
 			// counter is also set so the pad and the manager start in step.
-			var.GetComponent<tk2dBaseSprite>().SetSprite (var.GetComponent<tk2dSprite>().Collection, rotationString + arrowFaceArray[i].ToString() + (i+1).ToString());
-			var.GetComponent<PuzzleArrowElementRotate>().arrow_face = arrowFaceArray[i];
+			pad.GetComponent<tk2dBaseSprite>().SetSprite (pad.GetComponent<tk2dSprite>().Collection, rotationString + arrowFaceArray[i].ToString() + (i+1).ToString());
+			pad.GetComponent<PuzzleArrowElementRotate>().arrow_face = arrowFaceArray[i];
 		}
 	}
 	
