@@ -175,9 +175,9 @@ public class PuzzleFridgeManager : MonoBehaviour
 			pin3 = 0;
 		
 		
-		GameObject cy1 = GameObject.Find("plocica01");
-		GameObject cy2 = GameObject.Find("plocica02");
-		GameObject cy3 = GameObject.Find("plocica03");
+		GameObject plate1 = GameObject.Find("plocica01");
+		GameObject plate2 = GameObject.Find("plocica02");
+		GameObject plate3 = GameObject.Find("plocica03");
 		
 		// The target x is a fixed base plus 0.2 per step; for example, pin1 at 2 gives 0.06 + 0.4
 		// = 0.46, and pin3 at 0 gives -0.25.
@@ -186,9 +186,9 @@ public class PuzzleFridgeManager : MonoBehaviour
 		float pos_x3 = -0.25f + (pin3*0.2f);
 		
 				
-		iTween.MoveTo(cy1, iTween.Hash("x", pos_x1, "time", 0.5f, "easetype", "linear"));
-		iTween.MoveTo(cy2, iTween.Hash("x", pos_x2, "time", 0.5f, "easetype", "linear"));	
-		iTween.MoveTo(cy3, iTween.Hash("x", pos_x3, "time", 0.5f, "easetype", "linear"));
+		iTween.MoveTo(plate1, iTween.Hash("x", pos_x1, "time", 0.5f, "easetype", "linear"));
+		iTween.MoveTo(plate2, iTween.Hash("x", pos_x2, "time", 0.5f, "easetype", "linear"));	
+		iTween.MoveTo(plate3, iTween.Hash("x", pos_x3, "time", 0.5f, "easetype", "linear"));
 					
 		Messenger.Broadcast("put book sfx");
 		
