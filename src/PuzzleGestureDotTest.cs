@@ -61,7 +61,7 @@ public class PuzzleGestureDotTest : MonoBehaviour {
 	void ResetColor () {
 		
 		// Returns the dot to translucent white (alpha 120 of 255) after a failed check.
-		gameObject.GetComponent<tk2dBaseSprite>().color = (Color)new Color32(255, 255, 255, 120);
+		gameObject.GetComponent<tk2dBaseSprite>().color = new Color32(255, 255, 255, 120);
 		
 	}
 	
