@@ -64,36 +64,36 @@ public class PuzzleCablesDrag : MonoBehaviour {
         // the name to cap1's PuzzleCablesSpark.objToparent.
         if (puzzles.Element("cap1").Value != "")
         {
-            GameObject head = GameObject.Find(puzzles.Element("cap1").Value);
-            head.transform.position = cap1Pos.transform.position;
-            head.transform.parent = cap1Pos.transform;
+            GameObject obj = GameObject.Find(puzzles.Element("cap1").Value);
+            obj.transform.position = cap1Pos.transform.position;
+            obj.transform.parent = cap1Pos.transform;
             GameObject.Find("cap1").GetComponent<Collider>().enabled = false;
             GameObject.Find("cap1").GetComponent<PuzzleCablesSpark>().objToparent = puzzles.Element("cap1").Value;
         }
 
         if (puzzles.Element("cap2").Value != "")
         {
-            GameObject head = GameObject.Find(puzzles.Element("cap2").Value);
-            head.transform.position = cap2Pos.transform.position;
-            head.transform.parent = cap2Pos.transform;
+            GameObject obj = GameObject.Find(puzzles.Element("cap2").Value);
+            obj.transform.position = cap2Pos.transform.position;
+            obj.transform.parent = cap2Pos.transform;
             GameObject.Find("cap2").GetComponent<Collider>().enabled = false;
             GameObject.Find("cap2").GetComponent<PuzzleCablesSpark>().objToparent = puzzles.Element("cap2").Value;
         }
 
         if (puzzles.Element("cap3").Value != "")
         {
-            GameObject head = GameObject.Find(puzzles.Element("cap3").Value);
-            head.transform.position = cap3Pos.transform.position;
-            head.transform.parent = cap3Pos.transform;
+            GameObject obj = GameObject.Find(puzzles.Element("cap3").Value);
+            obj.transform.position = cap3Pos.transform.position;
+            obj.transform.parent = cap3Pos.transform;
             GameObject.Find("cap3").GetComponent<Collider>().enabled = false;
             GameObject.Find("cap3").GetComponent<PuzzleCablesSpark>().objToparent = puzzles.Element("cap3").Value;
         }
 
         if (puzzles.Element("cap4").Value != "")
         {
-            GameObject head = GameObject.Find(puzzles.Element("cap4").Value);
-            head.transform.position = cap4Pos.transform.position;
-            head.transform.parent = cap4Pos.transform;
+            GameObject obj = GameObject.Find(puzzles.Element("cap4").Value);
+            obj.transform.position = cap4Pos.transform.position;
+            obj.transform.parent = cap4Pos.transform;
             GameObject.Find("cap4").GetComponent<Collider>().enabled = false;
             GameObject.Find("cap4").GetComponent<PuzzleCablesSpark>().objToparent = puzzles.Element("cap4").Value;
         }
@@ -101,36 +101,36 @@ public class PuzzleCablesDrag : MonoBehaviour {
         // The spark sockets are restored the same way as the caps.
         if (puzzles.Element("spark1").Value != "")
         {
-            GameObject head = GameObject.Find(puzzles.Element("spark1").Value);
-            head.transform.position = sparkPos1.transform.position;
-            head.transform.parent = sparkPos1.transform;
+            GameObject obj = GameObject.Find(puzzles.Element("spark1").Value);
+            obj.transform.position = sparkPos1.transform.position;
+            obj.transform.parent = sparkPos1.transform;
             GameObject.Find("spark1").GetComponent<Collider>().enabled = false;
             GameObject.Find("spark1").GetComponent<PuzzleCablesSpark>().objToparent = puzzles.Element("spark1").Value;
         }
 
         if (puzzles.Element("spark2").Value != "")
         {
-            GameObject head = GameObject.Find(puzzles.Element("spark2").Value);
-            head.transform.position = sparkPos2.transform.position;
-            head.transform.parent = sparkPos2.transform;
+            GameObject obj = GameObject.Find(puzzles.Element("spark2").Value);
+            obj.transform.position = sparkPos2.transform.position;
+            obj.transform.parent = sparkPos2.transform;
             GameObject.Find("spark2").GetComponent<Collider>().enabled = false;
             GameObject.Find("spark2").GetComponent<PuzzleCablesSpark>().objToparent = puzzles.Element("spark2").Value;
         }
 
         if (puzzles.Element("spark3").Value != "")
         {
-            GameObject head = GameObject.Find(puzzles.Element("spark3").Value);
-            head.transform.position = sparkPos3.transform.position;
-            head.transform.parent = sparkPos3.transform;
+            GameObject obj = GameObject.Find(puzzles.Element("spark3").Value);
+            obj.transform.position = sparkPos3.transform.position;
+            obj.transform.parent = sparkPos3.transform;
             GameObject.Find("spark3").GetComponent<Collider>().enabled = false;
             GameObject.Find("spark3").GetComponent<PuzzleCablesSpark>().objToparent = puzzles.Element("spark3").Value;
         }
 
         if (puzzles.Element("spark4").Value != "")
         {
-            GameObject head = GameObject.Find(puzzles.Element("spark4").Value);
-            head.transform.position = sparkPos4.transform.position;
-            head.transform.parent = sparkPos4.transform;
+            GameObject obj = GameObject.Find(puzzles.Element("spark4").Value);
+            obj.transform.position = sparkPos4.transform.position;
+            obj.transform.parent = sparkPos4.transform;
             GameObject.Find("spark4").GetComponent<Collider>().enabled = false;
             GameObject.Find("spark4").GetComponent<PuzzleCablesSpark>().objToparent = puzzles.Element("spark4").Value;
         }
