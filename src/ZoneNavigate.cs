@@ -88,9 +88,9 @@ public class ZoneNavigate : MonoBehaviour {
 				Destroy (GameObject.Find ("fade_black"));
 			}
 			
-			GameObject gObj = Instantiate (Resources.Load ("GUI/fade_out_black"), new Vector3 (0, 0, -5), Quaternion.identity) as GameObject;
-			gObj.name = "fade_out_black";
-			gObj.GetComponent<CrossFade> ().FadeOut ();
+			GameObject fadeBlack = Instantiate (Resources.Load ("GUI/fade_out_black"), new Vector3 (0, 0, -5), Quaternion.identity) as GameObject;
+			fadeBlack.name = "fade_out_black";
+			fadeBlack.GetComponent<CrossFade> ().FadeOut ();
 
 			// Started as a coroutine, so the save, wait and load run over later frames while this
 			// handler returns at once.
@@ -191,66 +191,66 @@ public class ZoneNavigate : MonoBehaviour {
 		}
 	}
 	
-	void OnShowHintChoice(string tempZoneName){
+	void OnShowHintChoice(string hintZoneName){
 		// Only one hint arrow exists at a time, and only the exit whose zoneName matches the
 		// broadcast makes one: a choice of NE, for example, loads Hint/path_nav_NE, tags it
 		// "path_nav" and moves it to this exit's x and y while keeping the prefab's own z.
 		if (GameObject.FindGameObjectWithTag ("path_nav") == null) {
-			if (hintNavigateChoice == HintNavigate.E && zoneName == tempZoneName) {
-				GameObject ggg = Instantiate (Resources.Load ("Hint/path_nav_E")) as GameObject;
-				ggg.gameObject.name = "path_nav_E";
-				ggg.gameObject.tag = "path_nav";
-				ggg.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, ggg.transform.position.z);
+			if (hintNavigateChoice == HintNavigate.E && zoneName == hintZoneName) {
+				GameObject pathNav = Instantiate (Resources.Load ("Hint/path_nav_E")) as GameObject;
+				pathNav.gameObject.name = "path_nav_E";
+				pathNav.gameObject.tag = "path_nav";
+				pathNav.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, pathNav.transform.position.z);
 			} 
-			if (hintNavigateChoice == HintNavigate.N && zoneName == tempZoneName) {
-				GameObject ggg = Instantiate (Resources.Load ("Hint/path_nav_N")) as GameObject;
-				ggg.gameObject.name = "path_nav_N";
-				ggg.gameObject.tag = "path_nav";
-				ggg.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, ggg.transform.position.z);
+			if (hintNavigateChoice == HintNavigate.N && zoneName == hintZoneName) {
+				GameObject pathNav = Instantiate (Resources.Load ("Hint/path_nav_N")) as GameObject;
+				pathNav.gameObject.name = "path_nav_N";
+				pathNav.gameObject.tag = "path_nav";
+				pathNav.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, pathNav.transform.position.z);
 			} 
-			if (hintNavigateChoice == HintNavigate.NE && zoneName == tempZoneName) {
-				GameObject ggg = Instantiate (Resources.Load ("Hint/path_nav_NE")) as GameObject;
-				ggg.gameObject.name = "path_nav_NE";
-				ggg.gameObject.tag = "path_nav";
-				ggg.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, ggg.transform.position.z);
+			if (hintNavigateChoice == HintNavigate.NE && zoneName == hintZoneName) {
+				GameObject pathNav = Instantiate (Resources.Load ("Hint/path_nav_NE")) as GameObject;
+				pathNav.gameObject.name = "path_nav_NE";
+				pathNav.gameObject.tag = "path_nav";
+				pathNav.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, pathNav.transform.position.z);
 			} 
-			if (hintNavigateChoice == HintNavigate.NW && zoneName == tempZoneName) {
-				GameObject ggg = Instantiate (Resources.Load ("Hint/path_nav_NW")) as GameObject;
-				ggg.gameObject.name = "path_nav_NW";
-				ggg.gameObject.tag = "path_nav";
-				ggg.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, ggg.transform.position.z);
+			if (hintNavigateChoice == HintNavigate.NW && zoneName == hintZoneName) {
+				GameObject pathNav = Instantiate (Resources.Load ("Hint/path_nav_NW")) as GameObject;
+				pathNav.gameObject.name = "path_nav_NW";
+				pathNav.gameObject.tag = "path_nav";
+				pathNav.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, pathNav.transform.position.z);
 			} 
-			if (hintNavigateChoice == HintNavigate.S && zoneName == tempZoneName) {
-				GameObject ggg = Instantiate (Resources.Load ("Hint/path_nav_S")) as GameObject;
-				ggg.gameObject.name = "path_nav_S";
-				ggg.gameObject.tag = "path_nav";
-				ggg.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, ggg.transform.position.z);
+			if (hintNavigateChoice == HintNavigate.S && zoneName == hintZoneName) {
+				GameObject pathNav = Instantiate (Resources.Load ("Hint/path_nav_S")) as GameObject;
+				pathNav.gameObject.name = "path_nav_S";
+				pathNav.gameObject.tag = "path_nav";
+				pathNav.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, pathNav.transform.position.z);
 
 			} 
-			if (hintNavigateChoice == HintNavigate.SW && zoneName == tempZoneName) {
-				GameObject ggg = Instantiate (Resources.Load ("Hint/path_nav_SW")) as GameObject;
-				ggg.gameObject.name = "path_nav_SW";
-				ggg.gameObject.tag = "path_nav";
-				ggg.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, ggg.transform.position.z);
+			if (hintNavigateChoice == HintNavigate.SW && zoneName == hintZoneName) {
+				GameObject pathNav = Instantiate (Resources.Load ("Hint/path_nav_SW")) as GameObject;
+				pathNav.gameObject.name = "path_nav_SW";
+				pathNav.gameObject.tag = "path_nav";
+				pathNav.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, pathNav.transform.position.z);
 			} 
-			if (hintNavigateChoice == HintNavigate.SE && zoneName == tempZoneName) {
-				GameObject ggg = Instantiate (Resources.Load ("Hint/path_nav_SE")) as GameObject;
-				ggg.gameObject.name = "path_nav_SE";
-				ggg.gameObject.tag = "path_nav";
-				ggg.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, ggg.transform.position.z);
+			if (hintNavigateChoice == HintNavigate.SE && zoneName == hintZoneName) {
+				GameObject pathNav = Instantiate (Resources.Load ("Hint/path_nav_SE")) as GameObject;
+				pathNav.gameObject.name = "path_nav_SE";
+				pathNav.gameObject.tag = "path_nav";
+				pathNav.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, pathNav.transform.position.z);
 			} 
-			if (hintNavigateChoice == HintNavigate.W && zoneName == tempZoneName) {
-				GameObject ggg = Instantiate (Resources.Load ("Hint/path_nav_W")) as GameObject;
-				ggg.gameObject.name = "path_nav_W";
-				ggg.gameObject.tag = "path_nav";
-				ggg.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, ggg.transform.position.z);
+			if (hintNavigateChoice == HintNavigate.W && zoneName == hintZoneName) {
+				GameObject pathNav = Instantiate (Resources.Load ("Hint/path_nav_W")) as GameObject;
+				pathNav.gameObject.name = "path_nav_W";
+				pathNav.gameObject.tag = "path_nav";
+				pathNav.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, pathNav.transform.position.z);
 
 			}  
-			if (hintNavigateChoice == HintNavigate.UP && zoneName == tempZoneName) {
-				GameObject ggg = Instantiate (Resources.Load ("Hint/path_nav_UP")) as GameObject;
-				ggg.gameObject.name = "path_nav_UP";
-				ggg.gameObject.tag = "path_nav";
-				ggg.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, ggg.transform.position.z);
+			if (hintNavigateChoice == HintNavigate.UP && zoneName == hintZoneName) {
+				GameObject pathNav = Instantiate (Resources.Load ("Hint/path_nav_UP")) as GameObject;
+				pathNav.gameObject.name = "path_nav_UP";
+				pathNav.gameObject.tag = "path_nav";
+				pathNav.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y, pathNav.transform.position.z);
 			}
 		}
 	}
@@ -260,9 +260,9 @@ public class ZoneNavigate : MonoBehaviour {
 		// collider is enabled, so exits still locked by OnZZoneNavigateCheck get none.
 		if (TAMCXML.CheckFootstepsScene (zoneName)) {
 			if (transform.gameObject.GetComponent<Collider>().enabled) {
-				GameObject ggg = Instantiate (Resources.Load ("Hint/footsteps")) as GameObject;
-				ggg.gameObject.name = "footsteps";
-				ggg.transform.position = new Vector3 (gameObject.transform.position.x, gameObject.transform.position.y, ggg.transform.position.z);
+				GameObject footsteps = Instantiate (Resources.Load ("Hint/footsteps")) as GameObject;
+				footsteps.gameObject.name = "footsteps";
+				footsteps.transform.position = new Vector3 (gameObject.transform.position.x, gameObject.transform.position.y, footsteps.transform.position.z);
 			}
 		} else {
 			return;
