@@ -77,9 +77,9 @@ public class ZZoneCall : MonoBehaviour {
 			// and every "Hotspot" child has a non-empty action that TAMCXML.CheckAction accepts;
 			// "Hotspot" children without a Hotspot component are ignored.
 			if (isCheckedThisZone == false) {
-				GameObject temp = GameObject.Find (zzoneName);
+				GameObject zzone = GameObject.Find (zzoneName);
 				bool all = true;
-				foreach (Transform child in temp.transform) {
+				foreach (Transform child in zzone.transform) {
 
 					if (child.tag.ToString () == "Item") {
 						all = false;

@@ -11,9 +11,9 @@ using System.Collections;
 public class ZZoneShow : MonoBehaviour {
 
 	Vector3 startPos;
-	GameObject zzoneTemp;
+	GameObject zzonePanel;
 	GameObject zzoneBack;
-	GameObject zzcalla;
+	GameObject zzoneCaller;
 
 	public bool isZZoneVisible;
 	
@@ -191,51 +191,51 @@ public class ZZoneShow : MonoBehaviour {
 		Messenger.Broadcast ("zoom in");
 
 		// The panel is found by the broadcast name, not by this object, and the caller is kept in
-		// zzcalla for the close. It starts at scale zero at the caller's x and y with z -3, then
+		// zzoneCaller for the close. It starts at scale zero at the caller's x and y with z -3, then
 		// moves to (0, 0, -2) and scales to one over 0.5 seconds, so it appears to grow out of the
 		// hotspot.
-		zzoneTemp = GameObject.Find (zoneName);
-		zzcalla = zonePos;
-		zzoneTemp.transform.localScale = new Vector3 (0, 0, 0);
-		zzoneTemp.transform.position = new Vector3 (zonePos.transform.position.x, zonePos.transform.position.y, -3); 
+		zzonePanel = GameObject.Find (zoneName);
+		zzoneCaller = zonePos;
+		zzonePanel.transform.localScale = new Vector3 (0, 0, 0);
+		zzonePanel.transform.position = new Vector3 (zonePos.transform.position.x, zonePos.transform.position.y, -3); 
 		
-		iTween.MoveTo (zzoneTemp, iTween.Hash("position", new Vector3 (0, 0, -2), "time", 0.5f, "easetype", iTween.EaseType.easeInQuad));
-		iTween.ScaleTo (zzoneTemp, iTween.Hash("scale", new Vector3 (1.0f, 1.0f, 1.0f), "time", 0.5f, "easetype", iTween.EaseType.easeInCubic));
+		iTween.MoveTo (zzonePanel, iTween.Hash("position", new Vector3 (0, 0, -2), "time", 0.5f, "easetype", iTween.EaseType.easeInQuad));
+		iTween.ScaleTo (zzonePanel, iTween.Hash("scale", new Vector3 (1.0f, 1.0f, 1.0f), "time", 0.5f, "easetype", iTween.EaseType.easeInCubic));
 
 	}
 
 	void OnZZoneBackShow(){
 
 		if (GameObject.Find ("zzone_back") == null) {
-			GameObject zback = Instantiate (Resources.Load ("zzone_back") as GameObject) as GameObject;
+			GameObject zback = Instantiate (Resources.Load ("zzone_back") as GameObject);
 			zback.gameObject.name = "zzone_back";
 		}
 	}
 
 	void OnZZoneClose(){
-		if (zzcalla == null) {
+		if (zzoneCaller == null) {
 			return;
 		}
 
 		// Clearing the flag lets the hotspot rescan the panel on its next hover, so a panel
 		// emptied while open disables its caller.
-		zzcalla.GetComponent<ZZoneCall> ().isCheckedThisZone = false; 
+		zzoneCaller.GetComponent<ZZoneCall> ().isCheckedThisZone = false; 
 
 		if (GameObject.Find ("zzone_back") != null) {
 			GameObject.Find ("zzone_back").GetComponent<ZZoneBack>().OnZZoneBackHide();
 		}
 		Messenger.Broadcast ("zoom out");
 				
-		iTween.ScaleTo (zzoneTemp, iTween.Hash("scale", new Vector3 (0f, 0f, 0f), "time", 0.5f, "easetype", iTween.EaseType.easeInCubic));
+		iTween.ScaleTo (zzonePanel, iTween.Hash("scale", new Vector3 (0f, 0f, 0f), "time", 0.5f, "easetype", iTween.EaseType.easeInCubic));
 		
 		// The shrink and the move both take 0.5 seconds; when the move ends, iTween calls
 		// MoveOffScreen on this object, which puts the zero-sized panel back at its Awake
 		// position.
-		iTween.MoveTo (zzoneTemp, iTween.Hash("position", zzcalla.transform.position, "time", 0.5f, "easetype", iTween.EaseType.easeInCubic, "oncomplete", "MoveOffScreen", "oncompletetarget", gameObject));
+		iTween.MoveTo (zzonePanel, iTween.Hash("position", zzoneCaller.transform.position, "time", 0.5f, "easetype", iTween.EaseType.easeInCubic, "oncomplete", "MoveOffScreen", "oncompletetarget", gameObject));
 
 	}
 
 	void MoveOffScreen(){
-		zzoneTemp.transform.position = startPos;
+		zzonePanel.transform.position = startPos;
 	}
 }
