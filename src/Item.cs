@@ -232,8 +232,7 @@ public class Item : MonoBehaviour
                                 dragInProgress = true;
 
                                 //sortiramo slot array
-                                string sName = ((this.gameObject.name).ToString());
-                                GameObject.Find("InventoryManager").GetComponent<InventoryManager>().SortSlot(sName,currentSlotNumber);
+                                GameObject.Find("InventoryManager").GetComponent<InventoryManager>().SortSlot(gameObject.name,currentSlotNumber);
                             } else {
                                 // The collider goes off before CheckHotspot so the raycast reports
                                 // what lies behind the item rather than the item itself;
@@ -377,8 +376,7 @@ public class Item : MonoBehaviour
 
         // The item is pulled to z -2.5 and the parent is placed exactly on it, so the item sits at
         // local zero and every move of the parent carries it along.
-        Vector3 testPos= new Vector3( transform.position.x, transform.position.y, -2.5f );
-        gameObject.transform.position = testPos;
+        gameObject.transform.position = new Vector3( transform.position.x, transform.position.y, -2.5f );
         arcParent.transform.position = gameObject.transform.position;
         gameObject.transform.parent = arcParent.transform;
     }

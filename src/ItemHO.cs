@@ -14,7 +14,7 @@ public class ItemHO : MonoBehaviour {
     public bool clickedItem;
 
     void Start () {
-        iconSprite = (gameObject.GetComponent<tk2dBaseSprite>().CurrentSprite.name).ToString() + "_full";
+        iconSprite = gameObject.GetComponent<tk2dBaseSprite>().CurrentSprite.name + "_full";
         clickedItem = false;
     }
 
