@@ -142,20 +142,20 @@ public class InventoryManager : MonoBehaviour {
 				if(slotContent[i+1] != null && slotContent[i+1] != "") {
 					// Items are found in the scene by the name stored in the slot, so each item
 					// name must be unique and present or this returns null.
-					GameObject nextSlot = GameObject.Find(slotContent[i+1]);
+					GameObject nextItem = GameObject.Find(slotContent[i+1]);
 					foreach (GameObject slot in slots) {
 						if (slot.GetComponent<Slot>().slotNumber == i) {
-							nextSlot.transform.parent = slot.transform;
-							nextSlot.transform.position = slot.transform.position;
-							nextSlot.GetComponent<Item>().itemInAir = true;
-							nextSlot.GetComponent<Item>().itemInSort = true;
+							nextItem.transform.parent = slot.transform;
+							nextItem.transform.position = slot.transform.position;
+							nextItem.GetComponent<Item>().itemInAir = true;
+							nextItem.GetComponent<Item>().itemInSort = true;
 							
 							slotContent[i] = slotContent[i+1];
 							slotContent[i+1] = "";
 							_newSlotFree = i;
 							
-							nextSlot.GetComponent<Item>().itemInAir = false;
-							nextSlot.GetComponent<Item>().itemInSort = false;
+							nextItem.GetComponent<Item>().itemInAir = false;
+							nextItem.GetComponent<Item>().itemInSort = false;
 							break;
 						}
 					}
@@ -186,16 +186,16 @@ public class InventoryManager : MonoBehaviour {
 	/// the action, destroys the item, runs the hotspot, saves and announces the action; a mismatch
 	/// shows the not_working comment.
 	/// </summary>
-	public bool CheckPair(string Item, string Hotspot) 
+	public bool CheckPair(string itemName, string hotspotName) 
 	{
 		XElement action = (from x in TAMCXML.SaveGameXML().Descendants("actions").Elements("action")
-		                   where x.Element("pair_item").Value == Item
+		                   where x.Element("pair_item").Value == itemName
 		                   select x).Single();
 		
-		if(action.Element("pair_hotspot").Value == Hotspot)  {
+		if(action.Element("pair_hotspot").Value == hotspotName)  {
 			action.Element("unlocked").SetValue(true);
-			GameObject.Find(Item).GetComponent<Item>().ItemDestroy();
-			GameObject.Find(Hotspot).GetComponent<Hotspot>().OnDoAction();
+			GameObject.Find(itemName).GetComponent<Item>().ItemDestroy();
+			GameObject.Find(hotspotName).GetComponent<Hotspot>().OnDoAction();
 			Messenger.Broadcast("save game");
 			Messenger<string>.Broadcast("action changed", action.Element("name").Value);
 			return true;
