@@ -20,7 +20,7 @@ public class RotateItem : MonoBehaviour {
 	/// </summary>
 	public static bool isTweenDone;
 
-	private SilhouetteManager SiMa;
+	private SilhouetteManager silhouetteManager;
 
 	void OnMouseDown() {
 		// The tutorial object in this scene is removed before the CheckAction test, so even a
@@ -32,10 +32,10 @@ public class RotateItem : MonoBehaviour {
 		// click does nothing and the counter stays the same.
 		if (TAMCXML.CheckAction(transform.parent.name) == false) {
 
-			SiMa = GameObject.Find("SilhouetteManager").GetComponent<SilhouetteManager>();
+			silhouetteManager = GameObject.Find("SilhouetteManager").GetComponent<SilhouetteManager>();
 
 			// Counts accepted clicks only, one per press, before any animation starts.
-			SiMa.clickCounter++;
+			silhouetteManager.clickCounter++;
 
 			// Stays off during the turn and is switched back on in TweenDone.
 			GameObject.Find("siluet_detector").GetComponent<BoxCollider>().enabled = false;

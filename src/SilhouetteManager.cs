@@ -42,10 +42,10 @@ public class SilhouetteManager : MonoBehaviour {
 			
 			GameObject skipButtonDialTimerCharge = GameObject.Find("silhouette_skip_clip_charge");
 			// The offset falls from 20 × 0.0175 = 0.35 to 0 as the countdown runs out.
-			float pokXPos = (silhouetteStart-Time.time) * 0.0175f;
+			float chargeOffset = (silhouetteStart-Time.time) * 0.0175f;
             if (skipButtonDialTimerCharge != null)
             {
-                skipButtonDialTimerCharge.transform.localPosition = new Vector3(0, -1 * pokXPos, -0.0125f);
+                skipButtonDialTimerCharge.transform.localPosition = new Vector3(0, -1 * chargeOffset, -0.0125f);
             }
 			
 		}
