@@ -32,7 +32,7 @@ public class PopcornManager : MonoBehaviour
 		
 		int popcornCount = TAMCXML.GetPopcornNumber();
 		
-		GameObject.Find ("popcorn_text").GetComponent<tk2dTextMesh>().text = "Popcorns found: " + TAMCXML.GetPopcornNumber().ToString()+ "/50";
+		GameObject.Find ("popcorn_text").GetComponent<tk2dTextMesh>().text = "Popcorns found: " + popcornCount.ToString()+ "/50";
 		
 		iTween.MoveTo(popcornBox, iTween.Hash("name", "objectivesRight", "x", -1.5, "time", 0.5f, "easeType", "easeOutQuad"));
 		iTween.MoveTo(popcornBox, iTween.Hash("name", "objectivesRight", "x", -2.2, "time", 0.5f, "delay", 3, "easeType", "easeOutQuad"));

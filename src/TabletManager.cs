@@ -325,10 +325,10 @@ public class TabletManager : MonoBehaviour
 				// Slides the tablet to y 0 over half a second and places a backdrop at z -4.5,
 				// renamed so that OnHideTablet can find and hide it.
 				iTween.MoveTo(this.gameObject, iTween.Hash("name", "tabletUp", "y", 0, "time", 0.5f, "easeType", "easeOutQuad"));
-				GameObject zOneBack = Instantiate(Resources.Load("zzone_back")) as GameObject;
-				zOneBack.gameObject.name = "zzone_back_tablet";
-				zOneBack.layer = LayerMask.NameToLayer("GUI");
-				zOneBack.transform.position = new Vector3 (0, 0, -4.5f);
+				GameObject zzoneBack = Instantiate(Resources.Load("zzone_back")) as GameObject;
+				zzoneBack.gameObject.name = "zzone_back_tablet";
+				zzoneBack.layer = LayerMask.NameToLayer("GUI");
+				zzoneBack.transform.position = new Vector3 (0, 0, -4.5f);
 		}
 
 		void OnHideTablet()

@@ -9,7 +9,7 @@ public class tk2dTweenAlphaText : MonoBehaviour
 {
 	
 	public Color color = Color.white;
-	private tk2dTextMesh sprite;
+	private tk2dTextMesh textMesh;
 	
 	public float fromValue;
 	public float toValue;
@@ -19,8 +19,8 @@ public class tk2dTweenAlphaText : MonoBehaviour
 		
 	void Start()
 	{
-		sprite = GetComponent<tk2dTextMesh>();
-		sprite.color = color;
+		textMesh = GetComponent<tk2dTextMesh>();
+		textMesh.color = color;
 		
 		if(startLoop)
 		{
@@ -30,8 +30,8 @@ public class tk2dTweenAlphaText : MonoBehaviour
 	
 	void Update()
 	{
-		sprite = GetComponent<tk2dTextMesh>();
-		sprite.color = color;
+		textMesh = GetComponent<tk2dTextMesh>();
+		textMesh.color = color;
 	}
 	
 	public void TweenAlphaStart()
@@ -43,7 +43,7 @@ public class tk2dTweenAlphaText : MonoBehaviour
 	{
 		toValue = newValue;
 		color.a = toValue;
-		sprite.color = color;
+		textMesh.color = color;
 		
 	}
 }
