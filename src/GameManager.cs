@@ -71,7 +71,7 @@ public class GameManager : MonoBehaviour {
    {
     // The clone is renamed so the GameObject.Find("pause_screen") checks here find it; without the
     // rename they would miss the "(Clone)" name and stack duplicates.
-    GameObject pauseCanvas = (GameObject)Instantiate(Resources.Load("pause_screen")) as GameObject;
+    GameObject pauseCanvas = (GameObject)Instantiate(Resources.Load("pause_screen"));
     pauseCanvas.name = "pause_screen";
     CustomPointer.customCursorOn = false;
    }
@@ -115,53 +115,53 @@ public class GameManager : MonoBehaviour {
  /// </summary>
  public void Achievements(string achName, int achValu)
  {
-  int k = 0;
+  int shoCount = 0;
 
-  // k counts the six sho scenes whose ach_ key returns "|||" from SetGetAchSHP and whose matching
+  // shoCount counts the six sho scenes whose ach_ key returns "|||" from SetGetAchSHP and whose matching
   // action is recorded.
-  if (TAMCXML.SetGetAchSHP("ach_drivein_airstream_boxes_sho", "", "") == "|||" && TAMCXML.CheckAction("drivein_airstream_boxes_sho")) k++;
-  if (TAMCXML.SetGetAchSHP("ach_gas_station_shed_sho", "", "") == "|||" && TAMCXML.CheckAction("gas_station_shed_sho")) k++;
-  if (TAMCXML.SetGetAchSHP("ach_university_inside_deans_shelf_sho", "", "") == "|||" && TAMCXML.CheckAction("university_inside_deans_shelf_sho")) k++;
-  if (TAMCXML.SetGetAchSHP("ach_pathway_gate_sho", "", "") == "|||" && TAMCXML.CheckAction("pathway_gate_sho")) k++;
-  if (TAMCXML.SetGetAchSHP("ach_swamp_cabin_rockingchair_sho", "", "") == "|||" && TAMCXML.CheckAction("swamp_cabin_rockingchair_sho")) k++;
-  if (TAMCXML.SetGetAchSHP("ach_hatch_fridge_sho", "", "") == "|||" && TAMCXML.CheckAction("hatch_fridge_sho")) k++;
+  if (TAMCXML.SetGetAchSHP("ach_drivein_airstream_boxes_sho", "", "") == "|||" && TAMCXML.CheckAction("drivein_airstream_boxes_sho")) shoCount++;
+  if (TAMCXML.SetGetAchSHP("ach_gas_station_shed_sho", "", "") == "|||" && TAMCXML.CheckAction("gas_station_shed_sho")) shoCount++;
+  if (TAMCXML.SetGetAchSHP("ach_university_inside_deans_shelf_sho", "", "") == "|||" && TAMCXML.CheckAction("university_inside_deans_shelf_sho")) shoCount++;
+  if (TAMCXML.SetGetAchSHP("ach_pathway_gate_sho", "", "") == "|||" && TAMCXML.CheckAction("pathway_gate_sho")) shoCount++;
+  if (TAMCXML.SetGetAchSHP("ach_swamp_cabin_rockingchair_sho", "", "") == "|||" && TAMCXML.CheckAction("swamp_cabin_rockingchair_sho")) shoCount++;
+  if (TAMCXML.SetGetAchSHP("ach_hatch_fridge_sho", "", "") == "|||" && TAMCXML.CheckAction("hatch_fridge_sho")) shoCount++;
 
-  int k2 = 0;
+  int hoCount = 0;
 
-  // k2 counts the three ho scenes by the same "|||" test, paired with the pickup action of each
+  // hoCount counts the three ho scenes by the same "|||" test, paired with the pickup action of each
   // scene's item.
-  if (TAMCXML.SetGetAchSHP("ach_drivein_trashcan_ho", "", "") == "|||" && TAMCXML.CheckAction("bottle_picked")) k2++;
-  if (TAMCXML.SetGetAchSHP("ach_houses_kitchen_sink_ho", "", "") == "|||" && TAMCXML.CheckAction("record1_picked")) k2++;
-  if (TAMCXML.SetGetAchSHP("ach_mansion_casket_ho", "", "") == "|||" && TAMCXML.CheckAction("wine_bottle_picked")) k2++;
+  if (TAMCXML.SetGetAchSHP("ach_drivein_trashcan_ho", "", "") == "|||" && TAMCXML.CheckAction("bottle_picked")) hoCount++;
+  if (TAMCXML.SetGetAchSHP("ach_houses_kitchen_sink_ho", "", "") == "|||" && TAMCXML.CheckAction("record1_picked")) hoCount++;
+  if (TAMCXML.SetGetAchSHP("ach_mansion_casket_ho", "", "") == "|||" && TAMCXML.CheckAction("wine_bottle_picked")) hoCount++;
 
-  int k3 = 0;
+  int puzzleCount = 0;
 
-  // k3 counts twenty puzzles; an entry counts only when both the ach_ key check and the solve
+  // puzzleCount counts twenty puzzles; an entry counts only when both the ach_ key check and the solve
   // action are true.
-  if (TAMCXML.SetGetAchSHP("ach_drivein_airstream_laptop_puzzle", "", "") == "|||" && TAMCXML.CheckAction("computer_fix_puzzle")) k3++;
-  if (TAMCXML.SetGetAchSHP("ach_drivein_puzzle_cables", "", "") == "|||" && TAMCXML.CheckAction("cables_puzzle")) k3++;
-  if (TAMCXML.SetGetAchSHP("ach_drivein_phonebooth_puzzle", "", "") == "|||" && TAMCXML.CheckAction("phonebooth_puzzle")) k3++;
-  if (TAMCXML.SetGetAchSHP("ach_drivein_space_puzzle", "", "") == "|||" && TAMCXML.CheckAction("solve_space_puzzle")) k3++;
-  if (TAMCXML.SetGetAchSHP("ach_gas_station_inside_hotplate_puzzle", "", "") == "|||" && TAMCXML.CheckAction("use_scoop")) k3++;
-  if (TAMCXML.SetGetAchSHP("ach_gas_station_repair_machine_puzzle", "", "") == "|||" && TAMCXML.CheckAction("tire_repair_puzzle")) k3++;
-  if (TAMCXML.SetGetAchSHP("ach_gas_station_bridge_pecaljka_puzzle", "", "") == "|||" && TAMCXML.CheckAction("pecaljka_puzzle")) k3++;
-  if (TAMCXML.SetGetAchSHP("ach_university_inside_scrabble_puzzle", "", "") == "|||" && TAMCXML.CheckAction("scrabble_puzzle")) k3++;
-  if (TAMCXML.SetGetAchSHP("ach_university_inside_deans_office_door_puzzle", "", "") == "|||" && TAMCXML.CheckAction("deans_puzzle")) k3++;
-  if (TAMCXML.SetGetAchSHP("ach_university_inside_deans_office_globe_puzzle", "", "") == "|||" && TAMCXML.CheckAction("globe_puzzle_solved")) k3++;
-  if (TAMCXML.SetGetAchSHP("ach_university_inside_reading_room_computer_puzzle", "", "") == "|||" && TAMCXML.CheckAction("find_article_puzzle")) k3++;
-  if (TAMCXML.SetGetAchSHP("ach_university_inside_university_arts_room_puzzle", "", "") == "|||" && TAMCXML.CheckAction("theremin_solved_puzzle")) k3++;
-  if (TAMCXML.SetGetAchSHP("ach_houses_living_room_tv_puzzle", "", "") == "|||" && TAMCXML.CheckAction("tv_puzzle")) k3++;
-  if (TAMCXML.SetGetAchSHP("ach_houses_basement_jukebox_puzzle", "", "") == "|||" && TAMCXML.CheckAction("jukebox_puzzle")) k3++;
-  if (TAMCXML.SetGetAchSHP("ach_swamp_cabin_fish_puzzle", "", "") == "|||" && TAMCXML.CheckAction("solve_fish_puzzle")) k3++;
-  if (TAMCXML.SetGetAchSHP("ach_swamp_go_puzzle", "", "") == "|||" && TAMCXML.CheckAction("go_puzzle_solved")) k3++;
-  if (TAMCXML.SetGetAchSHP("ach_swamp_slingshot_puzzle", "", "") == "|||" && TAMCXML.CheckAction("slingshot_puzzle_solved")) k3++;
-  if (TAMCXML.SetGetAchSHP("ach_hatch_door_puzzle", "", "") == "|||" && TAMCXML.CheckAction("solve_hatch_door_puzzle")) k3++;
-  if (TAMCXML.SetGetAchSHP("ach_hatch_arcade_puzzle", "", "") == "|||" && TAMCXML.CheckAction("solve_arcade_puzzle")) k3++;
-  if (TAMCXML.SetGetAchSHP("ach_mansion_mindhunting_puzzle", "", "") == "|||" && TAMCXML.CheckAction("solve_mindhunting_machine_puzzle")) k3++;
+  if (TAMCXML.SetGetAchSHP("ach_drivein_airstream_laptop_puzzle", "", "") == "|||" && TAMCXML.CheckAction("computer_fix_puzzle")) puzzleCount++;
+  if (TAMCXML.SetGetAchSHP("ach_drivein_puzzle_cables", "", "") == "|||" && TAMCXML.CheckAction("cables_puzzle")) puzzleCount++;
+  if (TAMCXML.SetGetAchSHP("ach_drivein_phonebooth_puzzle", "", "") == "|||" && TAMCXML.CheckAction("phonebooth_puzzle")) puzzleCount++;
+  if (TAMCXML.SetGetAchSHP("ach_drivein_space_puzzle", "", "") == "|||" && TAMCXML.CheckAction("solve_space_puzzle")) puzzleCount++;
+  if (TAMCXML.SetGetAchSHP("ach_gas_station_inside_hotplate_puzzle", "", "") == "|||" && TAMCXML.CheckAction("use_scoop")) puzzleCount++;
+  if (TAMCXML.SetGetAchSHP("ach_gas_station_repair_machine_puzzle", "", "") == "|||" && TAMCXML.CheckAction("tire_repair_puzzle")) puzzleCount++;
+  if (TAMCXML.SetGetAchSHP("ach_gas_station_bridge_pecaljka_puzzle", "", "") == "|||" && TAMCXML.CheckAction("pecaljka_puzzle")) puzzleCount++;
+  if (TAMCXML.SetGetAchSHP("ach_university_inside_scrabble_puzzle", "", "") == "|||" && TAMCXML.CheckAction("scrabble_puzzle")) puzzleCount++;
+  if (TAMCXML.SetGetAchSHP("ach_university_inside_deans_office_door_puzzle", "", "") == "|||" && TAMCXML.CheckAction("deans_puzzle")) puzzleCount++;
+  if (TAMCXML.SetGetAchSHP("ach_university_inside_deans_office_globe_puzzle", "", "") == "|||" && TAMCXML.CheckAction("globe_puzzle_solved")) puzzleCount++;
+  if (TAMCXML.SetGetAchSHP("ach_university_inside_reading_room_computer_puzzle", "", "") == "|||" && TAMCXML.CheckAction("find_article_puzzle")) puzzleCount++;
+  if (TAMCXML.SetGetAchSHP("ach_university_inside_university_arts_room_puzzle", "", "") == "|||" && TAMCXML.CheckAction("theremin_solved_puzzle")) puzzleCount++;
+  if (TAMCXML.SetGetAchSHP("ach_houses_living_room_tv_puzzle", "", "") == "|||" && TAMCXML.CheckAction("tv_puzzle")) puzzleCount++;
+  if (TAMCXML.SetGetAchSHP("ach_houses_basement_jukebox_puzzle", "", "") == "|||" && TAMCXML.CheckAction("jukebox_puzzle")) puzzleCount++;
+  if (TAMCXML.SetGetAchSHP("ach_swamp_cabin_fish_puzzle", "", "") == "|||" && TAMCXML.CheckAction("solve_fish_puzzle")) puzzleCount++;
+  if (TAMCXML.SetGetAchSHP("ach_swamp_go_puzzle", "", "") == "|||" && TAMCXML.CheckAction("go_puzzle_solved")) puzzleCount++;
+  if (TAMCXML.SetGetAchSHP("ach_swamp_slingshot_puzzle", "", "") == "|||" && TAMCXML.CheckAction("slingshot_puzzle_solved")) puzzleCount++;
+  if (TAMCXML.SetGetAchSHP("ach_hatch_door_puzzle", "", "") == "|||" && TAMCXML.CheckAction("solve_hatch_door_puzzle")) puzzleCount++;
+  if (TAMCXML.SetGetAchSHP("ach_hatch_arcade_puzzle", "", "") == "|||" && TAMCXML.CheckAction("solve_arcade_puzzle")) puzzleCount++;
+  if (TAMCXML.SetGetAchSHP("ach_mansion_mindhunting_puzzle", "", "") == "|||" && TAMCXML.CheckAction("solve_mindhunting_machine_puzzle")) puzzleCount++;
 
   // Edition checks only choose the platform report. Only the iOS edition string reports through
   // Social, and TAMCXML.SetAchievement runs for every edition.
-  if (k3 == 20)
+  if (puzzleCount == 20)
 	 {
 	 	 if (TAMCXML.gameEdition == "Steam Edition")
 	 	 {}
@@ -177,7 +177,7 @@ public class GameManager : MonoBehaviour {
    TAMCXML.SetAchievement("3");
   }
     
-  if (k3 == 10)
+  if (puzzleCount == 10)
   {
    
    if (TAMCXML.gameEdition == "Steam Edition")
@@ -194,7 +194,7 @@ public class GameManager : MonoBehaviour {
   }
 
 
-  if (k3 == 3)
+  if (puzzleCount == 3)
   {
    
    if (TAMCXML.gameEdition == "Steam Edition")
@@ -210,7 +210,7 @@ public class GameManager : MonoBehaviour {
    
   }
 
-  if (k2 == 3)
+  if (hoCount == 3)
   {
    if (TAMCXML.gameEdition == "Steam Edition")
    {}
@@ -224,7 +224,7 @@ public class GameManager : MonoBehaviour {
    TAMCXML.SetAchievement("5");
   }
 
-  if (k2 == 1)
+  if (hoCount == 1)
   {
    if (TAMCXML.gameEdition == "Steam Edition")
    {}
@@ -239,7 +239,7 @@ public class GameManager : MonoBehaviour {
     
   }
 
-		if (k == 6)
+		if (shoCount == 6)
 		{
    
    if (TAMCXML.gameEdition == "Steam Edition")
@@ -256,7 +256,7 @@ public class GameManager : MonoBehaviour {
 
 		}
 		
-		if (k == 3)
+		if (shoCount == 3)
 		{
    if (TAMCXML.gameEdition == "Steam Edition")
    {}
@@ -271,7 +271,7 @@ public class GameManager : MonoBehaviour {
     
 		}
 			
-		if (k == 1)
+		if (shoCount == 1)
 		{
    
    if (TAMCXML.gameEdition == "Steam Edition")
@@ -286,19 +286,19 @@ public class GameManager : MonoBehaviour {
     TAMCXML.SetAchievement("6");
 		}
    
-   int k4 = 0;
+   int fastShoCount = 0;
    
-   // k4 counts the same six sho scenes, this time requiring the value SetGetShoTimers returns for
+   // fastShoCount counts the same six sho scenes, this time requiring the value SetGetShoTimers returns for
    // the key to be below 60 along with the completed action. A scene returning 75 does not count
    // even when finished.
-   if (TAMCXML.SetGetShoTimers ("ach_drivein_airstream_boxes_sho", "0")<60 && TAMCXML.CheckAction ("drivein_airstream_boxes_sho")) k4++;
-   if (TAMCXML.SetGetShoTimers ("ach_gas_station_shed_sho", "0")<60 && TAMCXML.CheckAction ("gas_station_shed_sho")) k4++;
-   if (TAMCXML.SetGetShoTimers ("ach_university_inside_deans_shelf_sho", "0")<60 && TAMCXML.CheckAction ("university_inside_deans_shelf_sho")) k4++;
-   if (TAMCXML.SetGetShoTimers ("ach_pathway_gate_sho", "0")<60 && TAMCXML.CheckAction ("pathway_gate_sho")) k4++;
-   if (TAMCXML.SetGetShoTimers ("ach_swamp_cabin_rockingchair_sho", "0")<60 && TAMCXML.CheckAction ("swamp_cabin_rockingchair_sho")) k4++;
-   if (TAMCXML.SetGetShoTimers ("ach_hatch_fridge_sho", "0")<60 && TAMCXML.CheckAction ("hatch_fridge_sho")) k4++;
+   if (TAMCXML.SetGetShoTimers ("ach_drivein_airstream_boxes_sho", "0")<60 && TAMCXML.CheckAction ("drivein_airstream_boxes_sho")) fastShoCount++;
+   if (TAMCXML.SetGetShoTimers ("ach_gas_station_shed_sho", "0")<60 && TAMCXML.CheckAction ("gas_station_shed_sho")) fastShoCount++;
+   if (TAMCXML.SetGetShoTimers ("ach_university_inside_deans_shelf_sho", "0")<60 && TAMCXML.CheckAction ("university_inside_deans_shelf_sho")) fastShoCount++;
+   if (TAMCXML.SetGetShoTimers ("ach_pathway_gate_sho", "0")<60 && TAMCXML.CheckAction ("pathway_gate_sho")) fastShoCount++;
+   if (TAMCXML.SetGetShoTimers ("ach_swamp_cabin_rockingchair_sho", "0")<60 && TAMCXML.CheckAction ("swamp_cabin_rockingchair_sho")) fastShoCount++;
+   if (TAMCXML.SetGetShoTimers ("ach_hatch_fridge_sho", "0")<60 && TAMCXML.CheckAction ("hatch_fridge_sho")) fastShoCount++;
    
-   if (k4 == 6)
+   if (fastShoCount == 6)
    {
 		 if (TAMCXML.gameEdition == "Steam Edition")
 		 {}
@@ -314,7 +314,7 @@ public class GameManager : MonoBehaviour {
 
    }
    
-   if (k4 == 3)
+   if (fastShoCount == 3)
    {
     
     if (TAMCXML.gameEdition == "Steam Edition")
@@ -331,7 +331,7 @@ public class GameManager : MonoBehaviour {
 
    }
 
-   if (k4 == 1)
+   if (fastShoCount == 1)
    {
     
     if (TAMCXML.gameEdition == "Steam Edition")
@@ -373,7 +373,7 @@ public class GameManager : MonoBehaviour {
  /// Callback for every ReportProgress call here; it logs one fixed message whatever the success
  /// flag holds.
  /// </summary>
- public void AchievementUnlocked(bool obj)
+ public void AchievementUnlocked(bool success)
  {
   Debug.Log("Achievement uspeo");
  }
@@ -564,16 +564,16 @@ if (GameObject.Find ("InventoryManager").GetComponent<InventoryManager> ().slotC
     // The saved text must match a prefab under Resources/Items; for example "item_shank" loads
     // Items/item_shank.
     GameObject loadedItem = (GameObject)Instantiate(Resources.Load("Items/" + attributeValue[i].ToString()), transform.position, transform.rotation);
-    foreach (GameObject slotses in slots)
+    foreach (GameObject slot in slots)
     {
      // Every matching slot gets the same object reparented, so with unique slot numbers the item
      // ends in exactly one slot.
-     if (slotses.GetComponent<Slot>().slotNumber == i + 1)
+     if (slot.GetComponent<Slot>().slotNumber == i + 1)
      {
       loadedItem.GetComponent<BoxCollider>().size = new Vector3(0.35f, 0.35f, 0.1f);
       loadedItem.GetComponent<BoxCollider>().center = new Vector3(0, 0, 0);
-      loadedItem.transform.parent = slotses.transform;
-      loadedItem.transform.position = slotses.transform.position;
+      loadedItem.transform.parent = slot.transform;
+      loadedItem.transform.position = slot.transform.position;
       loadedItem.GetComponent<Item>().itemState = Item.State.Inventory;
       loadedItem.gameObject.name = attributeValue[i].ToString();
       loadedItem.gameObject.layer = 8;
@@ -599,7 +599,7 @@ if (GameObject.Find ("InventoryManager").GetComponent<InventoryManager> ().slotC
  /// </summary>
  void CreateAudioManager()
  {
-  GameObject audioManager = (GameObject)Instantiate (Resources.Load ("Audio")) as GameObject;
+  GameObject audioManager = (GameObject)Instantiate (Resources.Load ("Audio"));
   audioManager.name = "Audio";
  }
 
@@ -614,20 +614,20 @@ if (GameObject.Find ("InventoryManager").GetComponent<InventoryManager> ().slotC
 
 		foreach (GameObject hozone in hozones)
 		{
-			 string zzone_name = "";
-			 bool sih = false;
-			 zzone_name = hozone.GetComponent<HOCall>().hoZoneName;
+			 string hoZoneName = "";
+			 bool hoFinished = false;
+			 hoZoneName = hozone.GetComponent<HOCall>().hoZoneName;
 			
 			 // An empty zone name is treated as finished and disables the collider without asking
 			 // TAMCXML.CheckHO.
-			 if (zzone_name == "")
+			 if (hoZoneName == "")
 			 {
-				sih = true;
+				hoFinished = true;
 			 }else{
-				sih = TAMCXML.CheckHO(zzone_name);
+				hoFinished = TAMCXML.CheckHO(hoZoneName);
 			 }
 		
-			 if (sih)
+			 if (hoFinished)
 			 hozone.transform.GetComponent<Collider>().enabled = false;
 		}
 	}
@@ -644,7 +644,7 @@ if (GameObject.Find ("InventoryManager").GetComponent<InventoryManager> ().slotC
   {
    Achievements("w", 2);
    // Created before PopulateHud so the Slot-tagged objects it searches for exist.
-   GameObject hudRoot = (GameObject)Instantiate (Resources.Load ("HUD_root")) as GameObject;
+   GameObject hudRoot = (GameObject)Instantiate (Resources.Load ("HUD_root"));
    hudRoot.name = "HUD_root";
    current.PopulateHud();
    CheckZZandHoCall();
