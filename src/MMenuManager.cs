@@ -218,9 +218,7 @@ public class MMenuManager : MonoBehaviour
 	/// </summary>
 	public void LoadSavedGame ()
 	{
-		string check = TAMCXML.GetPrefs ("PlayerName");
-
-		if (check.Length > 0) {
+		if (TAMCXML.GetPrefs ("PlayerName").Length > 0) {
 			XDocument result = TAMCXML.SaveGameXML ();
 			// Takes the first location/position value as the scene to resume; FirstOrDefault gives
 			// null when the save has no location element.
@@ -261,9 +259,9 @@ public class MMenuManager : MonoBehaviour
 				if (!GameManager.firstTimePlay) {
 					// The fade object is placed at z -5, and LoadSaveGame waits three seconds
 					// while it plays before switching scenes.
-					GameObject g = Instantiate (Resources.Load ("GUI/fade_out_black"), new Vector3(0f,0f,-5f), Quaternion.identity) as GameObject;
-					g.name = "fade_out_black";
-					g.GetComponent<CrossFade>().FadeOut();
+					GameObject fadeOut = Instantiate (Resources.Load ("GUI/fade_out_black"), new Vector3(0f,0f,-5f), Quaternion.identity) as GameObject;
+					fadeOut.name = "fade_out_black";
+					fadeOut.GetComponent<CrossFade>().FadeOut();
 					StartCoroutine(LoadSaveGame(resultLocation));
 				}
 
@@ -754,8 +752,8 @@ public class MMenuManager : MonoBehaviour
 			// modify last player
 			string lastPlayerName = TAMCXML.GetPrefs("PlayerName");
 			for(int x=1; x<5; x++) {
-				string player = "Player"+Convert.ToUInt16(x).ToString()+"Name";
-				if(TAMCXML.GetPrefs(player) == playerNameInputText.text) {
+				string playerKey = "Player"+Convert.ToUInt16(x).ToString()+"Name";
+				if(TAMCXML.GetPrefs(playerKey) == playerNameInputText.text) {
 					if(!overwrite) {
 						playerOverwriteDialog.SetActive(true);
 						return;
@@ -765,7 +763,7 @@ public class MMenuManager : MonoBehaviour
 						// Clearing the matching slot lets the name fall into the first free slot
 						// below. For example, with A and B filled and B overwritten, slot 2 is
 						// cleared and B is placed in slot 2 again.
-						TAMCXML.SetPrefs(player, "");
+						TAMCXML.SetPrefs(playerKey, "");
 					}
 				}
 			}
