@@ -331,21 +331,18 @@ public class TAMCXML : MonoBehaviour
 
     public static string GetActionScene(string scnObject)
     {
-        string scene = saveGame.Descendants("actions").Elements("action")
+        return saveGame.Descendants("actions").Elements("action")
             .Single(x => x.Element("name").Value == scnObject)
             .Element("scene")
             .Value;
-
-        return scene;
     }
 
     public static string GetItemTooltip(string itemObject)
     {
-        string itooltip = saveGame.Descendants("items").Elements("item")
+        return saveGame.Descendants("items").Elements("item")
             .Single(x => x.Element("name").Value == itemObject)
             .Element("caption")
             .Value;
-        return itooltip;
     }
 
     public static string GetZoneNavigateTooltip(string zoneNavigateObject)
@@ -627,12 +624,12 @@ public class TAMCXML : MonoBehaviour
             (from q in saveGame.Descendants("objective")
              let id = q.Attribute("id")
              let started = q.Attribute("started")
-             select new { id = id, text = started }))
+             select new { id = id, started = started }))
         {
             // There is no break, so every objective carrying this id is marked started.
             if (f.id.Value == objectiveID.ToString())
             {
-                f.text.SetValue("true");
+                f.started.SetValue("true");
             }
         }
     }
@@ -643,11 +640,11 @@ public class TAMCXML : MonoBehaviour
             (from q in saveGame.Descendants("objective")
              let id = q.Attribute("id")
              let finished = q.Attribute("finished")
-             select new { id = id, text = finished }))
+             select new { id = id, finished = finished }))
         {
             if (f.id.Value == objectiveID.ToString())
             {
-                f.text.SetValue("true");
+                f.finished.SetValue("true");
             }
         }
     }
@@ -658,15 +655,15 @@ public class TAMCXML : MonoBehaviour
             (from q in saveGame.Descendants("objective")
              let id = q.Attribute("id")
              let started = q.Attribute("started")
-             select new { id = id, text = started }))
+             select new { id = id, started = started }))
         {
             if (f.id.Value == objectiveID.ToString())
             {
                 // Values other than "true" or "false" skip this match and the search continues; no
                 // match returns false.
-                if (f.text.Value == "false")
+                if (f.started.Value == "false")
                     return false;
-                if (f.text.Value == "true")
+                if (f.started.Value == "true")
                     return true;
             }
         }
@@ -679,13 +676,13 @@ public class TAMCXML : MonoBehaviour
             (from q in saveGame.Descendants("objective")
              let id = q.Attribute("id")
              let finished = q.Attribute("finished")
-             select new { id = id, text = finished }))
+             select new { id = id, finished = finished }))
         {
             if (f.id.Value == objectiveID.ToString())
             {
-                if (f.text.Value == "false")
+                if (f.finished.Value == "false")
                     return false;
-                if (f.text.Value == "true")
+                if (f.finished.Value == "true")
                     return true;
             }
         }
@@ -696,11 +693,10 @@ public class TAMCXML : MonoBehaviour
     {
         // Needs InitiateLocalizationFiles to have run; Single throws when the GUI name is missing
         // or appears twice.
-        string localL = localizationSheet.Descendants("GUIElements").Elements("GUIElement")
+        return localizationSheet.Descendants("GUIElements").Elements("GUIElement")
             .Single(x => x.Element("GUIname").Value == localObject)
             .Element("GUIcaption")
             .Value;
-        return localL;
     }
 
     public static int GetPopcornNumber()
@@ -734,8 +730,8 @@ public class TAMCXML : MonoBehaviour
     {
         // Reads the streaming-assets file again on every call and returns the text of the root's
         // link child.
-        XDocument D = FENBENEXUniIO.WSAXMLLoad(Application.streamingAssetsPath + "/survey_url.xml");
-        return D.Root.Element("link").Value;
+        XDocument surveyDoc = FENBENEXUniIO.WSAXMLLoad(Application.streamingAssetsPath + "/survey_url.xml");
+        return surveyDoc.Root.Element("link").Value;
     }
     //---SG DATA MODIFIING RETURNING FUNCTIONS
 
@@ -755,8 +751,7 @@ public class TAMCXML : MonoBehaviour
         {
             // A missing key is appended as a new child of the root, which keeps later GetPrefs
             // reads working.
-            XElement el = new XElement(key, value);
-            TAMCXML.playerPreference.Root.Add(el);
+            TAMCXML.playerPreference.Root.Add(new XElement(key, value));
         }
         else
             TAMCXML.playerPreference.Root.Element(key).Value = value;
