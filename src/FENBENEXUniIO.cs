@@ -43,13 +43,7 @@ public class FENBENEXUniIO : MonoBehaviour {
 
 	public static XDocument WSAXMLLoad(string filePath)
 	{
-
-		XDocument XMLGameSave = new XDocument();
-		
-		
-		XMLGameSave = XDocument.Load(filePath);
-		
-		return XMLGameSave;
+		return XDocument.Load(filePath);
 	}
 	
 	public static void WSAXMLSave(XDocument xDoc, string filePath)
@@ -79,13 +73,13 @@ public class FENBENEXUniIO : MonoBehaviour {
 		//Write file to appdata path
 		foreach (string filenameElement in _filenameArray)
 		{
-			WWW www1 = new WWW(fromPath + filenameElement);
+			WWW www = new WWW(fromPath + filenameElement);
 			
-			yield return www1;
+			yield return www;
 			
 			// A failed read writes nothing and does not report the copy as done.
-			if (!string.IsNullOrEmpty(www1.error)) yield break;
-			File.WriteAllBytes(toPath + _filedest, www1.bytes);
+			if (!string.IsNullOrEmpty(www.error)) yield break;
+			File.WriteAllBytes(toPath + _filedest, www.bytes);
 		
 		}
 		TAMCXML.fileCopied = true;
