@@ -22,12 +22,12 @@ public class CameraAspectRatio : MonoBehaviour {
 			return;
 		}
 		float scalewidth = 1 / windowaspect;
-		Rect rect2 = cam.rect;
-		rect2.width = scalewidth;
-		rect2.height = 1f;
-		rect2.x = (1f-scalewidth) / 2f;
-		rect2.y = 0;
-		cam.rect = rect2;
+		Rect pillarboxRect = cam.rect;
+		pillarboxRect.width = scalewidth;
+		pillarboxRect.height = 1f;
+		pillarboxRect.x = (1f-scalewidth) / 2f;
+		pillarboxRect.y = 0;
+		cam.rect = pillarboxRect;
 		return;
 	}
 
