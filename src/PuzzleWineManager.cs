@@ -35,40 +35,39 @@ public class PuzzleWineManager : MonoBehaviour
 	{
 		// Names are expected in the form 'wine_bottle<digit>_<letter>'; dropping the last two
 		// characters leaves, for example, 'wine_bottle5'.
-		string _tmp = bottleName.Substring (0, bottleName.Length - 2);
-		string _str = bottleName[bottleName.Length - 1].ToString();
-		bottleNow = _tmp;
-		StartCoroutine(ShowThird(_str));
+		bottleNow = bottleName.Substring (0, bottleName.Length - 2);
+		string spriteLetter = bottleName[bottleName.Length - 1].ToString();
+		StartCoroutine(ShowThird(spriteLetter));
 	}
 	
-	void BI (int inv)
+	void FlipBottle (int bottleNumber)
 	{
-		if (wineState[inv] == 2)
+		if (wineState[bottleNumber] == 2)
 		{
-			GameObject.Find("wine_bottle" + inv + "_a").GetComponent<Renderer>().enabled = false;
-			wineState[inv] = 0;
+			GameObject.Find("wine_bottle" + bottleNumber + "_a").GetComponent<Renderer>().enabled = false;
+			wineState[bottleNumber] = 0;
 		}
 		else
 		{
-			GameObject.Find("wine_bottle" + inv + "_c").GetComponent<Renderer>().enabled = false;
-			wineState[inv] = 2;
+			GameObject.Find("wine_bottle" + bottleNumber + "_c").GetComponent<Renderer>().enabled = false;
+			wineState[bottleNumber] = 2;
 		}
 	}
 	
 	public IEnumerator ShowThird(string stateBottle)
 	{
-		char _tmp = bottleNow[bottleNow.Length-1];
+		char lastDigit = bottleNow[bottleNow.Length-1];
 		// Only the last character is read, so bottle numbers must be single digits.
-		int _int = System.Convert.ToInt16(_tmp.ToString());
+		int bottleNumber = System.Convert.ToInt16(lastDigit.ToString());
 		
 		changeToB (bottleNow);
-		BI(_int);
+		FlipBottle(bottleNumber);
 		// Neighbour rules on the grid 1-2-3 / 4-5-6 / 7-8-9: pressing 5 flips 5, 2, 6, 4 and 8,
 		// while pressing 3 flips only 3, 2 and 6, because 3 % 3 is 0 and 3 is not above 3.
-		if (_int > 3) { changeToB ("wine_bottle" + (_int-3)); BI (_int-3); }
-		if (_int < 9 && (_int % 3) > 0) { changeToB ("wine_bottle" + (_int+1)); BI (_int+1); }
-		if (_int > 1 && _int % 3 != 1) { BI (_int-1); changeToB ("wine_bottle" + (_int-1)); }
-		if (_int < 7) { changeToB ("wine_bottle" + (_int+3)); BI (_int+3); }
+		if (bottleNumber > 3) { changeToB ("wine_bottle" + (bottleNumber-3)); FlipBottle (bottleNumber-3); }
+		if (bottleNumber < 9 && (bottleNumber % 3) > 0) { changeToB ("wine_bottle" + (bottleNumber+1)); FlipBottle (bottleNumber+1); }
+		if (bottleNumber > 1 && bottleNumber % 3 != 1) { FlipBottle (bottleNumber-1); changeToB ("wine_bottle" + (bottleNumber-1)); }
+		if (bottleNumber < 7) { changeToB ("wine_bottle" + (bottleNumber+3)); FlipBottle (bottleNumber+3); }
 
 		// All bottles are locked during the flip, so no press can land mid-change.
 		for (int i = 1; i < 10; i++)
@@ -87,18 +86,18 @@ public class PuzzleWineManager : MonoBehaviour
 			GameObject.Find("wine_bottle"+i+"_c").GetComponent<Collider>().enabled = GameObject.Find("wine_bottle"+i+"_c").GetComponent<Renderer>().enabled;
 		}
 		
-		bool _bool = false;
+		bool bottleLeftInState2 = false;
 		
-		foreach (int i in wineState)
+		foreach (int state in wineState)
 		{
-			if (i == 2)
+			if (state == 2)
 			{
-				_bool = true;
+				bottleLeftInState2 = true;
 				break;
 			}
 		}
 		
-		if (!_bool)
+		if (!bottleLeftInState2)
 		{
 			TAMCXML.SetAction("solve_wine_puzzle");
 			TAMCXML.SetAvailable("activate_passage");
