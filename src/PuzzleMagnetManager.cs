@@ -59,7 +59,7 @@ public class PuzzleMagnetManager : MonoBehaviour
 
 		XElement PuzzleCheck =
 					(from e in SaveData.Descendants("puzzles").Elements("puzzle")
-					 where (string)e.Attribute("name").Value == "zzone_frizider"
+					 where e.Attribute("name").Value == "zzone_frizider"
 					 select e).Single();
 
 		PuzzleCheck.Element("magnet1").Value = mag1.GetComponent<PuzzleMagnetRotate>().number_magnet_rotation.ToString();
@@ -94,7 +94,7 @@ public class PuzzleMagnetManager : MonoBehaviour
 
 		XElement PuzzleCheck =
 					(from e in SaveData.Descendants("puzzles").Elements("puzzle")
-					 where (string)e.Attribute("name").Value == "zzone_frizider"
+					 where e.Attribute("name").Value == "zzone_frizider"
 					 select e).Single();
 
 		// The counters are restored before any click, so later clicks carry on from the saved
@@ -154,7 +154,7 @@ public class PuzzleMagnetManager : MonoBehaviour
 					XDocument SaveData = TAMCXML.SaveGameXML();
 					XElement PuzzleCheck =
 					(from e in SaveData.Descendants("puzzles").Elements("puzzle")
-					 where (string)e.Attribute("name").Value == "zzone_frizider"
+					 where e.Attribute("name").Value == "zzone_frizider"
 					 select e).Single();
 					// The solved flag is saved before the broadcasts, so the "zzone close" handler
 					// below works on a save that is already marked solved.

@@ -60,8 +60,7 @@ public class PuzzleScribbleManager : MonoBehaviour {
         float x = float.Parse(temp[0], CultureInfo.InvariantCulture);
         float y = float.Parse(temp[1], CultureInfo.InvariantCulture);
         float z = float.Parse(temp[2], CultureInfo.InvariantCulture);
-        Vector3 rValue = new Vector3(x, y, z);
-        return rValue;
+        return new Vector3(x, y, z);
     }
 	/// <summary>
 	/// Writes a position as getVector3 reads it, three decimals per axis with a point as the
@@ -238,8 +237,8 @@ public class PuzzleScribbleManager : MonoBehaviour {
 			puzzleState.Add(letterPos);
 		}
 		
-		XElement root = (XElement)xDoc.Root;   //Could use xDoc.Element since there is only 1 child
-        XElement puzzlesNode = (XElement)root.Element("puzzles");
+		XElement root = xDoc.Root;   //Could use xDoc.Element since there is only 1 child
+        XElement puzzlesNode = root.Element("puzzles");
 		puzzlesNode.Add(puzzleState);
 
         //Save data to XML file
