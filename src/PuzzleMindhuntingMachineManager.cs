@@ -308,19 +308,19 @@ public class PuzzleMindhuntingMachineManager : MonoBehaviour {
 			// own type and swaps it with itself, leaving its slot unchanged.
 			if (lamps[0].GetComponent<PuzzleMindhuntingLamp>().lampType == lamps[1].GetComponent<PuzzleMindhuntingLamp>().lampType)
 			{
-				int temp1 = lamps[0].GetComponent<PuzzleMindhuntingLamp>().tempPosition;
-				int temp2 = lamps[1].GetComponent<PuzzleMindhuntingLamp>().tempPosition;
+				int slot1 = lamps[0].GetComponent<PuzzleMindhuntingLamp>().tempPosition;
+				int slot2 = lamps[1].GetComponent<PuzzleMindhuntingLamp>().tempPosition;
 				// Both positions are copied into locals before either tween starts, so each piece
 				// heads to where the other stood at the second click.
-				Vector3 tempPosition1 = lamps[0].transform.position;
-				Vector3 tempPosition2 = lamps[1].transform.position;
+				Vector3 position1 = lamps[0].transform.position;
+				Vector3 position2 = lamps[1].transform.position;
 				lamps[0].transform.localScale = new Vector3(1, 1, 1);
-				iTween.MoveTo(lamps[0].gameObject, iTween.Hash("position", tempPosition2, "time", 1, "easetype", iTween.EaseType.easeInOutQuart));
-				iTween.MoveTo(lamps[1].gameObject, iTween.Hash("position", tempPosition1, "time", 1, "easetype", iTween.EaseType.easeInOutQuart));
+				iTween.MoveTo(lamps[0].gameObject, iTween.Hash("position", position2, "time", 1, "easetype", iTween.EaseType.easeInOutQuart));
+				iTween.MoveTo(lamps[1].gameObject, iTween.Hash("position", position1, "time", 1, "easetype", iTween.EaseType.easeInOutQuart));
 				// Slot numbers are exchanged at once while the one-second tweens are still
 				// running, so CheckPuzzle below already judges the new arrangement.
-				lamps[0].GetComponent<PuzzleMindhuntingLamp>().tempPosition = temp2;
-				lamps[1].GetComponent<PuzzleMindhuntingLamp>().tempPosition = temp1;
+				lamps[0].GetComponent<PuzzleMindhuntingLamp>().tempPosition = slot2;
+				lamps[1].GetComponent<PuzzleMindhuntingLamp>().tempPosition = slot1;
 				
 				CheckPuzzle();
 			}

@@ -10,10 +10,10 @@ public class PuzzlePecaljkaGrana: MonoBehaviour {
 	public string pathToMove;
 
 	void Start(){
-		PunchMyRange();
+		MoveAlongPath();
 	}
 
-	void PunchMyRange(){
+	void MoveAlongPath(){
 		iTween.MoveTo(branchToMove, iTween.Hash("path", iTweenPath.GetPath(pathToMove), "speed" , .2f, "looptype", "loop", "easetype", iTween.EaseType.linear));
 	}
 

@@ -16,15 +16,15 @@ public class PuzzlePecaljkaRotate: MonoBehaviour {
 		Messenger<string>.RemoveListener("pecaljka move press",PecaljkaMovePress);
 	}
 
-	void PecaljkaMovePress(string gmon){
+	void PecaljkaMovePress(string buttonName){
 		GameObject pecaljka = GameObject.Find("pecaljka");
-		if(gmon == "pecaljka_move_left"){
+		if(buttonName == "pecaljka_move_left"){
 			// rotation.z is the quaternion component, the sine of half the angle, so 0.5 stops
 			// left turns near 60 degrees and -0.35 stops right turns near -41 degrees.
 			if(pecaljka.transform.rotation.z < 0.5f){
 				iTween.RotateAdd(pecaljka, iTween.Hash("amount", rotationL, "time", 0.1f, "space", "world", "oncomplete", "TweenDone", "easetype", iTween.EaseType.easeOutQuart));
 			}
-		} else if(gmon == "pecaljka_move_right"){
+		} else if(buttonName == "pecaljka_move_right"){
 			if(pecaljka.transform.rotation.z > -0.35f){
 				iTween.RotateAdd(pecaljka, iTween.Hash("amount", rotationR, "time", 0.1f, "space", "world", "oncomplete", "TweenDone", "easetype", iTween.EaseType.easeOutQuart));
 			}
