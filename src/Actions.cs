@@ -425,12 +425,12 @@ public class Actions : MonoBehaviour {
     /// run.
     /// </summary>
     private void OnAntennaCableFix () {
-        bool hatchetDone = TAMCXML.CheckAction("fix_antena");
-        if (hatchetDone){
+        bool antennaDone = TAMCXML.CheckAction("fix_antena");
+        if (antennaDone){
             Messenger<string,int>.Broadcast("objective","objectives_dialog_solved",2);
         }
         GameObject.Find("hotspot_antena_cable_thorn").GetComponent<Renderer>().enabled = false;
-        if (TAMCXML.CheckAction("puzzle_magnets") & hatchetDone) {
+        if (TAMCXML.CheckAction("puzzle_magnets") & antennaDone) {
             TAMCXML.SetSkippable("drivein_airstream_laptop_puzzle");
             TAMCXML.SetAvailable("computer_fix_puzzle");
             TAMCXML.SetAvailable("drivein_airstream_laptop_puzzle");
