@@ -31,9 +31,9 @@ public class HOCall : MonoBehaviour {
 		if(GameObject.Find("fade_black")){
 			Destroy(GameObject.Find("fade_black"));
 		}
-		GameObject tempO = Instantiate(Resources.Load("GUI/fade_out_black"), new Vector3(0, 0, -5), Quaternion.identity) as GameObject;
-		tempO.name = "fade_out_black";
-		tempO.GetComponent<CrossFade>().FadeOut();
+		GameObject fadeOutBlack = Instantiate(Resources.Load("GUI/fade_out_black"), new Vector3(0, 0, -5), Quaternion.identity) as GameObject;
+		fadeOutBlack.name = "fade_out_black";
+		fadeOutBlack.GetComponent<CrossFade>().FadeOut();
 		// The one-second wait lets the fade-out play before Application.LoadLevel replaces the
 		// scene.
 		StartCoroutine(LoadScene(hoZoneName, 1.0f));

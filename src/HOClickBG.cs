@@ -30,7 +30,7 @@ public class HOClickBG : MonoBehaviour {
 	void OnMouseDown(){
 		// Rounding to whole seconds buckets clicks, so clicks at 3.4s and 3.6s fall in different
 		// seconds (3 and 4) and do not count as a burst.
-		int currTime = (int) System.Math.Round((double) Time.time);
+		int currTime = (int) System.Math.Round(Time.time);
 		if(HOManager.clickCounter == 0){
 			HOManager.clickTimer = Time.time;
 		}
@@ -48,17 +48,17 @@ public class HOClickBG : MonoBehaviour {
 			if(GameObject.FindGameObjectWithTag("tile") != null) {
 				Destroy(GameObject.FindGameObjectWithTag("tile"));
 			} else {
-				GameObject tempO = Instantiate(Resources.Load("ho_warning")) as GameObject;
-				tempO.name = "ho_warning";
-				tempO.transform.position = new Vector3( gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z  - 1.0f);
-				tempO.GetComponent<SpriteMan>().ShowTween(0.0f, 1.0f);
-				tempO.GetComponent<SpriteMan>().ShowTween(1.0f, 0.0f);
+				GameObject warning = Instantiate(Resources.Load("ho_warning")) as GameObject;
+				warning.name = "ho_warning";
+				warning.transform.position = new Vector3( gameObject.transform.position.x, gameObject.transform.position.y, gameObject.transform.position.z  - 1.0f);
+				warning.GetComponent<SpriteMan>().ShowTween(0.0f, 1.0f);
+				warning.GetComponent<SpriteMan>().ShowTween(1.0f, 0.0f);
 			}
 			Vector3 screenPosition = new Vector3(Input.mousePosition.x, Input.mousePosition.y, -3.0f);
 			Vector3 worldPosition  = Camera.main.ScreenToWorldPoint(screenPosition);
-			GameObject mObject = Instantiate(Resources.Load("ho_click_blocker")) as GameObject;
-			mObject.tag = "tile";
-			mObject.transform.position = new Vector3(worldPosition.x, worldPosition.y, -3.0f);
+			GameObject clickBlocker = Instantiate(Resources.Load("ho_click_blocker")) as GameObject;
+			clickBlocker.tag = "tile";
+			clickBlocker.transform.position = new Vector3(worldPosition.x, worldPosition.y, -3.0f);
 		}
 		lastTime = currTime;
 		HOManager.clickCounter++;
