@@ -273,12 +273,12 @@ public class HUDManager : MonoBehaviour {
 		gameObject.transform.position = new Vector3(0, -1.1f, transform.position.z);
 	}
 
-	void MoveAtPosition(string Sposi)
+	void MoveAtPosition(string position)
 	{
 		// The offset arrives as text: "0" puts the panel at x = 0 and "-3" at x = -0.6. Text that
 		// is not a number makes Convert throw.
-		int tmpPosition = Convert.ToInt16 (Sposi);
-		float newPosition = 0.2f * tmpPosition;
+		int steps = Convert.ToInt16 (position);
+		float newPosition = 0.2f * steps;
 		inventoryPanel.transform.position = new Vector3(newPosition, inventoryPanel.transform.position.y, inventoryPanel.transform.position.z);
 	}
 	
