@@ -255,15 +255,15 @@ public class HintManager : MonoBehaviour
     /// skip bar uses the same formula as a local y from -0.35 up to 0.
     /// </summary>
     private void PushUpBat(){
-        GameObject clpIn = GameObject.Find("hint_clip_charge");
-        GameObject clpOut = GameObject.Find("skip_clip_charge");
-        float linear = ((timerStart - Time.time) * (0.35f/hintTimerInterval));
-        float linear2 = ((stimerStart - Time.time) * (0.35f/skipTimerInterval));
+        GameObject hintClip = GameObject.Find("hint_clip_charge");
+        GameObject skipClip = GameObject.Find("skip_clip_charge");
+        float hintOffset = ((timerStart - Time.time) * (0.35f/hintTimerInterval));
+        float skipOffset = ((stimerStart - Time.time) * (0.35f/skipTimerInterval));
         if (GameObject.Find("hint_button")!=null){
-            clpIn.transform.position = new Vector3 (clpIn.transform.position.x, (-0.79f- linear), clpIn.transform.position.z);
+            hintClip.transform.position = new Vector3 (hintClip.transform.position.x, (-0.79f- hintOffset), hintClip.transform.position.z);
         }
         else{
-			clpOut.transform.localPosition = new Vector3 (0.0f, -1f * linear2, -0.0125f);
+			skipClip.transform.localPosition = new Vector3 (0.0f, -1f * skipOffset, -0.0125f);
         }
     }
 
@@ -363,8 +363,8 @@ public class HintManager : MonoBehaviour
             timerStart = Time.time + hintTimerInterval;
             hintTimer = 1;
             _lastTime = hintTimer;
-            GameObject clpIn = GameObject.Find("hint_clip_charge");
-            clpIn.transform.position = new Vector3 (clpIn.transform.position.x, -0.79f, clpIn.transform.position.z);
+            GameObject hintClip = GameObject.Find("hint_clip_charge");
+            hintClip.transform.position = new Vector3 (hintClip.transform.position.x, -0.79f, hintClip.transform.position.z);
         }
     }
 
@@ -438,10 +438,10 @@ public class HintManager : MonoBehaviour
                     // Single needs exactly one action named after the silhouette; zero or several
                     // matches throw.
                     XDocument dx = TAMCXML.SaveGameXML();
-                    String _tmp = hintableItem.GetComponent<SilzoneHotspot>().siluetToCall;
+                    String siluetName = hintableItem.GetComponent<SilzoneHotspot>().siluetToCall;
                     // The first silhouette whose action's unlocked value isn't "true" is marked,
                     // and the cooldown starts.
-                    if (String.Compare(dx.Descendants("actions").Elements("action").Single(x => x.Element("name").Value == _tmp).Element("unlocked").Value.ToString(),"true") != 0) {
+                    if (String.Compare(dx.Descendants("actions").Elements("action").Single(x => x.Element("name").Value == siluetName).Element("unlocked").Value.ToString(),"true") != 0) {
                         (Instantiate(Resources.Load("Hint/hint_circle_hotspot")) as GameObject).transform.position = hintableItem.transform.position;
                         StartCoroutine(PlayBat(hintableItem.transform.position));
                         StartTimer();
@@ -469,10 +469,10 @@ public class HintManager : MonoBehaviour
                         if (isChildOf(hintableHotspot.name) && hintableHotspot.GetComponent<Hotspot>() != null){
                             foreach (GameObject hintItem in hintableItems) {
                                 if (hintItem.GetComponent<Item>().itemState == Item.State.Inventory) {
-                                    var y = dx.Descendants("actions").Elements("action").Single(x => x.Element("pair_item").Value == hintItem.name);
-                                    if (String.Compare(y.Element("available").Value.ToString(),"true") == 0 && y.Element("pair_hotspot").Value.ToString() == hintableHotspot.name) {
+                                    var itemAction = dx.Descendants("actions").Elements("action").Single(x => x.Element("pair_item").Value == hintItem.name);
+                                    if (String.Compare(itemAction.Element("available").Value.ToString(),"true") == 0 && itemAction.Element("pair_hotspot").Value.ToString() == hintableHotspot.name) {
                                         itemHint = hintItem.name;
-                                        hotspotHint = y.Element("pair_hotspot").Value;
+                                        hotspotHint = itemAction.Element("pair_hotspot").Value;
                                         hintCheckCounter = 0;
                                         // Keeps the HUD up for eight seconds after now.
                                         GameObject.Find("HUD").GetComponent<HUD>().whenHudGoingDown=Time.time+8;
@@ -490,7 +490,7 @@ public class HintManager : MonoBehaviour
                     // isn't "false". If hintElement is set, only that item qualifies.
                     foreach (GameObject hintItem in hintableItems){
                         if (isItemonZZone(hintItem.name, ZZoneActiveName) != null ){
-                            if ((int)hintItem.GetComponent<Item>().itemState == 0 ){
+                            if (hintItem.GetComponent<Item>().itemState == Item.State.World ){
                                 if (hintElement == hintItem.name || hintElement == "") {
                                     if (String.Compare(dx.Descendants("items").Elements("item").Single(x => x.Element("name").Value == hintItem.name).Element("available").Value.ToString(),"false") != 0) {
                                         Transform hintPlace = isItemonZZone(hintItem.name, "");
@@ -644,10 +644,10 @@ public class HintManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Finds which zone holds an object named iitemName and returns the transform a marker should
+    /// Finds which zone holds an object named itemName and returns the transform a marker should
     /// go to, or null when no zone holds it.
     /// </summary>
-    private Transform isItemonZZone(string iitemName, string zzonename){
+    private Transform isItemonZZone(string itemName, string zzonename){
         GameObject[] allZZones = GameObject.FindGameObjectsWithTag("zzone");
         foreach (GameObject allZZone in allZZones) {
            Transform currZZone = GameObject.Find(allZZone.GetComponent<ZZoneCall>().zzoneName).transform;
@@ -656,7 +656,7 @@ public class HintManager : MonoBehaviour
                // Only direct children of the zone object are compared; deeper descendants are
                // never found.
                foreach (Transform item in currZZone) {
-                   if (item.name == iitemName){
+                   if (item.name == itemName){
                        // When the zone object sits at negative x, the trigger's transform is
                        // returned instead of the child, so the marker goes to the trigger.
                        if(currZZone.transform.position.x < 0f){
@@ -751,8 +751,7 @@ public class HintManager : MonoBehaviour
             hintTo = "-"+hintTo;
         }
         if(hintTo != ""){
-            char otChar = hintTo[0];
-            if (String.Compare(otChar.ToString(),"-")== 0){
+            if (String.Compare(hintTo[0].ToString(),"-")== 0){
                 return(hintTo.Substring(1));
             }
         }
@@ -908,16 +907,16 @@ public class HintManager : MonoBehaviour
     /// Flies a bat sprite toward a target point and circles it there. BatPath is placed on the
     /// target, and its Point1–Point6 transforms form the loop.
     /// </summary>
-    IEnumerator PlayBat(Vector3 pozi)
+    IEnumerator PlayBat(Vector3 target)
     {
         GameObject Bat = Instantiate(Resources.Load("Hint/thebat_hint_anim")) as GameObject;
         Bat.transform.position = new Vector3 (Bat.transform.position.x, Bat.transform.position.y, -3);
         GameObject BatPath = Instantiate (Resources.Load("GUI/BatPath")) as GameObject;
-        BatPath.transform.position = new Vector3 (pozi.x, pozi.y, -3);
+        BatPath.transform.position = new Vector3 (target.x, target.y, -3);
 
         // The path starts and ends at Point1, so the looping tween circles without a jump. These
         // names are looked up scene-wide with GameObject.Find.
-        Transform[] barray = new Transform[]{
+        Transform[] pathPoints = new Transform[]{
         GameObject.Find("Point1").transform,
         GameObject.Find("Point2").transform,
         GameObject.Find("Point3").transform,
@@ -933,7 +932,7 @@ public class HintManager : MonoBehaviour
 
         yield return new WaitForSeconds(1.4f);
         if(Bat != null){
-            iTween.MoveTo(Bat, iTween.Hash("path", barray, "time", 1.4f, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.loop, "movetopath", false));
+            iTween.MoveTo(Bat, iTween.Hash("path", pathPoints, "time", 1.4f, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.loop, "movetopath", false));
         }
         // After 1.9 s of circling the bat fades, and 1.5 s later both objects are destroyed, about
         // 4.8 s in all. The null checks cover objects removed earlier by DestroyHintAnim.
@@ -964,7 +963,7 @@ public class HintManager : MonoBehaviour
             if (isChildOf(hintItem.name)){
                 // A state value of 0 marks a loose item; inventory items are handled by
                 // HintHotspots.
-                if ((int)hintItem.GetComponent<Item>().itemState == 0 ){
+                if (hintItem.GetComponent<Item>().itemState == Item.State.World ){
                         if (hintElement == hintItem.name || hintElement == "") {
                             // Any save value other than "false" counts as available. Single throws
                             // unless exactly one item entry has this name.
@@ -1000,22 +999,22 @@ public class HintManager : MonoBehaviour
             if (isChildOf(hintHintable.name)){
                 // Silzone objects bypass the hintElement filter and are always checked.
                 if (hintElement == hintHintable.name || hintElement == "" || hintHintable.name.IndexOf("silzone_") >= 0) {
-                    XElement _hintta;
+                    XElement hintAction;
 
 
                     // Silzone objects are looked up by the action named in siluetToCall, other
                     // hintables by the action whose pair_item is their own name.
                     if(hintHintable.name.IndexOf("silzone_") >= 0){
-                        _hintta = dx.Descendants("actions").Elements("action").Single(x => x.Element("name").Value == hintHintable.GetComponent<SilzoneHotspot>().siluetToCall);
+                        hintAction = dx.Descendants("actions").Elements("action").Single(x => x.Element("name").Value == hintHintable.GetComponent<SilzoneHotspot>().siluetToCall);
                     }
                     else{
-                        _hintta = dx.Descendants("actions").Elements("action").Single(x => x.Element("pair_item").Value == hintHintable.name);
+                        hintAction = dx.Descendants("actions").Elements("action").Single(x => x.Element("pair_item").Value == hintHintable.name);
                     }
 
                     // The object qualifies when its action isn't "false" for available and is
                     // still "false" for unlocked.
-                    if (String.Compare(_hintta.Element("available").Value.ToString(),"false") != 0 &&
-                    String.Compare(_hintta.Element("unlocked").Value.ToString(),"false") == 0) {
+                    if (String.Compare(hintAction.Element("available").Value.ToString(),"false") != 0 &&
+                    String.Compare(hintAction.Element("unlocked").Value.ToString(),"false") == 0) {
                         Transform hintPlace = isItemonZZone(hintHintable.name, "");
                         if (hintPlace == null){
                             hintCheckCounter = 0;
@@ -1052,10 +1051,10 @@ public class HintManager : MonoBehaviour
             if (isChildOf(hintableHotspot.name) && hintableHotspot.GetComponent<Hotspot>() != null){
                 foreach (GameObject hintItem in hintableItems) {
                     if (hintItem.GetComponent<Item>().itemState == Item.State.Inventory) {
-                        var y = dx.Descendants("actions").Elements("action").Single(x => x.Element("pair_item").Value == hintItem.name);
-                        if (String.Compare(y.Element("available").Value.ToString(),"true") == 0 && y.Element("pair_hotspot").Value.ToString() == hintableHotspot.name) {
+                        var itemAction = dx.Descendants("actions").Elements("action").Single(x => x.Element("pair_item").Value == hintItem.name);
+                        if (String.Compare(itemAction.Element("available").Value.ToString(),"true") == 0 && itemAction.Element("pair_hotspot").Value.ToString() == hintableHotspot.name) {
                             itemHint = hintItem.name;
-                            hotspotHint = y.Element("pair_hotspot").Value;
+                            hotspotHint = itemAction.Element("pair_hotspot").Value;
                             hintCheckCounter = 0;
                             GameObject.Find("HUD").GetComponent<HUD>().whenHudGoingDown=Time.time+8;
                             Messenger.Broadcast("hud up pop");
@@ -1082,8 +1081,8 @@ public class HintManager : MonoBehaviour
         // region below.
         foreach (GameObject hintItem in hintableItems) {
             if (isChildOf(hintItem.name) && hintItem.GetComponent<Item>().itemState == Item.State.Inventory){
-                    var y = dx.Descendants("actions").Elements("action").Single(x => x.Element("pair_item").Value == hintItem.name);
-                    if (String.Compare(y.Element("available").Value.ToString(),"true") != 0) {
+                    var itemAction = dx.Descendants("actions").Elements("action").Single(x => x.Element("pair_item").Value == hintItem.name);
+                    if (String.Compare(itemAction.Element("available").Value.ToString(),"true") != 0) {
                         hintElement = "";
                         hintRouteFound = true;
                     }
@@ -1093,13 +1092,13 @@ public class HintManager : MonoBehaviour
                         // HUD is raised as in the first pass; otherwise success is reported with
                         // hintElement naming the item. A failed route clears hintElement and moves
                         // on to the next item.
-                        if (myParent == WhoIsAParent("-"+y.Element("scene").Value)) {
-                            if(CheckRoute(Application.loadedLevelName,y.Element("scene").Value) == true){
+                        if (myParent == WhoIsAParent("-"+itemAction.Element("scene").Value)) {
+                            if(CheckRoute(Application.loadedLevelName,itemAction.Element("scene").Value) == true){
                                 foreach (GameObject hintableHotspot in hintableHotspots) {
-                                    if (hintableHotspot.GetComponent<Hotspot>() != null && hintableHotspot.GetComponent<Hotspot>().name == y.Element("pair_hotspot").Value) {
-                                        if (String.Compare(y.Element("available").Value.ToString(),"false") != 0){
+                                    if (hintableHotspot.GetComponent<Hotspot>() != null && hintableHotspot.GetComponent<Hotspot>().name == itemAction.Element("pair_hotspot").Value) {
+                                        if (String.Compare(itemAction.Element("available").Value.ToString(),"false") != 0){
                                             itemHint = hintItem.name;
-                                            hotspotHint = y.Element("pair_hotspot").Value;
+                                            hotspotHint = itemAction.Element("pair_hotspot").Value;
                                             GameObject.Find("HUD").GetComponent<HUD>().whenHudGoingDown=Time.time+8;
                                             Messenger.Broadcast("hud up pop");
                                             hintCheckCounter = 0;
@@ -1117,7 +1116,7 @@ public class HintManager : MonoBehaviour
                         else {
                             // Different region: a found route counts as the hint, since CheckRoute
                             // has already queued it and broadcast the first step.
-                            bool giveMeAnHint = CheckRoute(Application.loadedLevelName,y.Element("scene").Value);
+                            bool giveMeAnHint = CheckRoute(Application.loadedLevelName,itemAction.Element("scene").Value);
                             if(giveMeAnHint){
                                 return giveMeAnHint;
                             }
@@ -1150,8 +1149,8 @@ public class HintManager : MonoBehaviour
 
 
         XDocument dx = TAMCXML.SaveGameXML();
-        string destiny = "";
-        string source1 = "";
+        string destinationPath = "";
+        string sourcePath = "";
         // Builds each endpoint's ancestry as a bar-separated path from the region down. Example:
         // shop under street under town_main gives town_main|street|shop|. An ancestor whose access
         // isn't "true" rejects the route at once.
@@ -1166,7 +1165,7 @@ public class HintManager : MonoBehaviour
                                     if (String.Compare(mapChildParent.Attribute("access").Value.ToString(),"true") != 0){
                                         return false;
                                     }
-                                    source1 = mapChildParent.Name+"|"+source1;
+                                    sourcePath = mapChildParent.Name+"|"+sourcePath;
                                     mapChildParent =mapChildParent.Parent;
                                 }
                                 while (mapChildParent.Name != "map");
@@ -1178,7 +1177,7 @@ public class HintManager : MonoBehaviour
                                     if (String.Compare(mapChildParent.Attribute("access").Value.ToString(),"true") != 0){
                                         return false;
                                     }
-                                    destiny = mapChildParent.Name+"|"+destiny;
+                                    destinationPath = mapChildParent.Name+"|"+destinationPath;
                                     mapChildParent =mapChildParent.Parent;
                                 }
                                 while (mapChildParent.Name != "map");
@@ -1191,8 +1190,8 @@ public class HintManager : MonoBehaviour
          // Top-level regions of both ends. The trailing bar is then cut off both paths; both
          // endpoints must appear in the map for these substrings to be valid.
          String outLevelMy = WhoIsAParent("-"+source);
-         source = source1.Substring(0,source1.Length-1);
-         destination = destiny.Substring(0,destiny.Length-1);
+         source = sourcePath.Substring(0,sourcePath.Length-1);
+         destination = destinationPath.Substring(0,destinationPath.Length-1);
 
          // Between two different regions whose names both end in _main, the route isn't walked
          // level by level. The map is shown, the discover particle is moved to the teleport_
@@ -1202,15 +1201,15 @@ public class HintManager : MonoBehaviour
              if (outLevelMy.Substring(outLevelMy.Length-5,5) == "_main"  && outLevel.Substring(outLevel.Length-5,5) == "_main"){
                  Messenger.Broadcast("show map");
                  GameObject[] MainMapLocations = FindObjectsOfType(typeof(GameObject)) as GameObject[];
-                 String locDiskurzate = "";
+                 String teleportName = "";
                  for (int i = 0; i < MainMapLocations.Length; i++)
                  {
                      if (MainMapLocations[i].name.Contains("teleport_") && MainMapLocations[i].GetComponent<MapLocationManager>().mapLocation == outLevel){
-                         locDiskurzate = MainMapLocations[i].name;
+                         teleportName = MainMapLocations[i].name;
                          break;
                      }
                  }
-                 GameObject.Find("map_discover_particle").transform.position = new Vector3(GameObject.Find(locDiskurzate).transform.position.x, GameObject.Find(locDiskurzate).transform.position.y, GameObject.Find("map_discover_particle").transform.position.z);
+                 GameObject.Find("map_discover_particle").transform.position = new Vector3(GameObject.Find(teleportName).transform.position.x, GameObject.Find(teleportName).transform.position.y, GameObject.Find("map_discover_particle").transform.position.z);
                  GameObject.Find("map_discover_particle").GetComponent<ParticleSystem>().Play();
                  return true;
              }
@@ -1221,16 +1220,16 @@ public class HintManager : MonoBehaviour
         // false.
         string[] stringsFrom = new string[]{""};
         bool[] exitsFrom = new bool[]{false};
-        int trackPlayDinamically = 0;
-        int trackSongDinamically = 0;
-        List<string> songServerList = new List<string>();
-        List<string> songGoDinamically = new List<string>();
-        bool goneBye = false;
+        int sourceLastBar = 0;
+        int destinationLastBar = 0;
+        List<string> routeLevels = new List<string>();
+        List<string> destinationLevels = new List<string>();
+        bool walkDone = false;
         // The loop walks both paths one segment at a time. sIndex and dIndex mark the end of the
-        // current prefix, trackPlayDinamically and trackSongDinamically remember the previous bar,
+        // current prefix, sourceLastBar and destinationLastBar remember the previous bar,
         // and a missing bar is replaced by the full length.
-        int sIndex = GetDelimiterIndex(source, trackPlayDinamically);
-        int dIndex = GetDelimiterIndex(destination, trackSongDinamically);
+        int sIndex = GetDelimiterIndex(source, sourceLastBar);
+        int dIndex = GetDelimiterIndex(destination, destinationLastBar);
         string levelMedj = "";
         string levelMedjSource = "";
         string levelMedjDestination = "";
@@ -1243,7 +1242,7 @@ public class HintManager : MonoBehaviour
         int sIndCounter = 0;
         int dIndCounter = 0;
         // Equal prefixes extend the common ancestor levelMedj. Once the prefixes differ, deeper
-        // source prefixes are inserted at the front of songServerList (nearest first), and
+        // source prefixes are inserted at the front of routeLevels (nearest first), and
         // destination prefixes are appended in order. Example: for A|B|C to A|B|D, both A and A|B
         // match, so levelMedj is A|B. The full paths differ, but both sides are at their last
         // segment, so nothing is added.
@@ -1270,11 +1269,11 @@ public class HintManager : MonoBehaviour
 
                 if(sIndex != source.Length && source.Substring(0, sIndex) != destination){
                     bool skiped = false;
-                    for (int blp=0; blp<stringsFrom.Length; blp++){
-                        if (source.Substring(sIndCounter+1, sIndex-sIndCounter-1) == stringsFrom[blp]){
-                            if(exitsFrom[blp]){
+                    for (int i=0; i<stringsFrom.Length; i++){
+                        if (source.Substring(sIndCounter+1, sIndex-sIndCounter-1) == stringsFrom[i]){
+                            if(exitsFrom[i]){
                                 skiped = true;
-                                songServerList.Insert(0, source.Substring(0, sIndex));
+                                routeLevels.Insert(0, source.Substring(0, sIndex));
                                 sIndCounter = sIndex;
                                 break;
                             }
@@ -1284,19 +1283,19 @@ public class HintManager : MonoBehaviour
                         }
                     }
                     if (skiped == false){
-                        songServerList.Insert(0, source.Substring(0, sIndex));
+                        routeLevels.Insert(0, source.Substring(0, sIndex));
                     }
                 }
 
-                // trackSongDinamically > 0 keeps the first destination segment out of the list
+                // destinationLastBar > 0 keeps the first destination segment out of the list
                 // when the paths already differ at their root.
-                if(dIndex != destination.Length && trackSongDinamically > 0){
-                    bool gobacktostup = false;
-                    for (int gth=0; gth<stringsFrom.Length; gth++){
-                        if (destination.Substring(dIndCounter+1, dIndex-dIndCounter-1) == stringsFrom[gth]){
-                            if(exitsFrom[gth]){
-                                gobacktostup = true;
-                                songGoDinamically.Add(destination.Substring(0, dIndex));
+                if(dIndex != destination.Length && destinationLastBar > 0){
+                    bool skiped = false;
+                    for (int i=0; i<stringsFrom.Length; i++){
+                        if (destination.Substring(dIndCounter+1, dIndex-dIndCounter-1) == stringsFrom[i]){
+                            if(exitsFrom[i]){
+                                skiped = true;
+                                destinationLevels.Add(destination.Substring(0, dIndex));
                                 dIndCounter = dIndex;
                                 break;
                             }
@@ -1305,37 +1304,37 @@ public class HintManager : MonoBehaviour
                             }
                         }
                     }
-                    if (gobacktostup == false){
-                    songGoDinamically.Add(destination.Substring(0, dIndex));
+                    if (skiped == false){
+                    destinationLevels.Add(destination.Substring(0, dIndex));
                     }
                 }
             }
 
             if (sIndex > 0){
-                if (trackPlayDinamically != source.Length){
-                    trackPlayDinamically = sIndex;
+                if (sourceLastBar != source.Length){
+                    sourceLastBar = sIndex;
                 }
-                sIndex = GetDelimiterIndex(source, trackPlayDinamically+1);
+                sIndex = GetDelimiterIndex(source, sourceLastBar+1);
                 if (sIndex<0){
                     sIndex = source.Length;
                 }
             }
             if (dIndex > 0){
-                if (trackSongDinamically != destination.Length){
-                    trackSongDinamically = dIndex;
+                if (destinationLastBar != destination.Length){
+                    destinationLastBar = dIndex;
                 }
-                dIndex = GetDelimiterIndex(destination, trackSongDinamically+1);
+                dIndex = GetDelimiterIndex(destination, destinationLastBar+1);
                 if (dIndex<0){
                         dIndex = destination.Length;
                     }
                 }
             // The loop ends only when both trackers equal their path lengths. A tracker stops
             // moving once it gets there, so the shorter path waits for the longer one.
-            if (trackPlayDinamically == source.Length && trackSongDinamically == destination.Length){
-                goneBye=true;
+            if (sourceLastBar == source.Length && destinationLastBar == destination.Length){
+                walkDone=true;
             }
         }
-        while(goneBye==false);
+        while(walkDone==false);
         // A common ancestor equal to one endpoint is dropped, since that level is already the
         // start or the goal.
         if (levelMedj != ""){
@@ -1344,26 +1343,26 @@ public class HintManager : MonoBehaviour
             }
         }
         if (levelMedj != ""){
-            songServerList.Add(levelMedj);
+            routeLevels.Add(levelMedj);
         }
-        if (songGoDinamically.Count >0){
-            foreach (var aSIC in songGoDinamically) {
-                songServerList.Add(aSIC);
+        if (destinationLevels.Count >0){
+            foreach (var destinationLevel in destinationLevels) {
+                routeLevels.Add(destinationLevel);
             }
         }
 
 
         // The destination itself is added last unless it is the common ancestor. Continuing the
-        // example, songServerList becomes A|B, A|B|D.
-        if (songServerList.Count > 0 ){
+        // example, routeLevels becomes A|B, A|B|D.
+        if (routeLevels.Count > 0 ){
             if(destination != levelMedj){
                 int lastSlashIndex = destination.LastIndexOf("|");
                 bool skiped = false;
-                for (int dos=0; dos<stringsFrom.Length; dos++){
-                    if (destination.Substring( lastSlashIndex+1, destination.Length-lastSlashIndex-1) == stringsFrom[dos]){
-                        if(exitsFrom[dos]){
+                for (int i=0; i<stringsFrom.Length; i++){
+                    if (destination.Substring( lastSlashIndex+1, destination.Length-lastSlashIndex-1) == stringsFrom[i]){
+                        if(exitsFrom[i]){
                             skiped = true;
-                            songServerList.Add(destination);
+                            routeLevels.Add(destination);
                             break;
                         }
                         else{
@@ -1372,7 +1371,7 @@ public class HintManager : MonoBehaviour
                     }
                 }
                 if (skiped == false){
-                    songServerList.Add(destination);
+                    routeLevels.Add(destination);
                 }
             }
         }
@@ -1382,11 +1381,11 @@ public class HintManager : MonoBehaviour
             if (source != destination){
                 int lastSlashIndex = destination.LastIndexOf("|");
                 bool skiped = false;
-                for (int tres=0; tres<stringsFrom.Length; tres++){
-                    if (destination.Substring( lastSlashIndex+1, destination.Length-lastSlashIndex-1) == stringsFrom[tres]){
-                        if(exitsFrom[tres]){
+                for (int i=0; i<stringsFrom.Length; i++){
+                    if (destination.Substring( lastSlashIndex+1, destination.Length-lastSlashIndex-1) == stringsFrom[i]){
+                        if(exitsFrom[i]){
                             skiped = true;
-                            songServerList.Add(destination);
+                            routeLevels.Add(destination);
                             break;
                         }
                         else{
@@ -1395,15 +1394,15 @@ public class HintManager : MonoBehaviour
                     }
                 }
                 if (skiped == false){
-                    songServerList.Add(destination);
+                    routeLevels.Add(destination);
                 }
             }
         }
 
         // Only last segments are queued, so the example queues B then D. B is broadcast now and
         // stays in hintPath until the player arrives there or a later press removes it.
-        if (songServerList.Count>0){
-            foreach (var myLvl in songServerList ) {
+        if (routeLevels.Count>0){
+            foreach (var myLvl in routeLevels ) {
                 hintPath.Add(GetLastSegment(myLvl));
             }
             string lvlName = hintPath.First();
@@ -1477,19 +1476,19 @@ public class HintManager : MonoBehaviour
         string myParent = WhoIsAParent("-"+Application.loadedLevelName);
         // Candidates are actions whose name contains "puzzle", in save-file order.
         // Convert.ToBoolean needs unlocked and available to hold true or false.
-        var hintPartsOfAScene = dx.Descendants("actions").Elements("action").Where(h => h.Element("name").Value.Contains("puzzle"));
+        var puzzleActions = dx.Descendants("actions").Elements("action").Where(h => h.Element("name").Value.Contains("puzzle"));
 
-        foreach (var hintPARTofaSCENE in hintPartsOfAScene) {
-            if(Convert.ToBoolean(hintPARTofaSCENE.Element("unlocked").Value) == false &&
-            hintPARTofaSCENE.Element("pair_item").Value == "" &&
-            hintPARTofaSCENE.Element("scene").Value != "" &&
-            Convert.ToBoolean(hintPARTofaSCENE.Element("available").Value)) {
-                if (IsPuzzleSkippable(hintPARTofaSCENE.Element("scene").Value, true)){
+        foreach (var puzzleAction in puzzleActions) {
+            if(Convert.ToBoolean(puzzleAction.Element("unlocked").Value) == false &&
+            puzzleAction.Element("pair_item").Value == "" &&
+            puzzleAction.Element("scene").Value != "" &&
+            Convert.ToBoolean(puzzleAction.Element("available").Value)) {
+                if (IsPuzzleSkippable(puzzleAction.Element("scene").Value, true)){
 
                     // In the puzzle's own scene, the marker goes on the first znavigate object
                     // whose zoneName contains "_puzzle". If there is none, the next candidate is
                     // tried.
-                    if (Application.loadedLevelName == hintPARTofaSCENE.Element("scene").Value) {
+                    if (Application.loadedLevelName == puzzleAction.Element("scene").Value) {
                         foreach (GameObject hintHotspot in hintHotspotsOnScene) {
                             if (hintHotspot.GetComponent<ZoneNavigate>() != null && hintHotspot.GetComponent<ZoneNavigate>().zoneName.ToString().IndexOf("_puzzle") > 0){
                                 (Instantiate(Resources.Load("Hint/hint_circle_hotspot")) as GameObject).transform.position = hintHotspot.transform.position;
@@ -1502,7 +1501,7 @@ public class HintManager : MonoBehaviour
                     else {
                         // In another scene, the route result is returned even when it is false, so
                         // later candidates are not tried.
-                        bool giveMeAnHint = CheckRoute(Application.loadedLevelName, hintPARTofaSCENE.Element("scene").Value);
+                        bool giveMeAnHint = CheckRoute(Application.loadedLevelName, puzzleAction.Element("scene").Value);
                         if(giveMeAnHint){
                             hintCheckCounter = 0;
                         }
@@ -1512,7 +1511,7 @@ public class HintManager : MonoBehaviour
                 else{
                     // For a puzzle that isn't marked skippable, in its own scene, the marker goes
                     // on the first zzone trigger whose myAction contains "puzzle".
-                    if (Application.loadedLevelName == hintPARTofaSCENE.Element("scene").Value) {
+                    if (Application.loadedLevelName == puzzleAction.Element("scene").Value) {
                         foreach (GameObject hintHotspot in hintZZones) {
                             if (hintHotspot.GetComponent<ZZoneCall>() != null && hintHotspot.GetComponent<ZZoneCall>().myAction.ToString().IndexOf("puzzle") >= 0){
                                 (Instantiate(Resources.Load("Hint/hint_circle_hotspot")) as GameObject).transform.position = hintHotspot.transform.position;
@@ -1522,8 +1521,8 @@ public class HintManager : MonoBehaviour
                             }
                         }
                     }
-                    else if(IsPuzzleSkippable(hintPARTofaSCENE.Element("scene").Value, false)){
-                        bool giveMeAnHint = CheckRoute(Application.loadedLevelName, hintPARTofaSCENE.Element("scene").Value);
+                    else if(IsPuzzleSkippable(puzzleAction.Element("scene").Value, false)){
+                        bool giveMeAnHint = CheckRoute(Application.loadedLevelName, puzzleAction.Element("scene").Value);
                         if(giveMeAnHint){
                             hintCheckCounter = 0;
                         }
@@ -1677,8 +1676,8 @@ public class HintManager : MonoBehaviour
         // Each siluetToCall must name exactly one action. A qualifying silzone is marked at the
         // place isItemonZZone finds, or at the silzone itself when it is in no zone.
         foreach (GameObject silZone in silZones) {
-            var y = dx.Descendants("actions").Elements("action").Single(x => x.Element("name").Value == silZone.GetComponent<SilzoneHotspot>().siluetToCall);
-            if (y.Element("available").Value == "true" && y.Element("unlocked").Value == "false"
+            var siluetAction = dx.Descendants("actions").Elements("action").Single(x => x.Element("name").Value == silZone.GetComponent<SilzoneHotspot>().siluetToCall);
+            if (siluetAction.Element("available").Value == "true" && siluetAction.Element("unlocked").Value == "false"
             ) {
                 Transform hintPlace = isItemonZZone(silZone.GetComponent<SilzoneHotspot>().siluetToCall, "");
                 if (hintPlace == null){
@@ -1697,11 +1696,11 @@ public class HintManager : MonoBehaviour
         }
 
         //##item part start
-        IEnumerable<XNode> hintTutorialMap = from descN in dx.Descendants("map").Descendants()
+        IEnumerable<XNode> mapNodes = from descN in dx.Descendants("map").Descendants()
         select descN;
 
         //item logic
-        var hintItem1 = from chkItem in dx.Descendants("item")
+        var hintItems = from chkItem in dx.Descendants("item")
         select new {
             itemname = chkItem.Element("name"),
             itemused = chkItem.Element("used"),
@@ -1710,7 +1709,7 @@ public class HintManager : MonoBehaviour
         };
 
         //hotspotZone logic
-        var hintActi1 = from chkHot in dx.Descendants("action")
+        var hintActions = from chkHot in dx.Descendants("action")
         select new {
             actname = chkHot.Element("name"),
             actpairitem = chkHot.Element("pair_item"),
@@ -1723,15 +1722,15 @@ public class HintManager : MonoBehaviour
         // Targets in the current scene are excluded, leaving only route hints. The whole map is
         // scanned as one flat list of accessible elements, so the first match in document order
         // wins. On success, CheckRoute has already filled hintPath and broadcast the first step.
-        string goneHere = Application.loadedLevelName;
+        string currentLevel = Application.loadedLevelName;
         //item search in map
-        foreach (XNode serverMap in hintTutorialMap)
+        foreach (XNode mapNode in mapNodes)
         {
-            if (serverMap is XElement){
-                if(String.Compare((serverMap as XElement).Attribute("access").Value.ToString(),"true") == 0){
+            if (mapNode is XElement){
+                if(String.Compare((mapNode as XElement).Attribute("access").Value.ToString(),"true") == 0){
                     //items!
-                    foreach (var hintItem in hintItem1) {
-                        if (hintItem.itemscene.Value != "" && hintItem.itemscene.Value != goneHere && (XName)hintItem.itemscene.Value == (serverMap as XElement).Name){
+                    foreach (var hintItem in hintItems) {
+                        if (hintItem.itemscene.Value != "" && hintItem.itemscene.Value != currentLevel && (XName)hintItem.itemscene.Value == (mapNode as XElement).Name){
                             if (hintItem.itemavailable.Value == "true" && hintItem.itemused.Value == "false") {
                                 if(CheckRoute(Application.loadedLevelName,hintItem.itemscene.Value)){
                                     hintElement = hintItem.itemname.Value ;
@@ -1747,8 +1746,8 @@ public class HintManager : MonoBehaviour
 
                     //hotspotzone in map
 
-                    foreach (var hintActi in hintActi1) {
-                        if (hintActi.actscene.Value != "" && hintActi.actscene.Value != goneHere && (XName)hintActi.actscene.Value == (serverMap as XElement).Name){
+                    foreach (var hintActi in hintActions) {
+                        if (hintActi.actscene.Value != "" && hintActi.actscene.Value != currentLevel && (XName)hintActi.actscene.Value == (mapNode as XElement).Name){
                             // Same rules as the action pass in WhoIsAParent, except that
                             // silhouettes or hintables already present in the scene aren't
                             // excluded.
